@@ -1,0 +1,77 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds two separate AudioSources, so effect clips and gameplay clips can be stopped independently
+/// through StopEffect and StopGameplay.
+/// </summary>
+public class LantaLor_AudioManager : MonoBehaviour
+{
+    // Editor Assignables
+    [Header("Audio Sources")]
+    public AudioSource effects;
+    /// <summary>
+    /// Only PlayGameplay takes pitch and loop arguments, so long or repeating sounds belong on this
+    /// source.
+    /// </summary>
+    public AudioSource gameplay;
+
+    [Header("Liquid")]
+    public AudioClip splashClip;
+    public AudioClip rippleClip;
+    public AudioClip dipOutClip;
+
+    [Header("Ironing")]
+    public AudioClip steamClip;
+    public AudioClip steamPuffClip;
+
+    [Header("Spraying")]
+    public AudioClip canShakeClip;
+    public AudioClip canSprayClip;
+
+    [Header("Stamping")]
+    public AudioClip stampClip;
+
+    [Header("Effects")]
+    public AudioClip levelCompleteClip;
+    public AudioClip starClip;
+    public AudioClip starBurstClip;
+
+    public AudioClip counterCashClip;
+    public AudioClip counterPercentageClip;
+
+    public AudioClip cheerClip;
+    public AudioClip confettiClip;
+    public AudioClip soldClip;
+    public AudioClip customerClip;
+
+
+    // Script Assignables
+    private GameManager manager;
+
+    void Awake() { }
+
+    #region Established
+    void Update() { }
+
+    // PlayEffect
+    public void PlayEffect(AudioClip effect, float vol = 1) { }
+
+    // PlayGameplay
+    public void PlayGameplay(AudioClip effect, float vol = 1, float pitch = 1, bool canLoop = false) { }
+
+    /// <summary>
+    /// Ripple and spray get dedicated entry points instead of going through PlayEffect or
+    /// PlayGameplay with a clip.
+    /// </summary>
+    public void PlayRipple() { }
+
+    public void PlaySpray() { }
+
+    // StopEffect
+    public void StopEffect() { }
+
+    // StopGameplay
+    public void StopGameplay() { }
+
+    #endregion
+}
