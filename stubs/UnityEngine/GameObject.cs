@@ -74,7 +74,7 @@ namespace UnityEngine
                     AddComponent(needed);
                 }
             }
-            Component c = Attach((Component)Activator.CreateInstance(type, true));
+            Component c = Attach(Deserialize((Component)Activator.CreateInstance(type, true)));
             if (c is MonoBehaviour b)
             {
                 Host.AwakeAll(new[] { b });

@@ -107,7 +107,7 @@ namespace UnityEngine
             copy.transform.localScale = source.transform.localScale;
             foreach (Component c in source.components.Skip(1))
             {
-                map[c] = copy.Attach((Component)Activator.CreateInstance(c.GetType(), true));
+                map[c] = copy.Attach(Deserialize((Component)Activator.CreateInstance(c.GetType(), true)));
             }
             foreach (Transform child in source.transform.children)
             {
@@ -132,6 +132,22 @@ namespace UnityEngine
                     }
                 }
             }
+        }
+
+        internal static Component Deserialize(Component c)
+        {
+            for (Type t = c.GetType(); t != typeof(Component); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    Type ft = f.FieldType;
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && f.GetValue(c) == null && Serialized(ft) && !typeof(Object).IsAssignableFrom(ft))
+                    {
+                        f.SetValue(c, ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft, true));
+                    }
+                }
+            }
+            return c;
         }
 
         static bool Serialized(Type t)
