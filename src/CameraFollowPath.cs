@@ -20,7 +20,7 @@ public class CameraFollowPath : MonoBehaviour
 
     private void Awake()
     {
-
+        pathCreator = FindObjectOfType<PathCreator>();
     }
     // Start is called before the first frame update
     void Start()

@@ -8,6 +8,8 @@ public class ClothHandler : MonoBehaviour
 
 	private void OnEnable()
 	{
+		cloth = GetComponent<Cloth>();
+		initialPoints = cloth.coefficients;
 	}
 
 	private void Update()

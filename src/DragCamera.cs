@@ -12,7 +12,7 @@ public class DragCamera : MonoBehaviour
     private Vector3 lastMousePosition;
     private Vector3 desiredPosition;
 
-    private bool dragging; //dragging lever condition
+    private bool dragging = true; //dragging lever condition
 
     // Start is called before the first frame update
     void Start()
@@ -23,7 +23,6 @@ public class DragCamera : MonoBehaviour
     // Update is called once per frame
     void LateUpdate()
     {
-        // Nothing here sets dragging, so panning needs it set from outside.
         if (Input.GetMouseButtonDown(0) && dragging) { //mouse drag
             lastMousePosition = Input.mousePosition;
         }

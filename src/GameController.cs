@@ -23,15 +23,23 @@ public class GameController : MonoBehaviour
 
 	public Vector3 gravity;
 
-	public bool hasStarted;
+	public bool HasStarted;
 
-	private UIController ui;
+	public UIController ui;
 
 	public FloatVariable timeElapsed;
 
 	public UnityEvent OnLevelLoad;
 
 	public float incomeRate;
+
+	public EnvironmentController environmentController;
+
+	public GameObject player;
+
+	public PlayerController playerController;
+
+	public GameObject world;
 
 	public static GameController Instance
 	{
@@ -47,6 +55,7 @@ public class GameController : MonoBehaviour
 
 	private void Awake()
 	{
+		Instance = this;
 		// manager must exist in the scene; Awake calls it without a null check.
 		if (manager == null)
 		{	
@@ -75,12 +84,14 @@ public class GameController : MonoBehaviour
 
 	private void Start()
 	{
+		ui = FindObjectOfType<UIController>();
+		LoadPlayerData();
 	}
 
 	private void Update()
 	{
-		// timeElapsed only advances between start and LevelComplete, which clears hasStarted.
-		if (hasStarted)
+		// timeElapsed only advances between start and LevelComplete, which clears HasStarted.
+		if (HasStarted)
 		{
 			timeElapsed.value += Time.deltaTime;
 		}
@@ -92,6 +103,7 @@ public class GameController : MonoBehaviour
 		if (PlayerPrefs.GetInt("First", 1) == 1)
 		{
 			PlayerPrefs.DeleteAll();
+			PlayerPrefs.SetInt("First", 0);
 		}
 		else
 		{
@@ -115,6 +127,7 @@ public class GameController : MonoBehaviour
 
 	private void CallRestart()
 	{
+		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 	}
 
 	public void LevelComplete(bool starsPanel = true, int stars = 0)
@@ -125,13 +138,13 @@ public class GameController : MonoBehaviour
 			progressedLevels = currentLevel;
 		}
 		// Stops the timer before saving so elapsed time freezes at completion.
-		hasStarted = false;
+		HasStarted = false;
 		SaveGameData();
 		if (ui != null)
 		{
 			ui.HideWinPanel();
 			ui.ShowConfettiFX();
-			ui.ShowLevelComplete();
+			ui.ActivateLevelComplete(starsPanel, stars);
 		}
 		else
 		{
@@ -139,7 +152,7 @@ public class GameController : MonoBehaviour
 			ui = FindObjectOfType<UIController>();
 			ui.HideWinPanel();
 			ui.ShowConfettiFX();
-			ui.ShowLevelComplete();
+			ui.ActivateLevelComplete(starsPanel, stars);
 		}
 		// Loads the next level right away, in the same call.
 		OnNextButton();
@@ -161,6 +174,7 @@ public class GameController : MonoBehaviour
 		{
 			currentLevel++;
 		}
+		SaveGameData();
 		// Reloads the same scene; currentLevel alone tells levels apart.
 		SceneManager.LoadScene(SceneManager.GetActiveScene().name);
 	}

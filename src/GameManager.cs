@@ -2,6 +2,16 @@ using UnityEngine;
 
 public class GameManager : MonoBehaviour
 {
+	public static GameManager Instance;
+
+	public int money;
+
+	public GameState State;
+
+	public int girthCount;
+
+	public int globalGirth;
+
 	private UIController ui;
 
 	private GameController gc;
@@ -18,6 +28,7 @@ public class GameManager : MonoBehaviour
 
 	private void Awake()
 	{
+		Instance = this;
 		Application.targetFrameRate = 60;
 		ui = FindObjectOfType<UIController>();
 		gc = FindObjectOfType<GameController>();
@@ -25,6 +36,16 @@ public class GameManager : MonoBehaviour
 
 	private void Update()
 	{
+	}
+
+	public void AddGirth(int n)
+	{
+		girthCount += n;
+	}
+
+	public void EndGame(int girth)
+	{
+		globalGirth += girth;
 	}
 
 	public void ToggleVibrations()

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class LantaLor_AudioManager : MonoBehaviour
 {
+    public static LantaLor_AudioManager Instance { get; set; }
+
     // Editor Assignables
     [Header("Audio Sources")]
     public AudioSource effects;
@@ -43,24 +45,38 @@ public class LantaLor_AudioManager : MonoBehaviour
     public AudioClip confettiClip;
     public AudioClip soldClip;
     public AudioClip customerClip;
+    public AudioClip positiveNoise;
+    public AudioClip negativeNoise;
+    public AudioClip confetti;
+    public AudioClip cash;
 
 
     // Script Assignables
     private GameManager manager;
 
-    void Awake() { }
+    void Awake()
+    {
+        Instance = this;
+        manager = FindObjectOfType<GameManager>();
+    }
 
     #region Established
     void Update() { }
 
-    // PlayEffect
-    public void PlayEffect(AudioClip effect, float vol = 1) { }
+    // PlaySFX
+    public void PlaySFX(AudioClip effect, float vol = 1)
+    {
+        if (manager.canSFX)
+        {
+            effects.PlayOneShot(effect, vol);
+        }
+    }
 
     // PlayGameplay
     public void PlayGameplay(AudioClip effect, float vol = 1, float pitch = 1, bool canLoop = false) { }
 
     /// <summary>
-    /// Ripple and spray get dedicated entry points instead of going through PlayEffect or
+    /// Ripple and spray get dedicated entry points instead of going through PlaySFX or
     /// PlayGameplay with a clip.
     /// </summary>
     public void PlayRipple() { }

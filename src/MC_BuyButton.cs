@@ -15,13 +15,14 @@ public class MC_BuyButton : MonoBehaviour
     public TextMeshProUGUI costTxt;
 
     private void Awake() {
-        
+        button.onClick.AddListener(OnButtonPress);
     }
     void Start()
     {
         // The starting cost is kept so each price is worked out from it, not from the last raised
         // price.
         baseCost = cost;
+        UpdateOnZoneUnlock();
     }
 
     // Update is called once per frame

@@ -21,6 +21,7 @@ public class MC_Camera : MonoBehaviour
     {
         // Reads the saved count once. Calls raise it only in memory and never save it.
         zonesUnlocked = PlayerPrefs.GetInt("ZoneUnlocked");
+        MC_Managers.Instance.onZoneUnlocked.AddListener(UpdateCamera);
     }
 
     public void UpdateCamera() {

@@ -45,7 +45,7 @@ public class MC_CircuitManager : MonoBehaviour {
 
     void Start()
     {
-        slots = new List<MC_Slot>();
+        slots = new List<MC_Slot>(FindObjectsOfType<MC_Slot>());
         CheckSaveData();
     }
 
@@ -180,11 +180,22 @@ public class MC_CircuitManager : MonoBehaviour {
         Invoke("LoadNextScene", 0.2f);
     }
 
+    void LoadNextScene()
+    {
+        string scene = SceneManager.GetActiveScene().name;
+        if (scene == "Garage_Level1")
+            SceneManager.LoadScene("Garage_Level2");
+        else if (scene == "Garage_Level2")
+            SceneManager.LoadScene("Garage_Level3");
+        else
+            SceneManager.LoadScene("Garage_Level1");
+    }
+
     void SaveAllParts()
     {
         // During the tutorial a null save is written, which replaces any saved progress for this
         // run.
-        if (MC_Tutorial.Instance != null && MC_PartsManager.Instance.canTutorial)
+        if (MC_TutorialController.Instance != null && MC_PartsManager.Instance.canTutorial)
         {
             ClearData();
             return;

@@ -195,7 +195,7 @@ public class MC_ElectricPath : MonoBehaviour
             newShot.electricPath = path;
             newShot.instantiatedPath = path;
             newShot.gameObject.SetActive(true);
-            newShot.SetShotColor(sourceShot.emittedSlot.grid.attachedWire.junctionPowerLevel);
+            newShot.SetShotColor(sourceShot.emittedSlot.electricPath.powerLevel);
             newShot.instantiatedPath.junctionObjects.Add(newShot.gameObject);
             newShot.transform.localScale = transform.parent.localScale;
             // Junction shots move one unit per second faster than this path's speed.
@@ -303,6 +303,11 @@ public class MC_ElectricPath : MonoBehaviour
     private void ToggleJunctionSpawn()
     {
         // Was used to delay when junction object was spawned, but as of now doesn't work with current setup
+    }
+
+    private void OnMouseDown()
+    {
+        BoostOnClick();
     }
 
     private void BoostOnClick()

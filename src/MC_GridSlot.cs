@@ -93,6 +93,8 @@ public class MC_GridSlot : MonoBehaviour
     }
 
     void UpdateSlot() {
+        slottedPart = partInRange;
+        MC_GridController.Instance.DockPart(partInRange, transform);
     }
 
     public void ReplaceAttachedItem(MC_Part newPart) {

@@ -10,8 +10,12 @@ public class MC_Part : MonoBehaviour
 {
 	public MC_PartType type;
 
+	public MC_PartData data;
+
+	public Transform slot;
+
 	[Header("Part Options")]
-	public int partLevel;
+	public int currentLevel;
 
 	public int partValue;
 
@@ -44,7 +48,7 @@ public class MC_Part : MonoBehaviour
 	public TextMeshPro levelTxt;
 
 	[Header("Movement Options")]
-	public GrabObjectToMove movement;
+	public DragMouseToMove movement;
 
 	private Vector3 dockedPosition;
 
@@ -199,14 +203,20 @@ public class MC_Part : MonoBehaviour
 	{
 	}
 
+	public IEnumerator Collider()
+	{
+		yield return new WaitForSeconds(0.5f);
+		GetComponent<BoxCollider>().enabled = true;
+	}
+
 	/// <summary>
 	/// Unity stores enum fields by their integer value, so renumbering these members changes the
 	/// part type of every instance already set in scenes or prefabs.
 	/// </summary>
 	public enum MC_PartType
 	{
-		Battery = 0,
-		Lamp = 1,
-		Transformer = 2
+		BATTERY = 0,
+		LAMP = 1,
+		TRANSFORMER = 2
 	}
 }

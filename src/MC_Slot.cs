@@ -72,6 +72,27 @@ public class MC_Slot : MonoBehaviour
 	{
 	}
 
+	public void RemovePart(string partName, string matName)
+	{
+		if (slottedPart != null)
+			Destroy(slottedPart.gameObject);
+		foreach (GameObject prefab in MC_CircuitManager.Instance.parts)
+		{
+			if (prefab.name == partName)
+				slottedPart = Instantiate(prefab).GetComponent<MC_Part>();
+		}
+		slottedPart.data.materialName = matName;
+	}
+
+	public void PlacePart()
+	{
+		slottedPart.transform.position = transform.position;
+	}
+
+	public string slotName;
+
+	public string[] prefabTypes;
+
 	[Header("Input Options")]
 	public MC_Part.MC_PartType slottedType;
 
@@ -109,6 +130,10 @@ public class MC_Slot : MonoBehaviour
 	public MC_Slot[] connectedSlots;
 
 	public MC_ElectricPath electricPath;
+
+	public bool hasShot;
+
+	public GameObject loopObject;
 
 	[Header("Junction Options")]
 	public GameObject[] connectedJunctions;

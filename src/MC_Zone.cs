@@ -1,9 +1,6 @@
 using TMPro;
 using UnityEngine;
 
-/// <summary>
-/// Every method is empty, so nothing here swaps the panels, reads cost or applies the colors.
-/// </summary>
 public class MC_Zone : MonoBehaviour
 {
 	private void Awake()
@@ -16,11 +13,23 @@ public class MC_Zone : MonoBehaviour
 
 	public void UnlockZone()
 	{
+		lockedPanel.SetActive(false);
+		unlockedPanel.SetActive(true);
+		MC_Managers.Instance.onZoneUnlocked.Invoke();
+	}
+
+	public void UpdateUI()
+	{
+		priceTxt.text = cost.ToString();
+		CheckUnlockStatus();
 	}
 
 	public void CheckUnlockStatus()
 	{
+		unlockBtnBg.color = MC_PartsManager.Instance.money >= cost ? canUnlockClr : lockClr;
 	}
+
+	public MC_Slot[] slots;
 
 	public GameObject lockedPanel;
 

@@ -12,5 +12,5 @@ public class OnImageClick : MonoBehaviour, IPointerDownHandler
 {
     public UnityEvent onClick;
 
-    public void OnPointerDown(PointerEventData eventData) { }
+    public void OnPointerDown(PointerEventData eventData) { onClick.Invoke(); }
 }

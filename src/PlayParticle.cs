@@ -8,7 +8,7 @@ public class PlayParticle : MonoBehaviour
 
     public void Play(float delay)
     {
-
+        StartCoroutine(PlayPs(delay));
     }
 
     private IEnumerator PlayPs(float delay)

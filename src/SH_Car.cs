@@ -51,6 +51,7 @@ public class SH_Car : MonoBehaviour
         transform.localRotation = Quaternion.identity;
 
         UpdateTextClr();
+        StartMoving();
     }
     void OnEnable()
     {
@@ -132,7 +133,7 @@ public class SH_Car : MonoBehaviour
         // Spawned at the car's local position but parented to the root object, so it lands in the
         // right place only when the root sits at the origin.
         Instantiate(coinFX, transform.localPosition, Quaternion.identity, transform.root);
-        SnakeController.Instance.AddTail(eatIndex);
+        SH_SnakeController.Instance.AddTail(eatIndex);
         Destroy(gameObject);
     }
     private void UpdateTextClr()

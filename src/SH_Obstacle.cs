@@ -28,7 +28,7 @@ public class SH_Obstacle : MonoBehaviour
         if (other.CompareTag("Player") && lastBlock)
         {
             transform.GetComponent<BoxCollider>().enabled = false;
-            SnakeController.Instance.IsMoving = false;
+            SH_SnakeController.Instance.IsMoving = false;
             Break();
         }
     }
@@ -37,23 +37,23 @@ public class SH_Obstacle : MonoBehaviour
         // The collider is disabled again here so that Break still stops any repeat trigger if it
         // is ever called from somewhere else.
         transform.GetComponent<BoxCollider>().enabled = false;
-        SnakeController.Instance.ScaleDown();
+        SH_SnakeController.Instance.ScaleDown();
         LevelHandler.Instance.EndLevel(multiplier);
         Instantiate(blockFX, transform.localPosition, Quaternion.identity);
         Destroy(gameObject);
     }
     private void StopSnake()
     {
-        SnakeController.Instance.IsMoving = false;
+        SH_SnakeController.Instance.IsMoving = false;
     }
     private void EnableCollider()
     {
         if (!isLevelEnd)
         {
             Physics.IgnoreLayerCollision(8, 9, true);
-            for (int i = 0; i < SnakeController.Instance.sectionsParent.childCount; i++)
+            for (int i = 0; i < SH_SnakeController.Instance.sectionsParent.childCount; i++)
             {
-                Physics.IgnoreCollision(SnakeController.Instance.sectionsParent.GetChild(i).GetComponent<BoxCollider>(), GetComponent<BoxCollider>(), false);
+                Physics.IgnoreCollision(SH_SnakeController.Instance.sectionsParent.GetChild(i).GetComponent<BoxCollider>(), GetComponent<BoxCollider>(), false);
             }
             Physics.IgnoreLayerCollision(8, 9, false);
         }

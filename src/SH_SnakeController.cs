@@ -6,6 +6,7 @@ using System.Collections.Generic;
 using TMPro;
 using FastBoguinoJools;
 using JalreTro;
+using MoreMountains.NiceVibrations;
 
 public partial class SH_SnakeController : MonoBehaviour {
 
@@ -26,7 +27,7 @@ public partial class SH_SnakeController : MonoBehaviour {
 
 
     //State
-    private bool IsMoving;
+    public bool IsMoving;
     private bool isDead;
 
 
@@ -105,6 +106,7 @@ public partial class SH_SnakeController : MonoBehaviour {
     {
         initSpeed = speed;
         _instance = this;
+        pathCreator = FindObjectOfType<PathCreator>();
         snakeYOffset = transform.position.y;
         // Starts at maximum sensitivity; UpdateSensitivity lowers it as upgrades come in.
         sensitivity = Hub.s.maxSensitivity;
@@ -123,12 +125,10 @@ public partial class SH_SnakeController : MonoBehaviour {
 
 
         //Events
-        UpgradesManager.Instance.OnSensitivityUpgrade += UpdateSensitivity;
+        SH_UpgradesManager.Instance.OnSensitivityUpgrade += UpdateSensitivity;
 
-        // OnMaxSizeUpgrade is wired to UpdateStartSize and OnStartSizeUpgrade to UpdateMaxSize, so
-        // each upgrade event runs the other handler.
-        UpgradesManager.Instance.OnMaxSizeUpgrade += UpdateStartSize;
-        UpgradesManager.Instance.OnStartSizeUpgrade += UpdateMaxSize;
+        SH_UpgradesManager.Instance.OnMaxSizeUpgrade += UpdateMaxSize;
+        SH_UpgradesManager.Instance.OnStartSizeUpgrade += UpdateStartSize;
     }
 
     private void Start()
@@ -141,11 +141,12 @@ public partial class SH_SnakeController : MonoBehaviour {
         // them.
         minHeadSize = headMesh.lossyScale.x;
         minGirth = transform.localScale.x;
+        UpdateMaxSize(0);
     }
 
     private void Update () {
 
-        if (!IsMoving)
+        if (!IsMoving && !Input.GetMouseButtonDown(0))
             return;
 
         // Restores the speed after it was set to 0 while moving.
@@ -253,8 +254,6 @@ public partial class SH_SnakeController : MonoBehaviour {
         if (isDead)
             return;
 
-        // maxSize is only set by UpdateMaxSize; until that runs it stays 0, so every index clamps
-        // to 0.
         index = Mathf.Clamp(index, 0, maxSize);
 
         int bestScore = PlayerPrefs.GetInt("BestScore");
@@ -493,6 +492,7 @@ public partial class SH_SnakeController : MonoBehaviour {
         }
 
         OnDeath.Invoke();
+        EventManager.PlayerDeath?.Invoke();
     }
 
     private void UpdateHitCounter()
@@ -631,7 +631,7 @@ public partial class SH_SnakeController : MonoBehaviour {
 
     public void UpdateMaxSize(int maxSizeUpgrade)
     {
-        maxSize = UpgradesManager.Instance.TableStartSize[PlayerPrefs.GetInt("MaxSizeIndex")];
+        maxSize = SH_UpgradesManager.Instance.TableStartSize[PlayerPrefs.GetInt("MaxSizeLevel")];
     }
 
     #endregion

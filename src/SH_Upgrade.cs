@@ -18,6 +18,7 @@ public class SH_Upgrade : MonoBehaviour
     private void Start()
     {
         button.onClick.AddListener(DoUpgrade);
+        SH_UpgradesManager.Instance.OnPriceUpdated.AddListener(UpdateInfo);
     }
     private void Update() 
     {

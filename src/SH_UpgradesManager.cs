@@ -20,6 +20,10 @@ public class SH_UpgradesManager : MonoBehaviour
     public int maxSizeLevel;
     public int incomeLevel;
     public UnityEvent<SH_UpgradeType, int,int> OnPriceUpdated = new UnityEvent<SH_UpgradeType,int, int>();
+    public System.Action OnSensitivityUpgrade;
+    public System.Action<int> OnStartSizeUpgrade;
+    public System.Action<int> OnMaxSizeUpgrade;
+    public int[] TableStartSize;
     // Singleton
     public static SH_UpgradesManager Instance { get; private set; }
 
@@ -56,7 +60,11 @@ public class SH_UpgradesManager : MonoBehaviour
             Debug.Log("Başlangıç boyutu zaten maksimuma ulaşmış!");
             return;
         }
-
+        if (!Spend(startSizeLevel))
+            return;
+        PlayerPrefs.SetInt("StartSizeLevel", ++startSizeLevel);
+        UpdateSlotInfo(SH_UpgradeType.StartSize, CalculateUpgradeCost(startSizeLevel + 1), startSizeLevel + 1);
+        OnStartSizeUpgrade?.Invoke(startSizeLevel);
     }
 
     // Maksimum Boyutu Artır
@@ -67,6 +75,11 @@ public class SH_UpgradesManager : MonoBehaviour
             Debug.Log("Maksimum boyut zaten maksimuma ulaşmış!");
             return;
         }
+        if (!Spend(maxSizeLevel))
+            return;
+        PlayerPrefs.SetInt("MaxSizeLevel", ++maxSizeLevel);
+        UpdateSlotInfo(SH_UpgradeType.MaxSize, CalculateUpgradeCost(maxSizeLevel + 1), maxSizeLevel + 1);
+        OnMaxSizeUpgrade?.Invoke(maxSizeLevel);
     }
 
     // Gelir Miktarını Artır
@@ -77,6 +90,10 @@ public class SH_UpgradesManager : MonoBehaviour
             Debug.Log("Gelir zaten maksimuma ulaşmış!");
             return;
         }
+        if (!Spend(incomeLevel))
+            return;
+        PlayerPrefs.SetInt("IncomeLevel", ++incomeLevel);
+        UpdateSlotInfo(SH_UpgradeType.Income, CalculateUpgradeCost(incomeLevel + 1), incomeLevel + 1);
     }
     #region Utils
     /// <summary>
@@ -98,6 +115,17 @@ public class SH_UpgradesManager : MonoBehaviour
         // Integer maths with BaseUpgradeCost / 10 = 20. For currentLevel 1: 2 * 20 + (2 + 0 / 2) *
         // 20 = 80; for 3: 4 * 20 + (4 + 2 / 2) * 20 = 180.
         return ((currentLevel + 1) * (BaseUpgradeCost / 10)) + ((currentLevel + 1 + (int)(currentLevel/1.5f) / 2) * (BaseUpgradeCost / 10));
+    }
+    private bool Spend(int currentLevel)
+    {
+        int price = CalculateUpgradeCost(currentLevel + 1);
+        if (GameManager.Instance.money < price)
+        {
+            Debug.Log("Yeterli para yok!");
+            return false;
+        }
+        CurrencyHandler.instance.AddMoney(-price);
+        return true;
     }
     /// <summary>
     /// Arguments are forwarded to the event in the order received.

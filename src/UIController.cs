@@ -193,6 +193,16 @@ public class UIController : MonoBehaviour
 		}
 	}
 
+	public void HideWinPanel()
+	{
+		this.hudPanel.SetActive(false);
+	}
+
+	public void ShowConfettiFX()
+	{
+		this.confettiBurst.gameObject.SetActive(true);
+	}
+
 	public void ActivateGameOverPanel()
 	{
 		this.gameOverPanel.SetActive(true);

@@ -52,6 +52,11 @@ namespace JalreTro
 		public List<GameObject> slask = new List<GameObject>();
 		public List<SplinePointConstraint> splinePointConstraints = new List<SplinePointConstraint>();
 		public Transform lastPoint;
+		public Vector3 headPosition
+		{
+			get { return splinePoints[0].position; }
+			set { splinePoints[0].position = value; }
+		}
 		public void AddSplinePoint()
 		{
 		}

@@ -74,13 +74,7 @@ namespace UnityEngine
 
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            if (routine != null)
-            {
-                routine.done = true;
-            }
-        }
+        public void StopCoroutine(Coroutine routine) => routine.done = true;
 
         public void StopAllCoroutines() => Host.StopCoroutines(this);
 

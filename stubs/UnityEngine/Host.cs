@@ -39,6 +39,11 @@ namespace UnityStandIn
 
         public static void Reset()
         {
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                go.components.ForEach(c => c.destroyed = true);
+            }
             objects.Clear();
             behaviours.Clear();
             invokes.Clear();

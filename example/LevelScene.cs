@@ -1,0 +1,114 @@
+using System;
+using System.Linq;
+using PathCreation;
+using TMPro;
+using UnityEngine;
+using UnityStandIn;
+using Object = UnityEngine.Object;
+
+public static class LevelScene
+{
+	static GameController gc => GameController.Instance;
+	static UIController ui => UIController.Instance;
+
+	public static void Run()
+	{
+		Host.Reset();
+		PlayerPrefs.SetInt("CurrentLevel", 7);
+		Host.Scene("Level", Build);
+		Host.Step();
+		ui.ActivateStartScreen();
+		Console.WriteLine($"first start wiped: {!PlayerPrefs.HasKey("CurrentLevel")}; paper at {GameObject.FindWithTag("Toilet Paper").transform.position}, path end {Object.FindObjectOfType<PathCreator>().path.GetPoint(1)}");
+		Host.MouseDown(Vector3.zero);
+		Host.Step();
+		ui.DeactivateStartPanel();
+		Host.StepSeconds(3f);
+		Console.Write($"tap: tutorial {ui.tutorialPanel.activeSelf}, guide {string.Join("/", ui.guideBtn.GetComponentInChildren<Animator>(true).Triggers)}, timer {gc.timeElapsed.value:0.00}s");
+		ui.ActivateSettingsPanel();
+		Console.WriteLine($"; settings: world {gc.world.activeSelf}");
+		ui.DeactivateSettingsPanel();
+		var env = gc.environmentController.currentEnvironmentController;
+		foreach (int stars in new[] { 1, -1, 0, 0, 0 })
+		{
+			env.toilet.toiletStars = stars;
+			ui.SpawnExpressionPositive();
+			Console.Write($"{stars}: {ui.expressionTxtPositive.GetComponent<TMP_Text>().text}{(ui.confettiBurst.gameObject.activeSelf ? "+confetti" : "")}, ");
+		}
+		ui.StartCoroutine(ui.SpawnPositiveCash(1250, Vector3.forward, new Vector3(2, 3, 9)));
+		var cash = ui.transform.GetChild(ui.transform.childCount - 1);
+		GameManager.Instance.money = 995;
+		ui.IncrementMoney(10);
+		GameManager.Instance.money += 10;
+		Host.StepSeconds(0.6f);
+		Console.WriteLine($"sounds {LantaLor_AudioManager.Instance.effects.Played.Count}\nmoney {ui.totalMoneyTxt.text}; cash '{cash.GetComponentInChildren<TMP_Text>().text}', hook={cash.GetComponentInChildren<AnimatorHook>().enabled}");
+		(env.sectorNumber, env.sectorNumberInLevel, env.numberOfSectorsInLevel, env.perfectSectors) = (4, 2, 4, 4);
+		ui.UpdateLevelStats();
+		ui.ActivateLevelComplete(true, 0);
+		Host.StepSeconds(1.5f);
+		Console.WriteLine($"bar={ui.progressBarFill.fillAmount} '{ui.levelCompleteText.text}' stars={ui.levelCompleteStarsPanel.GetComponentsInChildren<Transform>().Count(t => t.name == "off")}");
+		gc.IncrementMoney(300);
+		var old = gc;
+		old.LevelComplete();
+		Host.Step();
+		Console.WriteLine($"LevelComplete: saved {PlayerPrefs.GetInt("CurrentLevel")}/${PlayerPrefs.GetInt("CurrentMoney")}, next {old.currentLevel}; reload reads {gc.currentLevel}/${gc.currentMoney}");
+		gc.currentMoney = 500;
+		gc.RestartLevel();
+		var rot = Go("R").AddComponent<ObjectRotatorScript>();
+		rot.turnRate = 2f;
+		Host.Step(50);
+		rot.gameObject.AddComponent<LevelLoader>().LoadLevel();
+		Console.WriteLine($"restart: high score {PlayerPrefs.GetInt("HighScore")}; rotator {rot.transform.localEulerAngles.z:0}deg in 50 steps, LoadLevel clears: {rot == null}");
+	}
+
+	static GameObject Go(string n, Transform p = null, bool on = true)
+	{
+		var g = new GameObject(n);
+		g.transform.SetParent(p, false);
+		g.SetActive(on);
+		return g;
+	}
+
+	// Sets each empty Object field as the Inspector would.
+	static void Fill(Component m, bool on = true)
+	{
+		foreach (var f in m.GetType().GetFields().Where(f => f.FieldType.IsSubclassOf(typeof(Object)) && f.GetValue(m) == null))
+		{
+			var t = f.FieldType;
+			var o = Go(f.Name, m.transform, on);
+			for (int i = 0; i < 3 && t == typeof(GameObject); i++)
+			{
+				var k = Go("K", o.transform).transform;
+				Go("on", k);
+				Go("off", k, false);
+			}
+			f.SetValue(m, t == typeof(GameObject) ? o : t == typeof(Transform) ? o.transform : t.IsSubclassOf(typeof(Component)) ? o.AddComponent(t) : Activator.CreateInstance(t));
+		}
+	}
+
+	static void Build()
+	{
+		Go("GameManager").AddComponent<GameManager>();
+		Fill(Go("Audio").AddComponent<LantaLor_AudioManager>());
+		var u = Go("Canvas").AddComponent<UIController>();
+		Fill(u, false);
+		var g = Go("GameController").AddComponent<GameController>();
+		g.ui = u;
+		Fill(g);
+		Fill(g.environmentController);
+		Fill(g.environmentController.currentEnvironmentController);
+		g.player.transform.position = 6 * Vector3.forward;
+		Go("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+		var path = Go("Path").AddComponent<PathCreator>();
+		path.bezierPath = new BezierPath(new[] { Vector3.up, Vector3.one });
+		var paper = Go("ToiletPaper").AddComponent<Transform2Path>();
+		paper.tag = "Toilet Paper";
+		paper.Paths = new() { Go("S", path.transform).transform };
+		u.startPanel.SetActive(true);
+		u.expressionTxtPositive.SetActive(true);
+		Go("A", u.guideBtn.transform).AddComponent<Animator>();
+		u.expressionTxtPositive.AddComponent<TextMeshPro>();
+		Go("T", u.cashExpression.transform).AddComponent<TextMeshProUGUI>().gameObject.AddComponent<AnimatorHook>().enabled = false;
+		(u.expressionTextsPositive, u.expressionTextsNegative, u.expressionPerfectTexts) = (new[] { "Nice!" }, new[] { "Oops" }, new[] { "Perfect!" });
+		(u.expressionColors, u.expressionPerfectColors) = (new[] { Color.green }, new[] { Color.white });
+	}
+}

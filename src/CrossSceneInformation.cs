@@ -1,0 +1,4 @@
+public static class CrossSceneInformation
+{
+	public static bool IsEEACountry;
+}

@@ -1,0 +1,6 @@
+namespace JalreTro
+{
+	public class SplinePointConstraint
+	{
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MC_Colors : MonoBehaviour
+{
+    public Material[] electricityMaterials;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MC_teleporter : MonoBehaviour
+{
+    public bool isElectrified;
+}

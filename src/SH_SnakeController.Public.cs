@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public partial class SH_SnakeController
+{
+    public Transform sectionsParent;
+
+    public void AddTail(int i)
+    {
+        if (i >= 0)
+            Grow(i);
+        else
+            Shrink(-i);
+    }
+
+    public void ScaleDown()
+    {
+        transform.localScale = new Vector3(minGirth, minGirth, minGirth);
+        headMesh.localScale = new Vector3(minHeadSize, minHeadSize, minHeadSize);
+    }
+
+    public void WinGirthProgress()
+    {
+        coinsCollected = Mathf.RoundToInt(growIndex * lastMultiplier);
+        CurrencyHandler.instance.AddMoney(coinsCollected);
+    }
+}

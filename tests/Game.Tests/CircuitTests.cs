@@ -1,0 +1,274 @@
+using System.Linq;
+using Firebase.Analytics;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+using UnityStandIn;
+using Xunit;
+using T = MC_Part.MC_PartType;
+
+public class CircuitTests
+{
+	static MC_BuyButton buy;
+	static MC_Bin bin;
+
+	static MC_GridController Grid => MC_GridController.Instance;
+
+	static GameObject Go(string n, bool on = true)
+	{
+		var g = new GameObject(n);
+		g.SetActive(on);
+		return g;
+	}
+
+	static MC_Part Part(T type, bool prefab = false)
+	{
+		string tag = type == T.LAMP ? "Lamp" : "Transformer";
+		GameObject g = prefab ? Host.Prefab(tag) : Go(tag);
+		g.tag = tag;
+		g.AddComponent<BoxCollider>();
+		var p = g.AddComponent<MC_Part>();
+		p.type = type;
+		return p;
+	}
+
+	static void Send(Component c, MC_Part p, string m = "OnTriggerEnter") => c.SendMessage(m, p.GetComponent<Collider>());
+
+	static void Build(int wans = 20, bool step = true)
+	{
+		Host.Scene("circuit", () =>
+		{
+			GameObject m = Go("M");
+			m.AddComponent<MC_Managers>();
+			m.AddComponent<MC_WanManager>().Current = wans;
+			m.AddComponent<MC_FirebaseController>();
+			m.AddComponent<MC_PartsManager>();
+			var au = m.AddComponent<MC_AudioController>();
+			au.source = m.AddComponent<AudioSource>();
+			au.clips = new[] { new AudioClip { name = "SFX_1" }, new AudioClip { name = "SFX_4" } };
+			m.AddComponent<MC_Particle_Spawner>().particleLevels = new[] { Go("b"), Go("l"), Go("t") };
+			m.AddComponent<MC_UIPanelController>().releaseInstruction = Go("r", false);
+			var ui = m.AddComponent<MC_PlayerUI>();
+			ui.buyDisplay = Go("d");
+			ui.notEnoughWarning = Go("w", false);
+			ui.fillImage = m.AddComponent<Image>();
+			var tut = Go("t").AddComponent<MC_TutorialController>();
+			tut.tutPanel = Go("p");
+			tut.tutBlocks = Enumerable.Range(0, 4).Select(i => Go("b", false)).ToArray();
+			var grid = Go("g").AddComponent<MC_GridController>();
+			grid.lampObject = Part(T.LAMP, true).gameObject;
+			grid.transformerObject = Part(T.TRANSFORMER, true).gameObject;
+			grid.gridSlots = Enumerable.Range(0, 3).Select(i => Go("S" + i).AddComponent<MC_GridSlot>().transform).ToArray();
+			grid.slotOccupied = new bool[3];
+			bin = Go("bin").AddComponent<MC_Bin>();
+			bin.incomeFX = Go("fx", false);
+			bin.incomeFXTxt = bin.incomeFX.AddComponent<TextMeshPro>();
+			Go("c").AddComponent<MC_Camera>();
+			buy = Go("Buy").AddComponent<MC_BuyButton>();
+			buy.transform.parent = Go("p").AddComponent<Image>().transform;
+			buy.type = T.LAMP;
+			buy.cost = 10;
+			buy.button = buy.gameObject.AddComponent<Button>();
+			buy.costTxt = buy.gameObject.AddComponent<TextMeshProUGUI>();
+		});
+		if (step)
+			Host.Step();
+	}
+
+	[Fact]
+	public void BuyButtonBuysALampAtTheFirstSlot()
+	{
+		Host.Reset();
+		Build();
+		MC_TutorialController.Instance.tutBlocks[2].SetActive(true);
+		Host.Step();
+		Assert.Equal("10", buy.costTxt.text);
+		Assert.True(buy.button.interactable);
+		Assert.Equal(Color.green, buy.GetComponentInParent<Image>().color);
+		buy.button.onClick.Invoke();
+		MC_Part lamp = Object.FindObjectsOfType<MC_Part>().Single();
+		Assert.Equal(T.LAMP, lamp.type);
+		Assert.Equal(10, MC_WanManager.Instance.Current);
+		Assert.Same(Grid.gridSlots[0], lamp.slot);
+		Assert.Equal(Grid.gridSlots[0].position, lamp.transform.position);
+		Assert.Equal("SFX_4", MC_AudioController.Instance.source.Played.Single().clip.name);
+		Assert.Equal(("part_bought", "part_type", (object)"LAMP"), FirebaseAnalytics.Events.Last());
+	}
+
+	[Fact]
+	public void BuyAtZeroWansRefundsAndShortWansWarns()
+	{
+		Host.Reset();
+		Build(0);
+		buy.button.onClick.Invoke();
+		Assert.Equal(10, MC_WanManager.Instance.Current);
+		Assert.False(MC_PlayerUI.Instance.buyDisplay.activeSelf);
+		MC_WanManager.Instance.Current = 5;
+		buy.button.onClick.Invoke();
+		Assert.True(MC_PlayerUI.Instance.notEnoughWarning.activeSelf);
+		Assert.Empty(Object.FindObjectsOfType<MC_Part>());
+		Host.Step();
+		Assert.False(buy.button.interactable);
+	}
+
+	[Theory]
+	[InlineData(0, 10)]
+	[InlineData(3, 640)]
+	[InlineData(2, 40960)]
+	[InlineData(11, 488281240)]
+	[InlineData(41, -10)]
+	public void PriceFollowsTheTransformersUnlocked(int unlocked, int cost)
+	{
+		Host.Reset();
+		Build(1);
+		MC_Part tr = Part(T.TRANSFORMER);
+		for (int i = 0; i < unlocked; i++)
+			Grid.addedParts.Add(new MC_GridSlotItem { item = tr });
+		buy.button.onClick.Invoke();
+		Assert.Equal(cost, buy.cost);
+	}
+
+	[Fact]
+	public void GridDocksALampAndATransformerReplacesIt()
+	{
+		Host.Reset();
+		Build();
+		MC_Part lamp = Grid.AddPart(T.LAMP).GetComponent<MC_Part>();
+		Assert.False(lamp.GetComponent<Collider>().enabled);
+		Host.StepSeconds(0.5f);
+		Assert.True(lamp.GetComponent<Collider>().enabled);
+		Send(Grid.gridSlots[1], lamp);
+		Host.Step();
+		Assert.Equal(new[] { false, true, false }, Grid.slotOccupied);
+		Assert.Same(Grid.gridSlots[1], lamp.transform.parent);
+		Assert.False(MC_Particle_Spawner.Instance.particleLevels[1].activeSelf);
+		MC_Part tr = Grid.AddPart(T.TRANSFORMER, 1, false).GetComponent<MC_Part>();
+		Send(Grid.gridSlots[1], tr);
+		Host.Step();
+		Assert.True(lamp == null);
+		Assert.Same(tr, Grid.gridSlots[1].GetComponent<MC_GridSlot>().slottedPart);
+		Assert.Same(Grid.gridSlots[1], tr.transform.parent);
+		Assert.Equal(0f, MC_PlayerUI.Instance.fillImage.fillAmount);
+		Assert.Equal(1, MC_Managers.Instance.GetTransformersUnlocked);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void BoostTutorialLampMergesAndRemoveSlotFreesTheSlot()
+	{
+		Host.Reset();
+		Build();
+		MC_TutorialController.Instance.onBoostTutEnded.Invoke(false);
+		MC_Part free = Object.FindObjectsOfType<MC_Part>().Single();
+		Assert.Equal(1, free.currentLevel);
+		Assert.True(free.GetComponent<Collider>().enabled);
+		MC_Part other = Grid.AddPart(T.LAMP, 1, false).GetComponent<MC_Part>();
+		Send(Grid.gridSlots[2], other);
+		Host.Step();
+		Grid.OnMergeParts(free, other);
+		Assert.Same(Grid.gridSlots[2], free.transform.parent);
+		Assert.Equal(2, other.currentLevel);
+		Grid.RemoveSlot(other);
+		Host.Step();
+		Assert.False(Grid.slotOccupied[2]);
+		Assert.True(other == null);
+	}
+
+	[Fact]
+	public void DockingOnAnUnknownSlotMarksTheFirstSlot()
+	{
+		Host.Reset();
+		Build();
+		Grid.DockPart(Part(T.LAMP), Go("elsewhere").transform);
+		Assert.Equal(new[] { true, false, false }, Grid.slotOccupied);
+	}
+
+	static MC_Part Glow()
+	{
+		MC_Part p = Part(T.LAMP);
+		p.name = "mat_glow";
+		p.data.cash = 25;
+		return p;
+	}
+
+	[Fact]
+	public void BinSellsAPartReleasedOverIt()
+	{
+		Host.Reset();
+		Build();
+		MC_Part p = Glow();
+		Send(bin, p);
+		Host.MouseUp(Vector3.zero);
+		Host.Step();
+		Assert.Equal(25, MC_PartsManager.Instance.money);
+		Assert.Equal("£25", bin.incomeFXTxt.text);
+		Assert.True(bin.incomeFX.activeSelf);
+		Assert.True(p == null);
+		Host.StepSeconds(0.7f);
+		Assert.False(bin.incomeFX.activeSelf);
+	}
+
+	[Fact]
+	public void BinSellsNothingAfterThePartLeaves()
+	{
+		Host.Reset();
+		Build();
+		MC_Part p = Glow();
+		Send(bin, p);
+		Send(bin, p, "OnTriggerExit");
+		Host.MouseUp(Vector3.zero);
+		Host.Step();
+		Assert.Equal(0, MC_PartsManager.Instance.money);
+		Assert.True(p != null);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void FirstFrameStartsTheDragTutorialOnce()
+	{
+		Host.Reset();
+		Build(step: false);
+		var tut = MC_TutorialController.Instance;
+		bool raised = false;
+		tut.onDragTutStarted.AddListener(b => raised = b);
+		Host.Step();
+		Assert.True(raised);
+		Assert.True(tut.tutBlocks[0].activeSelf);
+		Assert.False(tut.tutPanel.activeSelf);
+		Assert.Equal(("drag_tut_started", "level_no", (object)1), FirebaseAnalytics.Events.Single());
+		tut.tutPanel.SetActive(true);
+		Host.Step();
+		Assert.False(tut.tutPanel.activeSelf);
+		Assert.Single(FirebaseAnalytics.Events);
+	}
+
+	[Fact]
+	public void ZoneUnlocksMoveTheCameraAndRaiseThePrice()
+	{
+		Host.Reset();
+		Build();
+		Transform cam = Object.FindObjectOfType<MC_Camera>().transform;
+		MC_Managers.Instance.onZoneUnlocked.Invoke();
+		Host.StepSeconds(1.1f);
+		Assert.Equal(new Vector3(0f, 0f, 5f), cam.localPosition);
+		MC_Managers.Instance.onZoneUnlocked.Invoke();
+		Host.StepSeconds(1.1f);
+		Assert.Equal(new Vector3(12f, 0f, 9.5f), cam.localPosition);
+		Assert.Equal(160, buy.cost);
+	}
+
+	[Fact]
+	public void IncomeTotalsLampsByLevel()
+	{
+		Host.Reset();
+		Build();
+		MC_Part a = Part(T.LAMP), b = Part(T.LAMP);
+		a.currentLevel = 1;
+		b.currentLevel = 2;
+		var inc = Go("i").AddComponent<IncomeRateCalculator>();
+		inc.activeSlottedParts = new() { a, b, Part(T.TRANSFORMER) };
+		Host.Step();
+		Assert.Equal(38, Host.Get<int>(inc, "totalIncome"));
+		Assert.Equal(38 / Time.timeSinceLevelLoad, Host.Get<float>(inc, "averageIncomePerSecond"), 3);
+	}
+}

@@ -1,0 +1,211 @@
+using System.Collections;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+public class ElectricityTests
+{
+	MC_ElectricPath em, jn;
+	MC_Slot slot;
+	MC_ElectricShot pf, shot;
+	Material[] mats;
+
+	void Build()
+	{
+		Host.Scene("Electricity", () =>
+		{
+			mats = new[] { new Material(), new Material(), new Material() };
+			new GameObject("GC") { tag = "GameController" }.AddComponent<MC_Colors>().electricityMaterials = mats;
+			slot = new GameObject("Slot").AddComponent<MC_Slot>();
+			slot.loopObject = new GameObject("Loop");
+			slot.loopObject.AddComponent<MC_loopScript>();
+			pf = Host.Prefab("Shot").AddComponent<MC_ElectricShot>();
+			pf.col = pf.gameObject.AddComponent<BoxCollider>();
+			pf.mesh = Child("Mesh", pf.transform).gameObject;
+			Child("Spark", pf.mesh.transform).gameObject.AddComponent<ParticleSystem>().gameObject.AddComponent<ParticleSystemRenderer>();
+			pf.emittedSlot = slot;
+			slot.electricPath = em = Path(null);
+			for (int i = 0; i < 4; i++) em.waypoints.Add(Child("WP", em.transform));
+			em.speed = 2;
+			em.globalSpawnInterval = 1;
+			shot = Spawn(em);
+			var holder = Child("Holder", Child("Joint", null));
+			jn = Path(holder);
+			jn.gameObject.AddComponent<Animator>();
+			jn.speed = 7;
+			jn.allowedPaths.Add(Path(holder));
+			jn.allowedPaths.Add(Path(holder));
+		});
+	}
+
+	static Transform Child(string name, Transform parent)
+	{
+		var t = new GameObject(name).transform;
+		t.parent = parent;
+		return t;
+	}
+
+	MC_ElectricPath Path(Transform parent)
+	{
+		var p = Child("Path", parent).gameObject.AddComponent<MC_ElectricPath>();
+		p.type = parent ? MC_ElectricPath.ElectricPathType.Junction : 0;
+		p.objectPrefab = pf.gameObject;
+		p.waypoints = new();
+		p.objects = new();
+		p.junctionObjects = new();
+		p.allowedPaths = new();
+		return p;
+	}
+
+	MC_ElectricShot Spawn(MC_ElectricPath p)
+	{
+		var s = Object.Instantiate(pf);
+		s.electricPath = s.instantiatedPath = p;
+		(p == em ? p.objects : p.junctionObjects).Add(s.gameObject);
+		return s;
+	}
+
+	static object Call(MC_ElectricPath p, string m, params object[] a) => typeof(MC_ElectricPath).GetMethod(m, (System.Reflection.BindingFlags)36).Invoke(p, a);
+
+	[Fact]
+	public void EmitterLaysWaypointsAndSpawnsShotsThatEndAndStopThePath()
+	{
+		Host.Reset();
+		Build();
+		slot.hasShot = true;
+		Host.Step();
+		Assert.Equal(new Vector3(0, 0, 6), em.waypoints[3].position);
+		Assert.False(slot.hasShot);
+		Assert.Equal(0, em.speed);
+		Assert.Equal(new[] { shot.gameObject }, em.objects);
+		slot.hasShot = true;
+		Host.StepSeconds(0.9f);
+		Assert.True(slot.hasShot);
+		Host.StepSeconds(0.1f);
+		Assert.False(slot.hasShot);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void JunctionHidesExitsAndSendsAFinishedShotOnAnExit()
+	{
+		Host.Reset();
+		Build();
+		Host.Step();
+		Assert.False(jn.allowedPaths[0].gameObject.activeSelf);
+		Assert.Equal(0, jn.GetComponent<Animator>().speed);
+		em.UpdateElectricity(2);
+		Host.Set(jn, "canSpawnAtJunction", true);
+		var first = Spawn(jn);
+		jn.StartCoroutine((IEnumerator)Call(jn, "MoveObject", first.gameObject, 0f));
+		Host.StepSeconds(0.2f);
+		Assert.Equal(-1.4f, first.transform.position.z, 3);
+		Host.StepSeconds(0.25f);
+		Assert.True(first == null);
+		var next = jn.allowedPaths.Find(e => e.junctionObjects.Count > 0).junctionObjects[0].GetComponent<MC_ElectricShot>();
+		Assert.Equal(8, next.speed);
+		Assert.Same(mats[2], next.mesh.GetComponentInChildren<ParticleSystemRenderer>().sharedMaterial);
+		Assert.Empty(Host.Exceptions);
+	}
+
+	[Fact]
+	public void ToggleElectricityStopsAndRestartsShots()
+	{
+		Host.Reset();
+		Build();
+		Host.Step();
+		em.ToggleElectricity(false);
+		Assert.False(shot.mesh.activeSelf);
+		slot.hasShot = true;
+		Host.StepSeconds(3);
+		Assert.True(slot.hasShot);
+		em.ToggleElectricity(true);
+		Assert.True(shot.mesh.activeSelf);
+		Assert.False(slot.hasShot);
+		em.UpdateElectricity(2);
+		Assert.Equal(2, Host.Get<int>(em, "powerLevel"));
+	}
+
+	[Fact]
+	public void ClickBoostsShotsOneBoostAtATime()
+	{
+		Host.Reset();
+		Build();
+		Host.Step();
+		Host.Click(em.gameObject);
+		Assert.Equal(10, shot.speed);
+		Host.Click(em.gameObject);
+		Assert.Equal(10, shot.speed);
+		Host.StepSeconds(5);
+		float after = shot.speed;
+		Host.Click(em.gameObject);
+		Assert.Equal(after + 10, shot.speed);
+	}
+
+	[Fact]
+	public void ShotEnteringTeleporterElectrifiesItAndIsRemoved()
+	{
+		Host.Reset();
+		Build();
+		Host.Step();
+		var tele = new GameObject("Tele") { tag = "teleporter" }.AddComponent<MC_teleporter>();
+		shot.SendMessage("OnTriggerEnter", tele.gameObject.AddComponent<BoxCollider>());
+		Assert.True(tele.isElectrified);
+		Assert.Empty(em.objects);
+		Assert.False(shot.gameObject.activeSelf);
+		Assert.False(shot.mesh.activeSelf);
+		Host.StepSeconds(0.2f);
+		Assert.True(shot != null);
+		Host.StepSeconds(0.1f);
+		Assert.True(shot == null);
+	}
+
+	[Fact]
+	public void ToggleMeshFollowsTheLoopDataAndBoostsAddSpeed()
+	{
+		Host.Reset();
+		Build();
+		shot.mesh.SetActive(false);
+		shot.ToggleMesh(true);
+		Assert.True(shot.mesh.activeSelf);
+		slot.loopObject.GetComponent<MC_loopScript>().data.isControllable = true;
+		shot.ToggleMesh(false, slot);
+		Assert.Empty(em.objects);
+		var kept = Spawn(em);
+		slot.loopObject.GetComponent<MC_loopScript>().data.isControllable = false;
+		kept.ToggleMesh(false, slot);
+		Assert.Equal(new[] { kept.gameObject }, em.objects);
+		Assert.False(kept.gameObject.activeSelf);
+		kept.UpdateSpeed(4);
+		kept.BoostSpeed(5);
+		Assert.Equal(9, kept.speed);
+		kept.RemoveBoost();
+		Assert.False(kept.isBoosted);
+	}
+
+	[Fact]
+	public void RouteMathsMeasureTheOpenRouteAndLoopBackToTheStart()
+	{
+		Host.Reset();
+		Build();
+		em.waypoints[1].position = new Vector3(3, 0, 0);
+		em.waypoints[2].position = new Vector3(3, 4, 0);
+		em.waypoints.RemoveAt(3);
+		Assert.Equal(7f, Call(em, "GetTotalDistance"));
+		Assert.Equal(new Vector3(1.5f, 0, 0), Call(em, "GetPositionAtDistance", 1.5f));
+		Assert.Equal(new Vector3(1.5f, 2, 0), Call(em, "GetPositionAtDistance", 9.5f));
+		Assert.Equal(Vector3.zero, Call(em, "GetPositionAtDistance", 12.5f));
+	}
+
+	[Fact]
+	public void RemovingAJunctionShotTakesTheJunctionsFirstChildOffTheList()
+	{
+		Host.Reset();
+		Build();
+		var arc = Child("Arc", jn.transform).gameObject;
+		var s = Spawn(jn);
+		jn.junctionObjects.Add(arc);
+		s.Remove(null);
+		Assert.Equal(new[] { s.gameObject }, jn.junctionObjects);
+	}
+}

@@ -1,0 +1,225 @@
+using System;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityStandIn;
+using Xunit;
+
+public class GarageTests
+{
+	GameObject[] parts;
+	bool tutorial;
+
+	MC_PartsManager Start(string scene = "Garage_Level1")
+	{
+		if (parts == null)
+			parts = new[] { Prefab("Lamp"), Prefab("Battery"), Prefab("Transformer") };
+		for (int i = 1; i <= 3; i++)
+			Host.Register("Garage_Level" + i, Build);
+		Host.Load(scene);
+		if (!tutorial)
+			Host.Step();
+		return MC_PartsManager.Instance;
+	}
+
+	static GameObject Prefab(string name)
+	{
+		GameObject go = Host.Prefab(name);
+		go.AddComponent<MC_Part>().data = new MC_PartData { name = name };
+		return go;
+	}
+
+	void Build()
+	{
+		GameObject root = new GameObject("Garage");
+		MC_PartsManager pm = root.AddComponent<MC_PartsManager>();
+		pm.materials = new[] { new MC_PartsManager.MC_PartMaterial { name = "blue", matName = "Blue_Mat" } };
+		pm.canTutorial = tutorial;
+		root.AddComponent<MC_Managers>();
+		if (tutorial)
+			root.AddComponent<MC_TutorialController>().tutPanel = new GameObject("TutPanel");
+		MC_CircuitManager cm = root.AddComponent<MC_CircuitManager>();
+		cm.parts = parts;
+		MC_Zone z = new GameObject("Zone").AddComponent<MC_Zone>();
+		z.slots = new[] { NewSlot("HeartSlot0", 0, "Battery"), NewSlot("Slot1", 2, "Lamp") };
+		NewSlot("Slot2", 4, "Lamp");
+		z.cost = 100;
+		z.lockedPanel = new GameObject("Locked");
+		z.unlockedPanel = new GameObject("Unlocked");
+		z.unlockedPanel.SetActive(false);
+		z.priceTxt = new GameObject("Price").AddComponent<TextMeshPro>();
+		z.unlockBtnBg = new GameObject("Button").AddComponent<SpriteRenderer>();
+		z.canUnlockClr = Color.green;
+		z.lockClr = Color.red;
+		cm.zones = new[] { z };
+		cm.zonesUnlocked = 1;
+	}
+
+	static MC_Slot NewSlot(string name, float x, string type)
+	{
+		MC_Slot s = new GameObject(name).AddComponent<MC_Slot>();
+		s.transform.position = new Vector3(x, 0, 0);
+		s.slotName = name;
+		s.prefabTypes = new[] { type, type, type };
+		return s;
+	}
+
+	static MC_Slot Slot(string name) => MC_CircuitManager.Instance.slots.Find(s => s.slotName == name);
+
+	static MC_Part Dock(string slot, string mat, int upgrade)
+	{
+		Slot(slot).RemovePart(Slot(slot).prefabTypes[0], mat);
+		MC_Part p = Slot(slot).slottedPart;
+		p.transform.position = new Vector3(7, 1, 0);
+		p.data.upgrade1 = upgrade;
+		p.data.upgrade3 = upgrade + 1;
+		return p;
+	}
+
+	[Fact]
+	public void QuitSavesCashStarsSlotsAndOneUnitPerSlot()
+	{
+		Host.Reset();
+		MC_PartsManager pm = Start();
+		Dock("Slot1", "blue", 2);
+		pm.money = 250;
+		pm.stars = 2;
+		pm.unlockedSlots[19] = 1;
+		pm.slotCash[3] = 40;
+		Host.Quit();
+		MC_LevelData d = MC_SaveGame.Load();
+		Assert.Equal((250, 2, 1, 40, 3), (d.cash, d.stars, d.unlockedSlots[19], d.cashSlots[3], d.units.Count));
+		MC_Unit u = d.units[1];
+		Assert.Equal(("Lamp", "blue", 2, 3, 7f, 1f, "Slot1"), (u.part, u.material, u.upgrade1, u.upgrade3, u.posX, u.posY, u.slot));
+	}
+
+	[Fact]
+	public void NextStartRestoresPartsSlotsZoneAndMoney()
+	{
+		Host.Reset();
+		MC_PartsManager pm = Start();
+		Dock("HeartSlot0", "blue", 3);
+		Dock("Slot1", "blue", 1);
+		pm.money = 250;
+		pm.stars = 2;
+		pm.unlockedSlots[0] = 1;
+		pm.slotCash[0] = 40;
+		Host.Focus(false);
+
+		pm = Start();
+		MC_Part heart = Slot("HeartSlot0").slottedPart, lamp = Slot("Slot1").slottedPart;
+		Assert.Equal(("Battery(Clone)", 3, 4), (heart.name, heart.data.upgrade1, heart.data.upgrade3));
+		Assert.Equal(("Lamp(Clone)", 1, 2), (lamp.name, lamp.data.upgrade1, lamp.data.upgrade3));
+		Assert.Equal(Slot("Slot1").transform.position, lamp.transform.position);
+		MC_Zone z = MC_CircuitManager.Instance.zones[0];
+		Assert.Equal((false, true, "100", Color.green), (z.lockedPanel.activeSelf, z.unlockedPanel.activeSelf, z.priceTxt.text, z.unlockBtnBg.color));
+		Assert.Equal((250, 2, 1, 40, true), (pm.money, pm.stars, pm.unlockedSlots[0], pm.slotCash[0], pm.gameIsLoaded));
+	}
+
+	[Fact]
+	public void StartWithoutSaveRestoresNothingAndMarksLoaded()
+	{
+		Host.Reset();
+		MC_PartsManager pm = Start();
+		Assert.Null(pm.loadPath);
+		Assert.True(pm.gameIsLoaded);
+		Assert.All(MC_CircuitManager.Instance.slots, s => Assert.Null(s.slottedPart));
+		Assert.True(MC_CircuitManager.Instance.zones[0].lockedPanel.activeSelf);
+	}
+
+	[Fact]
+	public void SlotWithNoPartIsSavedEmptyAndStaysEmpty()
+	{
+		Host.Reset();
+		Start();
+		Dock("Slot1", "blue", 1);
+		Host.Pause(true);
+		MC_Unit empty = MC_SaveGame.Load().units[2];
+		Assert.Equal((null, null), (empty.part, empty.slot));
+		Start();
+		Assert.Null(Slot("Slot2").slottedPart);
+		Assert.Null(Slot("HeartSlot0").slottedPart);
+		Assert.NotNull(Slot("Slot1").slottedPart);
+	}
+
+	[Fact]
+	public void MaterialIsLookedUpByNameAndHeartSlotIsGold()
+	{
+		Host.Reset();
+		Start();
+		Dock("HeartSlot0", "blue", 0);
+		Dock("Slot1", "blue", 0);
+		Host.Quit();
+		Start();
+		Assert.Equal("gold", Slot("HeartSlot0").slottedPart.data.materialName);
+		Assert.Equal("Blue_Mat", Slot("Slot1").slottedPart.data.materialName);
+	}
+
+	[Fact]
+	public void TutorialClearsTheSaveInsteadOfSaving()
+	{
+		Host.Reset();
+		Start();
+		Host.Quit();
+		tutorial = true;
+		MC_PartsManager pm = Start();
+		Assert.NotNull(pm.loadPath);
+		Host.Quit();
+		Assert.Null(MC_SaveGame.Load());
+	}
+
+	[Fact]
+	public void SaveGameSavesThenLoadsTheNextLevelAfterADelay()
+	{
+		Host.Reset();
+		Start();
+		foreach (string next in new[] { "Garage_Level2", "Garage_Level3", "Garage_Level1" })
+		{
+			MC_CircuitManager.Instance.SaveGame();
+			Host.StepSeconds(0.1f);
+			Assert.NotEqual(next, SceneManager.GetActiveScene().name);
+			Host.StepSeconds(0.15f);
+			Assert.Equal(next, SceneManager.GetActiveScene().name);
+		}
+		Assert.NotNull(MC_PartsManager.Instance.loadPath);
+	}
+
+	[Fact]
+	public void ZoneUnlocksAndItsButtonFollowsTheMoney()
+	{
+		Host.Reset();
+		MC_PartsManager pm = Start();
+		int raised = 0;
+		MC_Managers.Instance.onZoneUnlocked.AddListener(() => raised++);
+		MC_Zone z = MC_CircuitManager.Instance.zones[0];
+		pm.money = 99;
+		z.UpdateUI();
+		Assert.Equal(("100", Color.red), (z.priceTxt.text, z.unlockBtnBg.color));
+		pm.money = 100;
+		z.CheckUnlockStatus();
+		Assert.Equal(Color.green, z.unlockBtnBg.color);
+		z.UnlockZone();
+		Assert.Equal((false, true, 1), (z.lockedPanel.activeSelf, z.unlockedPanel.activeSelf, raised));
+	}
+
+	[Fact]
+	public void Lerp2ClampsOnlyWhenAsked()
+	{
+		Host.Reset();
+		Assert.Equal(3f, MathfLibrary.Lerp2(2, 4, 0.5f, true));
+		Assert.Equal(4f, MathfLibrary.Lerp2(2, 4, 1.5f, true));
+		Assert.Equal(5f, MathfLibrary.Lerp2(2, 4, 1.5f, false));
+	}
+
+	[Fact]
+	public void ZKeyLogsTheLoadPath()
+	{
+		Host.Reset();
+		Start();
+		Host.Quit();
+		MC_PartsManager pm = Start();
+		Host.KeyDown(KeyCode.Z);
+		Host.Step();
+		Assert.Contains(pm.loadPath, Host.Logs);
+	}
+}
