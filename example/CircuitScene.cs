@@ -9,7 +9,7 @@ using T = MC_Part.MC_PartType;
 
 public static class CircuitScene
 {
-	static MC_BuyButton buy;
+	public static MC_BuyButton buy;
 	static MC_Bin bin;
 
 	static GameObject Go(string n, bool on = true)
@@ -21,16 +21,16 @@ public static class CircuitScene
 
 	static GameObject Part(string tag, T type)
 	{
-		GameObject g = Host.Prefab(tag);
+		var g = Host.Prefab(tag);
 		g.tag = tag;
 		g.AddComponent<BoxCollider>();
 		g.AddComponent<MC_Part>().type = type;
 		return g;
 	}
 
-	static void Build()
+	public static void Build()
 	{
-		GameObject m = Go("M");
+		var m = Go("M");
 		m.AddComponent<MC_Managers>();
 		m.AddComponent<MC_WanManager>().Current = 20;
 		m.AddComponent<MC_FirebaseController>();
@@ -66,7 +66,7 @@ public static class CircuitScene
 
 	static MC_Part Newest(T type) => Object.FindObjectsOfType<MC_Part>().Last(p => p.type == type);
 
-	static void Send(Component c, MC_Part p, string m = "OnTriggerEnter") => c.SendMessage(m, p.GetComponent<Collider>());
+	public static void Send(Component c, MC_Part p, string m = "OnTriggerEnter") => c.SendMessage(m, p.GetComponent<Collider>());
 
 	public static void Run()
 	{
@@ -94,7 +94,7 @@ public static class CircuitScene
 		WriteLine($"replaced {lamp == null}, fill {ui.fillImage.fillAmount}");
 
 		buy.button.onClick.Invoke();
-		MC_Part lamp2 = Newest(T.LAMP);
+		var lamp2 = Newest(T.LAMP);
 		buy.button.onClick.Invoke();
 		Write($"price {buy.cost}; at 0: wans {w.Current}, buy UI {ui.buyDisplay.activeSelf}");
 		w.Current = 5;
@@ -105,7 +105,7 @@ public static class CircuitScene
 		Send(g.gridSlots[2], lamp2);
 		Host.Step();
 		tut.onBoostTutEnded.Invoke(false);
-		MC_Part free = Newest(T.LAMP);
+		var free = Newest(T.LAMP);
 		g.OnMergeParts(free, lamp2);
 		g.RemoveSlot(lamp2);
 		Host.Step();

@@ -8,7 +8,7 @@ using UnityStandIn;
 
 public static class ComponentsScene
 {
-	static Transform Obj(float x = 0, float y = 0, Transform parent = null)
+	public static Transform Obj(float x = 0, float y = 0, Transform parent = null)
 	{
 		var t = new GameObject().transform;
 		t.SetParent(parent);
@@ -20,7 +20,7 @@ public static class ComponentsScene
 	static T F<T>() => GameObject.FindObjectOfType<T>();
 	static void P(string s) => Console.WriteLine(s);
 
-	static void Build()
+	public static void Build() => Host.Scene("components", () =>
 	{
 		var player = Obj(2, 3); player.tag = "Player"; player.With<ControlleCubeBehaviour>();
 		var rig = Add<CameraControllerRig>(); Add<Camera>(rig.transform);
@@ -29,7 +29,7 @@ public static class ComponentsScene
 		Add<CameraFollowPath>();
 		var drag = Add<DragCamera>(); drag.sensitivity = drag.smoothSpeed = 0.1f;
 		var look = Add<LookAtScript>(); look.m_Target = Obj(10); look.m_Speed = 5;
-		var click = Add<BoxCollider>().With<OnClickEvent>(); click.OnClick = new UnityEngine.Events.UnityEvent();
+		var click = Add<BoxCollider>().With<OnClickEvent>();
 		click.OnClick.AddListener(() => Debug.Log("click"));
 		Add<OnImageClick>().onClick = click.OnClick;
 		Add<CursorScript>();
@@ -38,18 +38,18 @@ public static class ComponentsScene
 		sky.With<SkyboxRotator>().RotationPerSecond = 10;
 		var tex = new Texture2D(2, 2); tex.SetPixels(Array.ConvertAll(new[] { 0, 1, 2, 3 }, i => new Color(i, 0, 0)));
 		var copy = Add<TextureCopy>(); (copy.sourceObject = copy.destinationObject = Add<MeshRenderer>()).sharedMaterial = new Material { mainTexture = tex };
-		var cloth = Add<Cloth>(); cloth.coefficients = new[] { new ClothSkinningCoefficient { maxDistance = 1 } }; cloth.With<ClothHandler>();
+		Add<ClothHandler>().With<Cloth>().coefficients = new[] { new ClothSkinningCoefficient { maxDistance = 1 } };
 		var run = Add<BoxCollider>().With<Rigidbody>(); run.tag = "Player"; run.useGravity = false;
 		run.With<ZigZagMotion>().jumpForce = 5; Add<BoxCollider>(run.transform).With<Rigidbody>().isKinematic = true;
 		Add<WallTrigger>();
 		var bone = Add<Rigidbody>(Add<Ragdoll>().transform); bone.isKinematic = true;
 		bone.With<BoxCollider>().enabled = false; F<Ragdoll>().With<Animator>().With<Rigidbody>();
-	}
+	});
 
 	public static void Run()
 	{
 		Host.Reset();
-		Host.Scene("components", Build);
+		Build();
 		var rig = F<CameraControllerRig>();
 		Host.MouseDown(Vector3.right * 50); Host.Step(30);
 		P($"rig on (2, 3) {rig.transform.position}");
@@ -59,7 +59,7 @@ public static class ComponentsScene
 		P($"explode {F<Camera>().transform.position}, path {F<CameraFollowPath>().transform.position}, drag {F<DragCamera>().transform.position}, look {F<LookAtScript>().transform.eulerAngles}");
 		Host.Click(F<OnClickEvent>().gameObject); F<OnImageClick>().OnPointerDown(null);
 		var temp = Add<DestroyScript>(); temp.Destroy(1f);
-		F<PlayParticle>().Play(0.5f); Host.StepSeconds(0.25f); bool early = F<ParticleSystem>().isPlaying; Host.StepSeconds(0.3f);
+		F<PlayParticle>().Play(0.5f); Host.StepSeconds(0.25f); var early = F<ParticleSystem>().isPlaying; Host.StepSeconds(0.3f);
 		Add<TriggerHaptic>().triggerHaptic(HapticTypes.Success);
 		P($"cursor {Cursor.lockState} {Cursor.visible}, particles {early}/{F<ParticleSystem>().isPlaying}, haptic {MMVibrationManager.Played[0]}");
 		F<Dropdown>().value = 1; F<SkyboxChanger>().ChangeSkybox();

@@ -5,11 +5,11 @@ using UnityStandIn;
 
 public static class ElectricityScene
 {
-	static MC_ElectricPath em, jn;
-	static MC_Slot slot;
-	static MC_ElectricShot shot, pf;
+	public static MC_ElectricPath em, jn;
+	public static MC_Slot slot;
+	public static MC_ElectricShot shot, pf;
 
-	static void Build()
+	public static void Build()
 	{
 		new GameObject("GC") { tag = "GameController" }.AddComponent<MC_Colors>().electricityMaterials = Array.ConvertAll(new[] { "L0", "L1", "L2" }, m => new Material { name = m });
 		slot = new GameObject("Slot").AddComponent<MC_Slot>();
@@ -45,16 +45,12 @@ public static class ElectricityScene
 		var p = Child(name, parent).gameObject.AddComponent<MC_ElectricPath>();
 		p.type = parent ? MC_ElectricPath.ElectricPathType.Junction : 0;
 		p.objectPrefab = pf.gameObject;
-		p.waypoints = new();
-		p.objects = new();
-		p.junctionObjects = new();
-		p.allowedPaths = new();
 		return p;
 	}
 
-	static object Call(MC_ElectricPath p, string m, params object[] a) => typeof(MC_ElectricPath).GetMethod(m, (System.Reflection.BindingFlags)36).Invoke(p, a);
+	public static object Call(MC_ElectricPath p, string m, params object[] a) => typeof(MC_ElectricPath).GetMethod(m, (System.Reflection.BindingFlags)36).Invoke(p, a);
 
-	static MC_ElectricShot Spawn(MC_ElectricPath p)
+	public static MC_ElectricShot Spawn(MC_ElectricPath p)
 	{
 		var s = UnityEngine.Object.Instantiate(pf);
 		s.electricPath = s.instantiatedPath = p;

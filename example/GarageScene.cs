@@ -8,19 +8,13 @@ using Object = UnityEngine.Object;
 
 public static class GarageScene
 {
-	static GameObject battery, lamp;
-
 	public static void Run()
 	{
 		Host.Reset();
-		battery = Part("Battery", MC_Part.MC_PartType.BATTERY);
-		lamp = Part("Lamp", MC_Part.MC_PartType.LAMP);
-		for (int i = 1; i <= 3; i++)
-			Host.Register("Garage_Level" + i, Build);
-
+		Build();
 		Host.Load("Garage_Level1");
 		Host.Step();
-		MC_PartsManager pm = MC_PartsManager.Instance;
+		var pm = MC_PartsManager.Instance;
 		Console.WriteLine($"first start: loadPath={pm.loadPath ?? "null"} gameIsLoaded={pm.gameIsLoaded} money={pm.money}");
 
 		Dock("HeartSlot0", "Battery", "gold", 3);
@@ -38,10 +32,10 @@ public static class GarageScene
 		pm = MC_PartsManager.Instance;
 		foreach (MC_Slot s in MC_CircuitManager.Instance.slots)
 		{
-			MC_Part p = s.slottedPart;
+			var p = s.slottedPart;
 			Console.WriteLine(p == null ? $"{s.slotName}: empty" : $"{s.slotName}: {p.name} material={p.data.materialName} upgrades={p.data.upgrade1}/{p.data.upgrade2}/{p.data.upgrade3} at {p.transform.position}");
 		}
-		MC_Zone z = MC_CircuitManager.Instance.zones[0];
+		var z = MC_CircuitManager.Instance.zones[0];
 		Console.WriteLine($"zone: locked={z.lockedPanel.activeSelf} unlocked={z.unlockedPanel.activeSelf} price={z.priceTxt.text} button={(z.unlockBtnBg.color == z.canUnlockClr ? "can unlock" : "locked")}");
 		Console.WriteLine($"money={pm.money} stars={pm.stars} unlockedSlots[0]={pm.unlockedSlots[0]} slotCash[0]={pm.slotCash[0]} gameIsLoaded={pm.gameIsLoaded}");
 
@@ -57,32 +51,39 @@ public static class GarageScene
 
 	static GameObject Part(string name, MC_Part.MC_PartType type)
 	{
-		GameObject go = Host.Prefab(name);
-		MC_Part part = go.AddComponent<MC_Part>();
+		var part = Host.Prefab(name).AddComponent<MC_Part>();
 		part.type = type;
 		part.data = new MC_PartData { name = name, materialName = "white" };
-		return go;
+		return part.gameObject;
 	}
 
 	static void Dock(string slotName, string partName, string mat, int upgrade)
 	{
-		MC_Slot s = Array.Find(Object.FindObjectsOfType<MC_Slot>(), x => x.slotName == slotName);
+		var s = Array.Find(Object.FindObjectsOfType<MC_Slot>(), x => x.slotName == slotName);
 		s.RemovePart(partName, mat);
 		s.PlacePart();
 		s.slottedPart.data.upgrade1 = upgrade;
 	}
 
-	static void Build()
+	// Registers the three garage levels, with their part prefabs.
+	public static void Build()
 	{
-		GameObject root = new GameObject("Garage");
-		MC_PartsManager pm = root.AddComponent<MC_PartsManager>();
-		pm.materials = new[] { Mat("red"), Mat("blue") };
+		GameObject[] parts = { Part("Battery", MC_Part.MC_PartType.BATTERY), Part("Lamp", MC_Part.MC_PartType.LAMP) };
+		for (int i = 1; i <= 3; i++)
+			Host.Register("Garage_Level" + i, () => Level(parts));
+	}
+
+	static void Level(GameObject[] parts)
+	{
+		var root = new GameObject("Garage");
+		var pm = root.AddComponent<MC_PartsManager>();
+		pm.materials = new MC_PartsManager.MC_PartMaterial[] { new() { name = "red", matName = "red" }, new() { name = "blue", matName = "Blue_Mat" } };
 		root.AddComponent<MC_Managers>().onZoneUnlocked.AddListener(() => Console.WriteLine("onZoneUnlocked raised"));
-		MC_CircuitManager cm = root.AddComponent<MC_CircuitManager>();
-		cm.parts = new[] { battery, lamp };
+		var cm = root.AddComponent<MC_CircuitManager>();
+		cm.parts = parts;
 		MC_Slot a = Slot("HeartSlot0", 0, "Battery"), b = Slot("Slot1", 2, "Lamp");
 		Slot("Slot2", 4, "Lamp");
-		MC_Zone z = new GameObject("Zone").AddComponent<MC_Zone>();
+		var z = new GameObject("Zone").AddComponent<MC_Zone>();
 		z.slots = new[] { a, b };
 		z.cost = 100;
 		z.lockedPanel = new GameObject("Locked");
@@ -98,15 +99,10 @@ public static class GarageScene
 
 	static MC_Slot Slot(string name, float x, string type)
 	{
-		MC_Slot s = new GameObject(name).AddComponent<MC_Slot>();
+		var s = new GameObject(name).AddComponent<MC_Slot>();
 		s.transform.position = new Vector3(x, 0, 0);
 		s.slotName = name;
 		s.prefabTypes = new[] { type, type };
 		return s;
-	}
-
-	static MC_PartsManager.MC_PartMaterial Mat(string name)
-	{
-		return new MC_PartsManager.MC_PartMaterial { name = name, matName = name };
 	}
 }

@@ -53,7 +53,7 @@ public static class LevelScene
 		Console.WriteLine($"LevelComplete: saved {PlayerPrefs.GetInt("CurrentLevel")}/${PlayerPrefs.GetInt("CurrentMoney")}, next {old.currentLevel}; reload reads {gc.currentLevel}/${gc.currentMoney}");
 		gc.currentMoney = 500;
 		gc.RestartLevel();
-		var rot = Go("R").AddComponent<ObjectRotatorScript>();
+		var rot = Add<ObjectRotatorScript>("R");
 		rot.turnRate = 2f;
 		Host.Step(50);
 		rot.gameObject.AddComponent<LevelLoader>().LoadLevel();
@@ -67,6 +67,8 @@ public static class LevelScene
 		g.SetActive(on);
 		return g;
 	}
+
+	static T Add<T>(string n, Transform p = null) where T : Component => Go(n, p).AddComponent<T>();
 
 	// Sets each empty Object field as the Inspector would.
 	static void Fill(Component m, bool on = true)
@@ -85,29 +87,29 @@ public static class LevelScene
 		}
 	}
 
-	static void Build()
+	public static void Build()
 	{
-		Go("GameManager").AddComponent<GameManager>();
-		Fill(Go("Audio").AddComponent<LantaLor_AudioManager>());
-		var u = Go("Canvas").AddComponent<UIController>();
+		Add<GameManager>("GameManager");
+		Fill(Add<LantaLor_AudioManager>("Audio"));
+		var u = Add<UIController>("Canvas");
 		Fill(u, false);
-		var g = Go("GameController").AddComponent<GameController>();
+		var g = Add<GameController>("GameController");
 		g.ui = u;
 		Fill(g);
 		Fill(g.environmentController);
 		Fill(g.environmentController.currentEnvironmentController);
 		g.player.transform.position = 6 * Vector3.forward;
-		Go("Main Camera").AddComponent<Camera>().tag = "MainCamera";
-		var path = Go("Path").AddComponent<PathCreator>();
+		Add<Camera>("Main Camera").tag = "MainCamera";
+		var path = Add<PathCreator>("Path");
 		path.bezierPath = new BezierPath(new[] { Vector3.up, Vector3.one });
-		var paper = Go("ToiletPaper").AddComponent<Transform2Path>();
+		var paper = Add<Transform2Path>("ToiletPaper");
 		paper.tag = "Toilet Paper";
 		paper.Paths = new() { Go("S", path.transform).transform };
 		u.startPanel.SetActive(true);
 		u.expressionTxtPositive.SetActive(true);
-		Go("A", u.guideBtn.transform).AddComponent<Animator>();
+		Add<Animator>("A", u.guideBtn.transform);
 		u.expressionTxtPositive.AddComponent<TextMeshPro>();
-		Go("T", u.cashExpression.transform).AddComponent<TextMeshProUGUI>().gameObject.AddComponent<AnimatorHook>().enabled = false;
+		Add<TextMeshProUGUI>("T", u.cashExpression.transform).gameObject.AddComponent<AnimatorHook>().enabled = false;
 		(u.expressionTextsPositive, u.expressionTextsNegative, u.expressionPerfectTexts) = (new[] { "Nice!" }, new[] { "Oops" }, new[] { "Perfect!" });
 		(u.expressionColors, u.expressionPerfectColors) = (new[] { Color.green }, new[] { Color.white });
 	}

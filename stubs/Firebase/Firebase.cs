@@ -12,10 +12,7 @@ namespace Firebase.Analytics
             UnityStandIn.Host.Resetting += () => Events.Clear();
         }
 
-        public static void LogEvent(string name) { Events.Add((name, null, null)); }
         public static void LogEvent(string name, string parameterName, string parameterValue) { Events.Add((name, parameterName, parameterValue)); }
-        public static void LogEvent(string name, string parameterName, long parameterValue) { Events.Add((name, parameterName, parameterValue)); }
         public static void LogEvent(string name, string parameterName, int parameterValue) { Events.Add((name, parameterName, parameterValue)); }
-        public static void LogEvent(string name, string parameterName, double parameterValue) { Events.Add((name, parameterName, parameterValue)); }
     }
 }

@@ -45,9 +45,9 @@ public class LeanTween : MonoBehaviour
             }
             d.passed = Math.Min(d.passed + Time.deltaTime, d.time);
             d.Apply();
-            if (d.passed >= d.time && tweens.Remove(d))
+            if (d.passed >= d.time)
             {
-                d.onComplete?.Invoke();
+                tweens.Remove(d);
             }
         }
     }
@@ -58,7 +58,6 @@ public class LTDescr
     internal readonly Transform trans;
     internal readonly float time;
     internal float passed;
-    internal Action onComplete;
     readonly bool isScale;
     readonly Vector3 from, to;
     Func<float, float> ease = t => t;
@@ -88,12 +87,6 @@ public class LTDescr
         return this;
     }
 
-    public LTDescr setOnComplete(Action action)
-    {
-        onComplete = action;
-        return this;
-    }
-
     internal void Apply()
     {
         Vector3 v = from + (to - from) * ease(time > 0f ? passed / time : 1f);
@@ -113,10 +106,5 @@ public static class LeanTweenExt
     public static LTDescr LeanMoveLocal(this Transform transform, Vector3 to, float time)
     {
         return LeanTween.moveLocal(transform.gameObject, to, time);
-    }
-
-    public static LTDescr LeanScale(this Transform transform, Vector3 to, float time)
-    {
-        return LeanTween.scale(transform.gameObject, to, time);
     }
 }

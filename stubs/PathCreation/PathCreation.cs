@@ -56,7 +56,7 @@ namespace PathCreation
 
         public bool IsClosed { get; }
         public int NumPoints => points.Count;
-        public float AutoControlLength { get; set; } = 0.3f;
+        public float AutoControlLength { set { } }
 
         public Vector3 GetPoint(int i)
         {
@@ -85,7 +85,6 @@ namespace PathCreation
             }
         }
 
-        public int NumPoints => points.Length;
         public float length => cumulative[cumulative.Length - 1];
 
         public Vector3 GetPoint(int index)

@@ -6,14 +6,8 @@ namespace TMPro
 {
     public struct VertexGradient
     {
-        public Color topLeft, topRight, bottomLeft, bottomRight;
-
         public VertexGradient(Color topLeft, Color topRight, Color bottomLeft, Color bottomRight)
         {
-            this.topLeft = topLeft;
-            this.topRight = topRight;
-            this.bottomLeft = bottomLeft;
-            this.bottomRight = bottomRight;
         }
     }
 
@@ -26,8 +20,8 @@ namespace TMPro
 
         public virtual string text { get => m_text; set => m_text = value; }
         public Color32 faceColor { get => m_faceColor; set => m_faceColor = value; }
-        public VertexGradient colorGradient { get => m_fontColorGradient; set => m_fontColorGradient = value; }
-        public bool enableVertexGradient { get => m_enableVertexGradient; set => m_enableVertexGradient = value; }
+        public VertexGradient colorGradient { set => m_fontColorGradient = value; }
+        public bool enableVertexGradient { set => m_enableVertexGradient = value; }
     }
 
     public class TextMeshPro : TMP_Text

@@ -71,12 +71,6 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset(string text = "")
-        {
-            this.text = text;
-        }
-
-        public string text { get; }
     }
 
     public sealed class RenderSettings : Object

@@ -22,14 +22,11 @@ namespace UnityEngine
 
         public string tag
         {
-            get { return gameObject.tag; }
             set { gameObject.tag = value; }
         }
 
         public bool CompareTag(string tag) => gameObject.CompareTag(tag);
-        public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T[] GetComponents<T>() => gameObject.GetComponents<T>();
         public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
         public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
         public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
@@ -63,8 +60,6 @@ namespace UnityEngine
                 }
             }
         }
-
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -79,8 +74,6 @@ namespace UnityEngine
         public void StopAllCoroutines() => Host.StopCoroutines(this);
 
         public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Invocation { target = this, method = methodName, due = Time.time + time });
-
-        public void CancelInvoke() => Host.invokes.RemoveAll(i => i.target == (object)this);
 
         internal void Disable()
         {

@@ -9,7 +9,6 @@ namespace UnityEngine
     public class Collider : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isTrigger { get; set; }
         public LayerMask excludeLayers { get; set; }
     }
 
@@ -38,7 +37,7 @@ namespace UnityEngine
         }
 
         public Vector3 velocity { get; set; }
-        public float mass { get; set; } = 1f;
+        public float mass { get; } = 1f;
         public bool isKinematic { get; set; }
         public bool useGravity { get; set; } = true;
 
@@ -101,7 +100,7 @@ namespace UnityEngine
     {
         public static Camera main => FindObjectsOfType<Camera>().FirstOrDefault(c => c.enabled && c.CompareTag("MainCamera"));
 
-        public float fieldOfView { get; set; } = 60f;
+        public float fieldOfView { get; } = 60f;
         public int pixelWidth => 1080;
         public int pixelHeight => 1920;
 
@@ -126,16 +125,13 @@ namespace UnityEngine
         public List<string> Triggers { get; } = new List<string>();
 
         public void SetTrigger(string name) { Triggers.Add(name); }
-        public void ResetTrigger(string name) { Triggers.Remove(name); }
     }
 
     public class ParticleSystem : Component
     {
         public bool isPlaying { get; private set; }
-        public int PlayCount { get; private set; }
 
-        public void Play() { isPlaying = true; PlayCount++; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { isPlaying = true; }
     }
 
     public class AudioClip : Object
@@ -144,20 +140,15 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip { get; set; }
-        public float volume { get; set; } = 1f;
-        public bool isPlaying { get; private set; }
+        public float volume { get; } = 1f;
         public List<(AudioClip clip, float volume)> Played { get; } = new List<(AudioClip, float)>();
 
-        public void Play() { isPlaying = true; Played.Add((clip, volume)); }
         public void PlayOneShot(AudioClip clip, float volumeScale = 1f) { Played.Add((clip, volume * volumeScale)); }
-        public void Stop() { isPlaying = false; }
     }
 
     public struct ClothSkinningCoefficient
     {
         public float maxDistance;
-        public float collisionSphereDistance;
     }
 
     public class Cloth : Component
@@ -179,8 +170,6 @@ namespace UnityEngine
         bool ownMaterial;
         Material shared;
 
-        public bool enabled { get; set; } = true;
-
         public Material sharedMaterial
         {
             get { return shared; }
@@ -197,11 +186,6 @@ namespace UnityEngine
                     ownMaterial = true;
                 }
                 return shared;
-            }
-            set
-            {
-                shared = value;
-                ownMaterial = true;
             }
         }
     }
@@ -221,7 +205,6 @@ namespace UnityEngine
 
     public class MeshFilter : Component
     {
-        public Mesh mesh { get; set; }
     }
 
     public class Mesh : Object

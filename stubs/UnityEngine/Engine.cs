@@ -52,23 +52,18 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => values[key] = value;
         public static float GetFloat(string key, float defaultValue = 0f) => values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
         public static void SetFloat(string key, float value) => values[key] = value;
-        public static string GetString(string key, string defaultValue = "") => values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
-        public static void SetString(string key, string value) => values[key] = value;
-        public static void DeleteKey(string key) => values.Remove(key);
         public static void DeleteAll() => values.Clear();
-        public static void Save() { }
     }
 
     public static class Debug
     {
         public static void Log(object message) => Host.Log(message?.ToString() ?? "Null");
         public static void LogWarning(object message) => Host.Log("Warning: " + message);
-        public static void LogError(object message) => Host.Log("Error: " + message);
     }
 
     public static class Application
     {
-        public static int targetFrameRate { get; set; } = -1;
+        public static int targetFrameRate { set { } }
         public static string persistentDataPath { get; internal set; }
     }
 }

@@ -99,7 +99,7 @@ namespace UnityEngine
 
         static GameObject CopyHierarchy(GameObject source, Dictionary<object, object> map)
         {
-            var copy = new GameObject(source.name) { tag = source.tag, layer = source.layer, activeSelf = source.activeSelf };
+            var copy = new GameObject(source.name) { tag = source.tag, activeSelf = source.activeSelf };
             map[source] = copy;
             map[source.transform] = copy.transform;
             copy.transform.localPosition = source.transform.localPosition;
@@ -197,6 +197,5 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject => (T)Activator.CreateInstance(typeof(T), true);
     }
 }

@@ -15,7 +15,6 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public Vector2 position;
     }
 
     public interface IEventSystemHandler
@@ -82,10 +81,5 @@ namespace UnityEngine.UI
         public int value { get => m_Value; set => m_Value = m_Options.Count == 0 ? 0 : Mathf.Clamp(value, 0, m_Options.Count - 1); }
 
         public void AddOptions(List<string> options) => m_Options.AddRange(options);
-        public void ClearOptions()
-        {
-            m_Options.Clear();
-            m_Value = 0;
-        }
     }
 }

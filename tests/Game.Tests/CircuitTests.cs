@@ -1,76 +1,23 @@
 using System.Linq;
 using Firebase.Analytics;
-using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
+using static CircuitScene;
 using T = MC_Part.MC_PartType;
 
 public class CircuitTests
 {
-	static MC_BuyButton buy;
-	static MC_Bin bin;
-
 	static MC_GridController Grid => MC_GridController.Instance;
+	static MC_Bin Bin => Object.FindObjectOfType<MC_Bin>();
 
-	static GameObject Go(string n, bool on = true)
+	static MC_Part Part(T type, int level = 1) => Grid.AddPart(type, level, false).GetComponent<MC_Part>();
+
+	static void Load(int wans = 20, bool step = true)
 	{
-		var g = new GameObject(n);
-		g.SetActive(on);
-		return g;
-	}
-
-	static MC_Part Part(T type, bool prefab = false)
-	{
-		string tag = type == T.LAMP ? "Lamp" : "Transformer";
-		GameObject g = prefab ? Host.Prefab(tag) : Go(tag);
-		g.tag = tag;
-		g.AddComponent<BoxCollider>();
-		var p = g.AddComponent<MC_Part>();
-		p.type = type;
-		return p;
-	}
-
-	static void Send(Component c, MC_Part p, string m = "OnTriggerEnter") => c.SendMessage(m, p.GetComponent<Collider>());
-
-	static void Build(int wans = 20, bool step = true)
-	{
-		Host.Scene("circuit", () =>
-		{
-			GameObject m = Go("M");
-			m.AddComponent<MC_Managers>();
-			m.AddComponent<MC_WanManager>().Current = wans;
-			m.AddComponent<MC_FirebaseController>();
-			m.AddComponent<MC_PartsManager>();
-			var au = m.AddComponent<MC_AudioController>();
-			au.source = m.AddComponent<AudioSource>();
-			au.clips = new[] { new AudioClip { name = "SFX_1" }, new AudioClip { name = "SFX_4" } };
-			m.AddComponent<MC_Particle_Spawner>().particleLevels = new[] { Go("b"), Go("l"), Go("t") };
-			m.AddComponent<MC_UIPanelController>().releaseInstruction = Go("r", false);
-			var ui = m.AddComponent<MC_PlayerUI>();
-			ui.buyDisplay = Go("d");
-			ui.notEnoughWarning = Go("w", false);
-			ui.fillImage = m.AddComponent<Image>();
-			var tut = Go("t").AddComponent<MC_TutorialController>();
-			tut.tutPanel = Go("p");
-			tut.tutBlocks = Enumerable.Range(0, 4).Select(i => Go("b", false)).ToArray();
-			var grid = Go("g").AddComponent<MC_GridController>();
-			grid.lampObject = Part(T.LAMP, true).gameObject;
-			grid.transformerObject = Part(T.TRANSFORMER, true).gameObject;
-			grid.gridSlots = Enumerable.Range(0, 3).Select(i => Go("S" + i).AddComponent<MC_GridSlot>().transform).ToArray();
-			grid.slotOccupied = new bool[3];
-			bin = Go("bin").AddComponent<MC_Bin>();
-			bin.incomeFX = Go("fx", false);
-			bin.incomeFXTxt = bin.incomeFX.AddComponent<TextMeshPro>();
-			Go("c").AddComponent<MC_Camera>();
-			buy = Go("Buy").AddComponent<MC_BuyButton>();
-			buy.transform.parent = Go("p").AddComponent<Image>().transform;
-			buy.type = T.LAMP;
-			buy.cost = 10;
-			buy.button = buy.gameObject.AddComponent<Button>();
-			buy.costTxt = buy.gameObject.AddComponent<TextMeshProUGUI>();
-		});
+		Host.Scene("circuit", CircuitScene.Build);
+		MC_WanManager.Instance.Current = wans;
 		if (step)
 			Host.Step();
 	}
@@ -79,7 +26,7 @@ public class CircuitTests
 	public void BuyButtonBuysALampAtTheFirstSlot()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		MC_TutorialController.Instance.tutBlocks[2].SetActive(true);
 		Host.Step();
 		Assert.Equal("10", buy.costTxt.text);
@@ -99,7 +46,7 @@ public class CircuitTests
 	public void BuyAtZeroWansRefundsAndShortWansWarns()
 	{
 		Host.Reset();
-		Build(0);
+		Load(0);
 		buy.button.onClick.Invoke();
 		Assert.Equal(10, MC_WanManager.Instance.Current);
 		Assert.False(MC_PlayerUI.Instance.buyDisplay.activeSelf);
@@ -120,7 +67,7 @@ public class CircuitTests
 	public void PriceFollowsTheTransformersUnlocked(int unlocked, int cost)
 	{
 		Host.Reset();
-		Build(1);
+		Load(1);
 		MC_Part tr = Part(T.TRANSFORMER);
 		for (int i = 0; i < unlocked; i++)
 			Grid.addedParts.Add(new MC_GridSlotItem { item = tr });
@@ -132,7 +79,7 @@ public class CircuitTests
 	public void GridDocksALampAndATransformerReplacesIt()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		MC_Part lamp = Grid.AddPart(T.LAMP).GetComponent<MC_Part>();
 		Assert.False(lamp.GetComponent<Collider>().enabled);
 		Host.StepSeconds(0.5f);
@@ -142,7 +89,7 @@ public class CircuitTests
 		Assert.Equal(new[] { false, true, false }, Grid.slotOccupied);
 		Assert.Same(Grid.gridSlots[1], lamp.transform.parent);
 		Assert.False(MC_Particle_Spawner.Instance.particleLevels[1].activeSelf);
-		MC_Part tr = Grid.AddPart(T.TRANSFORMER, 1, false).GetComponent<MC_Part>();
+		MC_Part tr = Part(T.TRANSFORMER);
 		Send(Grid.gridSlots[1], tr);
 		Host.Step();
 		Assert.True(lamp == null);
@@ -157,12 +104,12 @@ public class CircuitTests
 	public void BoostTutorialLampMergesAndRemoveSlotFreesTheSlot()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		MC_TutorialController.Instance.onBoostTutEnded.Invoke(false);
 		MC_Part free = Object.FindObjectsOfType<MC_Part>().Single();
 		Assert.Equal(1, free.currentLevel);
 		Assert.True(free.GetComponent<Collider>().enabled);
-		MC_Part other = Grid.AddPart(T.LAMP, 1, false).GetComponent<MC_Part>();
+		MC_Part other = Part(T.LAMP);
 		Send(Grid.gridSlots[2], other);
 		Host.Step();
 		Grid.OnMergeParts(free, other);
@@ -178,8 +125,8 @@ public class CircuitTests
 	public void DockingOnAnUnknownSlotMarksTheFirstSlot()
 	{
 		Host.Reset();
-		Build();
-		Grid.DockPart(Part(T.LAMP), Go("elsewhere").transform);
+		Load();
+		Grid.DockPart(Part(T.LAMP), new GameObject("elsewhere").transform);
 		Assert.Equal(new[] { true, false, false }, Grid.slotOccupied);
 	}
 
@@ -195,27 +142,27 @@ public class CircuitTests
 	public void BinSellsAPartReleasedOverIt()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		MC_Part p = Glow();
-		Send(bin, p);
+		Send(Bin, p);
 		Host.MouseUp(Vector3.zero);
 		Host.Step();
 		Assert.Equal(25, MC_PartsManager.Instance.money);
-		Assert.Equal("£25", bin.incomeFXTxt.text);
-		Assert.True(bin.incomeFX.activeSelf);
+		Assert.Equal("£25", Bin.incomeFXTxt.text);
+		Assert.True(Bin.incomeFX.activeSelf);
 		Assert.True(p == null);
 		Host.StepSeconds(0.7f);
-		Assert.False(bin.incomeFX.activeSelf);
+		Assert.False(Bin.incomeFX.activeSelf);
 	}
 
 	[Fact]
 	public void BinSellsNothingAfterThePartLeaves()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		MC_Part p = Glow();
-		Send(bin, p);
-		Send(bin, p, "OnTriggerExit");
+		Send(Bin, p);
+		Send(Bin, p, "OnTriggerExit");
 		Host.MouseUp(Vector3.zero);
 		Host.Step();
 		Assert.Equal(0, MC_PartsManager.Instance.money);
@@ -227,7 +174,7 @@ public class CircuitTests
 	public void FirstFrameStartsTheDragTutorialOnce()
 	{
 		Host.Reset();
-		Build(step: false);
+		Load(step: false);
 		var tut = MC_TutorialController.Instance;
 		bool raised = false;
 		tut.onDragTutStarted.AddListener(b => raised = b);
@@ -246,7 +193,7 @@ public class CircuitTests
 	public void ZoneUnlocksMoveTheCameraAndRaiseThePrice()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		Transform cam = Object.FindObjectOfType<MC_Camera>().transform;
 		MC_Managers.Instance.onZoneUnlocked.Invoke();
 		Host.StepSeconds(1.1f);
@@ -261,12 +208,9 @@ public class CircuitTests
 	public void IncomeTotalsLampsByLevel()
 	{
 		Host.Reset();
-		Build();
-		MC_Part a = Part(T.LAMP), b = Part(T.LAMP);
-		a.currentLevel = 1;
-		b.currentLevel = 2;
-		var inc = Go("i").AddComponent<IncomeRateCalculator>();
-		inc.activeSlottedParts = new() { a, b, Part(T.TRANSFORMER) };
+		Load();
+		var inc = new GameObject("i").AddComponent<IncomeRateCalculator>();
+		inc.activeSlottedParts = new() { Part(T.LAMP), Part(T.LAMP, 2), Part(T.TRANSFORMER) };
 		Host.Step();
 		Assert.Equal(38, Host.Get<int>(inc, "totalIncome"));
 		Assert.Equal(38 / Time.timeSinceLevelLoad, Host.Get<float>(inc, "averageIncomePerSecond"), 3);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using MoreMountains.NiceVibrations;
-using PathCreation;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -10,45 +9,23 @@ using Xunit;
 
 public class ComponentsTests
 {
-	static T Add<T>(float x = 0, float y = 0, Component parent = null) where T : Component
-	{
-		var t = new GameObject().transform;
-		t.SetParent(parent?.transform);
-		t.position = new Vector3(x, y);
-		return t.gameObject.AddComponent<T>();
-	}
-
-	static void Scene(Action build) => Host.Scene("t", build);
+	static T F<T>() => GameObject.FindObjectOfType<T>();
 
 	static void Near(Vector3 want, Vector3 got, float tol = 0.01f) => Assert.True(Vector3.Distance(want, got) < tol, $"{got}");
 
-	static ZigZagMotion Runner()
-	{
-		var rb = Add<Rigidbody>();
-		rb.useGravity = false;
-		Add<BoxCollider>(0, 0, rb).gameObject.AddComponent<Rigidbody>().isKinematic = true;
-		return rb.gameObject.AddComponent<ZigZagMotion>();
-	}
-
-	static List<Transform> Square() => new List<Transform> { Add<Camera>().transform, Add<Camera>(1).transform, Add<Camera>(1, 1).transform, Add<Camera>(0, 1).transform };
+	static List<Transform> Square() => new List<Transform> { ComponentsScene.Obj(), ComponentsScene.Obj(1), ComponentsScene.Obj(1, 1), ComponentsScene.Obj(0, 1) };
 
 	[Fact]
 	public void RigFollowsActiveTargetsThenTimedMove()
 	{
 		Host.Reset();
-		CameraControllerRig rig = null;
-		Scene(() =>
-		{
-			var player = Add<ControlleCubeBehaviour>(2, 3);
-			player.tag = "Player";
-			player.playerMovement.targetSize = 1;
-			var off = Add<Camera>(50, 50).gameObject;
-			off.SetActive(false);
-			rig = Add<CameraControllerRig>();
-			Add<Camera>(0, 0, rig);
-			rig.targets = new List<GameObject> { player.gameObject, off };
-			Host.Set(rig, "camZoomExplodeDuration", 0.5f);
-		});
+		ComponentsScene.Build();
+		var rig = F<CameraControllerRig>();
+		var off = ComponentsScene.Obj(50, 50).gameObject;
+		off.SetActive(false);
+		rig.targets.Add(off);
+		F<ControlleCubeBehaviour>().playerMovement.targetSize = 1;
+		Host.Set(rig, "camZoomExplodeDuration", 0.5f);
 		Host.Step();
 		Near(new Vector3(0, 3), rig.transform.position);
 		rig.moveX = true;
@@ -64,17 +41,13 @@ public class ComponentsTests
 	public void FollowPathAtDistanceAndOffsets()
 	{
 		Host.Reset();
-		CameraFollowPath cam = null;
-		Scene(() =>
-		{
-			Add<PathCreator>().bezierPath = new BezierPath(new[] { Vector3.zero, new Vector3(10, 0) });
-			cam = Add<CameraFollowPath>();
-			Host.Set(cam, "distanceTravelled", 4f);
-			Host.Set(cam, "posOffset", Vector3.up);
-			Host.Set(cam, "eulerOffset", new Vector3(10, 0));
-		});
+		ComponentsScene.Build();
+		var cam = F<CameraFollowPath>();
+		Host.Set(cam, "distanceTravelled", 0.25f);
+		Host.Set(cam, "posOffset", Vector3.up);
+		Host.Set(cam, "eulerOffset", new Vector3(10, 0));
 		Host.Step();
-		Near(new Vector3(4, 1), cam.transform.position);
+		Near(new Vector3(5.25f, 1), cam.transform.position);
 		Near(new Vector3(10, 90), cam.transform.eulerAngles);
 	}
 
@@ -82,44 +55,26 @@ public class ComponentsTests
 	public void DragPansOppositeAndLookAtTurns()
 	{
 		Host.Reset();
-		DragCamera cam = null;
-		LookAtScript look = null;
-		Scene(() =>
-		{
-			cam = Add<DragCamera>();
-			cam.sensitivity = 0.01f;
-			cam.smoothSpeed = 0.5f;
-			look = Add<LookAtScript>();
-			look.m_Target = Add<Camera>(10).transform;
-			look.m_Speed = 5;
-		});
+		ComponentsScene.Build();
 		Host.MouseDown(new Vector3(500, 0));
 		Host.Step();
 		Host.MouseMove(new Vector3(300, 40));
 		Host.Step();
-		Near(new Vector3(1, 0), cam.transform.position);
+		Near(new Vector3(2, 0), F<DragCamera>().transform.position);
 		Host.StepSeconds(2);
-		Assert.Equal(90f, look.transform.eulerAngles.y, 1);
+		Assert.Equal(90f, F<LookAtScript>().transform.eulerAngles.y, 1);
 	}
 
 	[Fact]
 	public void ClickPressAndCursor()
 	{
 		Host.Reset();
-		var ev = new UnityEngine.Events.UnityEvent();
+		ComponentsScene.Build();
 		int n = 0;
-		ev.AddListener(() => n++);
-		OnClickEvent click = null;
-		OnImageClick image = null;
-		Scene(() =>
-		{
-			(click = Add<BoxCollider>().gameObject.AddComponent<OnClickEvent>()).OnClick = ev;
-			(image = Add<Image>().gameObject.AddComponent<OnImageClick>()).onClick = ev;
-			Add<CursorScript>();
-		});
-		Host.Click(click.gameObject);
+		F<OnClickEvent>().OnClick.AddListener(() => n++);
+		Host.Click(F<OnClickEvent>().gameObject);
 		Assert.Equal(1, n);
-		image.OnPointerDown(new PointerEventData());
+		F<OnImageClick>().OnPointerDown(new PointerEventData());
 		Assert.Equal(2, n);
 		Host.Step();
 		Assert.Equal((CursorLockMode.Locked, false), (Cursor.lockState, Cursor.visible));
@@ -129,8 +84,8 @@ public class ComponentsTests
 	public void ParticleAfterDelayAndHaptic()
 	{
 		Host.Reset();
-		PlayParticle pp = null;
-		Scene(() => (pp = Add<PlayParticle>()).ps = pp.gameObject.AddComponent<ParticleSystem>());
+		ComponentsScene.Build();
+		var pp = F<PlayParticle>();
 		pp.Play(0.5f);
 		Host.StepSeconds(0.45f);
 		Assert.False(pp.ps.isPlaying);
@@ -144,57 +99,47 @@ public class ComponentsTests
 	public void SkyboxChosenAndRotatedFromTime()
 	{
 		Host.Reset();
-		var night = new Material { name = "Night" };
-		SkyboxChanger sc = null;
-		Scene(() => (sc = Add<Dropdown>().gameObject.AddComponent<SkyboxChanger>()).Skyboxes = new[] { new Material { name = "Day" }, night });
-		var dd = sc.GetComponent<Dropdown>();
+		ComponentsScene.Build();
+		var sc = F<SkyboxChanger>();
+		var dd = F<Dropdown>();
 		Assert.Equal(new[] { "Day", "Night" }, dd.options);
 		dd.value = 1;
 		sc.ChangeSkybox();
-		Assert.Same(night, RenderSettings.skybox);
-		var rot = sc.gameObject.AddComponent<SkyboxRotator>();
-		rot.RotationPerSecond = 10;
+		Assert.Same(sc.Skyboxes[1], RenderSettings.skybox);
+		var rot = F<SkyboxRotator>();
 		Host.Step(60);
 		rot.ToggleSkyboxRotation();
 		Host.Step(60);
 		rot.ToggleSkyboxRotation();
 		Host.Step(60);
-		Assert.Equal(20f, night.GetFloat("_Rotation"), 2);
+		Assert.Equal(20f, sc.Skyboxes[1].GetFloat("_Rotation"), 2);
 	}
 
 	[Fact]
 	public void TextureTurned180AndClothRestored()
 	{
 		Host.Reset();
-		var src = new Texture2D(4, 2);
-		src.SetPixels(Array.ConvertAll(new[] { 0, 1, 2, 3, 4, 5, 6, 7 }, i => new Color(i, 0, 0)));
-		var dst = new Texture2D(4, 2);
-		TextureCopy tc = null;
-		Scene(() =>
-		{
-			tc = Add<TextureCopy>();
-			(tc.sourceObject = Add<MeshRenderer>()).sharedMaterial = new Material { mainTexture = src };
-			(tc.destinationObject = Add<MeshRenderer>()).sharedMaterial = new Material { mainTexture = dst };
-		});
+		ComponentsScene.Build();
+		var tc = F<TextureCopy>();
+		var src = (Texture2D)tc.sourceObject.sharedMaterial.mainTexture;
 		Host.Step(2);
 		var copy = Host.Get<Texture2D>(tc, "destinationEditableTexture");
-		Assert.Equal(new float[] { 7, 6, 5, 4, 3, 2, 1, 0 }, Array.ConvertAll(copy.GetPixels(), c => c.r));
-		Assert.Equal((2, 0), (copy.ApplyCount, dst.ApplyCount));
-		var cloth = tc.gameObject.AddComponent<Cloth>();
-		cloth.coefficients = new[] { new ClothSkinningCoefficient { maxDistance = 2 } };
-		var ch = tc.gameObject.AddComponent<ClothHandler>();
+		Assert.Equal(new float[] { 3, 2, 1, 0 }, Array.ConvertAll(copy.GetPixels(), c => c.r));
+		Assert.Equal((2, 0), (copy.ApplyCount, src.ApplyCount));
+		var cloth = F<Cloth>();
+		var ch = F<ClothHandler>();
 		ch.ApplyFabric();
 		cloth.coefficients = new ClothSkinningCoefficient[1];
 		ch.ResetCoefficients();
-		Assert.Equal((80f, 2f), (cloth.clothSolverFrequency, cloth.coefficients[0].maxDistance));
+		Assert.Equal((80f, 1f), (cloth.clothSolverFrequency, cloth.coefficients[0].maxDistance));
 	}
 
 	[Fact]
 	public void ZigZagMovesSwingsSpinsJumps()
 	{
 		Host.Reset();
-		ZigZagMotion z = null;
-		Scene(() => z = Runner());
+		ComponentsScene.Build();
+		var z = F<ZigZagMotion>();
 		var body = z.transform.GetChild(0);
 		var rb = body.GetComponent<Rigidbody>();
 		Host.Step(60);
@@ -212,16 +157,10 @@ public class ComponentsTests
 	public void WallPushesPlayerLeftPausingZigZag()
 	{
 		Host.Reset();
-		ZigZagMotion z = null;
-		WallTrigger wall = null;
-		Scene(() =>
-		{
-			wall = Add<WallTrigger>();
-			z = Runner();
-			z.tag = "Player";
-			z.transform.rotation = Quaternion.Euler(0, 90, 0);
-			z.gameObject.AddComponent<BoxCollider>();
-		});
+		ComponentsScene.Build();
+		var z = F<ZigZagMotion>();
+		var wall = F<WallTrigger>();
+		z.transform.rotation = Quaternion.Euler(0, 90, 0);
 		wall.SendMessage("OnTriggerStay", z.GetComponent<Collider>());
 		Near(new Vector3(0, 0, 10), z.GetComponent<Rigidbody>().velocity);
 		Host.Step();
@@ -234,16 +173,11 @@ public class ComponentsTests
 	public void RagdollFreesBodiesAndDestroyTimer()
 	{
 		Host.Reset();
-		Ragdoll doll = null;
-		BoxCollider bone = null;
-		Scene(() =>
-		{
-			(doll = Add<Animator>().gameObject.AddComponent<Ragdoll>()).gameObject.AddComponent<Rigidbody>();
-			(bone = Add<BoxCollider>(0, 0, doll)).enabled = false;
-			bone.gameObject.AddComponent<Rigidbody>().isKinematic = true;
-		});
+		ComponentsScene.Build();
+		var doll = F<Ragdoll>();
+		var bone = doll.transform.GetChild(0);
 		doll.ActivateRagdoll();
-		Assert.Equal((true, false), (bone.enabled, bone.GetComponent<Rigidbody>().isKinematic));
+		Assert.Equal((true, false), (bone.GetComponent<Collider>().enabled, bone.GetComponent<Rigidbody>().isKinematic));
 		Assert.Equal((true, false), (doll.GetComponent<Rigidbody>().isKinematic, doll.GetComponent<Animator>().enabled));
 		var d = doll.gameObject.AddComponent<DestroyScript>();
 		d.Destroy(1f);

@@ -2,76 +2,17 @@ using System.Collections;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
+using static ElectricityScene;
 
 public class ElectricityTests
 {
-	MC_ElectricPath em, jn;
-	MC_Slot slot;
-	MC_ElectricShot pf, shot;
-	Material[] mats;
-
-	void Build()
-	{
-		Host.Scene("Electricity", () =>
-		{
-			mats = new[] { new Material(), new Material(), new Material() };
-			new GameObject("GC") { tag = "GameController" }.AddComponent<MC_Colors>().electricityMaterials = mats;
-			slot = new GameObject("Slot").AddComponent<MC_Slot>();
-			slot.loopObject = new GameObject("Loop");
-			slot.loopObject.AddComponent<MC_loopScript>();
-			pf = Host.Prefab("Shot").AddComponent<MC_ElectricShot>();
-			pf.col = pf.gameObject.AddComponent<BoxCollider>();
-			pf.mesh = Child("Mesh", pf.transform).gameObject;
-			Child("Spark", pf.mesh.transform).gameObject.AddComponent<ParticleSystem>().gameObject.AddComponent<ParticleSystemRenderer>();
-			pf.emittedSlot = slot;
-			slot.electricPath = em = Path(null);
-			for (int i = 0; i < 4; i++) em.waypoints.Add(Child("WP", em.transform));
-			em.speed = 2;
-			em.globalSpawnInterval = 1;
-			shot = Spawn(em);
-			var holder = Child("Holder", Child("Joint", null));
-			jn = Path(holder);
-			jn.gameObject.AddComponent<Animator>();
-			jn.speed = 7;
-			jn.allowedPaths.Add(Path(holder));
-			jn.allowedPaths.Add(Path(holder));
-		});
-	}
-
-	static Transform Child(string name, Transform parent)
-	{
-		var t = new GameObject(name).transform;
-		t.parent = parent;
-		return t;
-	}
-
-	MC_ElectricPath Path(Transform parent)
-	{
-		var p = Child("Path", parent).gameObject.AddComponent<MC_ElectricPath>();
-		p.type = parent ? MC_ElectricPath.ElectricPathType.Junction : 0;
-		p.objectPrefab = pf.gameObject;
-		p.waypoints = new();
-		p.objects = new();
-		p.junctionObjects = new();
-		p.allowedPaths = new();
-		return p;
-	}
-
-	MC_ElectricShot Spawn(MC_ElectricPath p)
-	{
-		var s = Object.Instantiate(pf);
-		s.electricPath = s.instantiatedPath = p;
-		(p == em ? p.objects : p.junctionObjects).Add(s.gameObject);
-		return s;
-	}
-
-	static object Call(MC_ElectricPath p, string m, params object[] a) => typeof(MC_ElectricPath).GetMethod(m, (System.Reflection.BindingFlags)36).Invoke(p, a);
+	static void Load() => Host.Scene("Electricity", ElectricityScene.Build);
 
 	[Fact]
 	public void EmitterLaysWaypointsAndSpawnsShotsThatEndAndStopThePath()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		slot.hasShot = true;
 		Host.Step();
 		Assert.Equal(new Vector3(0, 0, 6), em.waypoints[3].position);
@@ -90,7 +31,7 @@ public class ElectricityTests
 	public void JunctionHidesExitsAndSendsAFinishedShotOnAnExit()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		Host.Step();
 		Assert.False(jn.allowedPaths[0].gameObject.activeSelf);
 		Assert.Equal(0, jn.GetComponent<Animator>().speed);
@@ -104,7 +45,7 @@ public class ElectricityTests
 		Assert.True(first == null);
 		var next = jn.allowedPaths.Find(e => e.junctionObjects.Count > 0).junctionObjects[0].GetComponent<MC_ElectricShot>();
 		Assert.Equal(8, next.speed);
-		Assert.Same(mats[2], next.mesh.GetComponentInChildren<ParticleSystemRenderer>().sharedMaterial);
+		Assert.Same(Object.FindObjectOfType<MC_Colors>().electricityMaterials[2], next.mesh.GetComponentInChildren<ParticleSystemRenderer>().sharedMaterial);
 		Assert.Empty(Host.Exceptions);
 	}
 
@@ -112,7 +53,7 @@ public class ElectricityTests
 	public void ToggleElectricityStopsAndRestartsShots()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		Host.Step();
 		em.ToggleElectricity(false);
 		Assert.False(shot.mesh.activeSelf);
@@ -130,7 +71,7 @@ public class ElectricityTests
 	public void ClickBoostsShotsOneBoostAtATime()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		Host.Step();
 		Host.Click(em.gameObject);
 		Assert.Equal(10, shot.speed);
@@ -146,7 +87,7 @@ public class ElectricityTests
 	public void ShotEnteringTeleporterElectrifiesItAndIsRemoved()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		Host.Step();
 		var tele = new GameObject("Tele") { tag = "teleporter" }.AddComponent<MC_teleporter>();
 		shot.SendMessage("OnTriggerEnter", tele.gameObject.AddComponent<BoxCollider>());
@@ -164,7 +105,7 @@ public class ElectricityTests
 	public void ToggleMeshFollowsTheLoopDataAndBoostsAddSpeed()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		shot.mesh.SetActive(false);
 		shot.ToggleMesh(true);
 		Assert.True(shot.mesh.activeSelf);
@@ -187,7 +128,7 @@ public class ElectricityTests
 	public void RouteMathsMeasureTheOpenRouteAndLoopBackToTheStart()
 	{
 		Host.Reset();
-		Build();
+		Load();
 		em.waypoints[1].position = new Vector3(3, 0, 0);
 		em.waypoints[2].position = new Vector3(3, 4, 0);
 		em.waypoints.RemoveAt(3);
@@ -201,8 +142,9 @@ public class ElectricityTests
 	public void RemovingAJunctionShotTakesTheJunctionsFirstChildOffTheList()
 	{
 		Host.Reset();
-		Build();
-		var arc = Child("Arc", jn.transform).gameObject;
+		Load();
+		var arc = new GameObject("Arc");
+		arc.transform.parent = jn.transform;
 		var s = Spawn(jn);
 		jn.junctionObjects.Add(arc);
 		s.Remove(null);

@@ -1,5 +1,3 @@
-using System;
-using TMPro;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityStandIn;
@@ -7,61 +5,12 @@ using Xunit;
 
 public class GarageTests
 {
-	GameObject[] parts;
-	bool tutorial;
-
-	MC_PartsManager Start(string scene = "Garage_Level1")
+	static MC_PartsManager Start()
 	{
-		if (parts == null)
-			parts = new[] { Prefab("Lamp"), Prefab("Battery"), Prefab("Transformer") };
-		for (int i = 1; i <= 3; i++)
-			Host.Register("Garage_Level" + i, Build);
-		Host.Load(scene);
-		if (!tutorial)
-			Host.Step();
+		GarageScene.Build();
+		Host.Load("Garage_Level1");
+		Host.Step();
 		return MC_PartsManager.Instance;
-	}
-
-	static GameObject Prefab(string name)
-	{
-		GameObject go = Host.Prefab(name);
-		go.AddComponent<MC_Part>().data = new MC_PartData { name = name };
-		return go;
-	}
-
-	void Build()
-	{
-		GameObject root = new GameObject("Garage");
-		MC_PartsManager pm = root.AddComponent<MC_PartsManager>();
-		pm.materials = new[] { new MC_PartsManager.MC_PartMaterial { name = "blue", matName = "Blue_Mat" } };
-		pm.canTutorial = tutorial;
-		root.AddComponent<MC_Managers>();
-		if (tutorial)
-			root.AddComponent<MC_TutorialController>().tutPanel = new GameObject("TutPanel");
-		MC_CircuitManager cm = root.AddComponent<MC_CircuitManager>();
-		cm.parts = parts;
-		MC_Zone z = new GameObject("Zone").AddComponent<MC_Zone>();
-		z.slots = new[] { NewSlot("HeartSlot0", 0, "Battery"), NewSlot("Slot1", 2, "Lamp") };
-		NewSlot("Slot2", 4, "Lamp");
-		z.cost = 100;
-		z.lockedPanel = new GameObject("Locked");
-		z.unlockedPanel = new GameObject("Unlocked");
-		z.unlockedPanel.SetActive(false);
-		z.priceTxt = new GameObject("Price").AddComponent<TextMeshPro>();
-		z.unlockBtnBg = new GameObject("Button").AddComponent<SpriteRenderer>();
-		z.canUnlockClr = Color.green;
-		z.lockClr = Color.red;
-		cm.zones = new[] { z };
-		cm.zonesUnlocked = 1;
-	}
-
-	static MC_Slot NewSlot(string name, float x, string type)
-	{
-		MC_Slot s = new GameObject(name).AddComponent<MC_Slot>();
-		s.transform.position = new Vector3(x, 0, 0);
-		s.slotName = name;
-		s.prefabTypes = new[] { type, type, type };
-		return s;
 	}
 
 	static MC_Slot Slot(string name) => MC_CircuitManager.Instance.slots.Find(s => s.slotName == name);
@@ -161,8 +110,9 @@ public class GarageTests
 		Host.Reset();
 		Start();
 		Host.Quit();
-		tutorial = true;
 		MC_PartsManager pm = Start();
+		pm.canTutorial = true;
+		pm.gameObject.AddComponent<MC_TutorialController>().tutPanel = new GameObject("TutPanel");
 		Assert.NotNull(pm.loadPath);
 		Host.Quit();
 		Assert.Null(MC_SaveGame.Load());

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using PathCreation;
 using TMPro;
@@ -14,64 +13,13 @@ public class LevelTests
 	static LantaLor_AudioManager au => LantaLor_AudioManager.Instance;
 	static LevelEnvironment env => gc.environmentController.currentEnvironmentController;
 
-	static GameObject Go(string n, Transform p = null, bool on = true)
-	{
-		var g = new GameObject(n);
-		g.transform.SetParent(p, false);
-		g.SetActive(on);
-		return g;
-	}
-
-	static T Add<T>(string n, Transform p = null) where T : Component => Go(n, p).AddComponent<T>();
-
-	static void Fill(Component m, bool on = true)
-	{
-		foreach (var f in m.GetType().GetFields().Where(f => f.FieldType.IsSubclassOf(typeof(Object)) && f.GetValue(m) == null))
-		{
-			var t = f.FieldType;
-			var o = Go(f.Name, m.transform, on);
-			for (int i = 0; i < 3 && t == typeof(GameObject); i++)
-			{
-				var k = Go("K", o.transform).transform;
-				Go("on", k);
-				Go("off", k, false);
-			}
-			f.SetValue(m, t == typeof(GameObject) ? o : t == typeof(Transform) ? o.transform : t.IsSubclassOf(typeof(Component)) ? o.AddComponent(t) : System.Activator.CreateInstance(t));
-		}
-	}
-
 	static bool On(GameObject g, int child) => g.transform.GetChild(child).gameObject.activeSelf;
 
 	static string Text(Component c) => c.GetComponentInChildren<TMP_Text>().text;
 
 	static void Build()
 	{
-		Host.Scene("Level", () =>
-		{
-			Add<GameManager>("GM");
-			Fill(Add<LantaLor_AudioManager>("Audio"));
-			var u = Add<UIController>("UI");
-			Fill(u, false);
-			var g = Add<GameController>("GC");
-			g.ui = u;
-			Fill(g);
-			Fill(g.environmentController);
-			Fill(g.environmentController.currentEnvironmentController);
-			Add<Camera>("Cam").tag = "MainCamera";
-			var path = Add<PathCreator>("Path");
-			path.bezierPath = new BezierPath(new[] { Vector3.right, 2 * Vector3.right });
-			var paper = Add<Transform2Path>("Paper");
-			paper.tag = "Toilet Paper";
-			paper.Paths = new List<Transform> { Go("P", path.transform).transform };
-			u.startPanel.SetActive(true);
-			u.expressionTxtPositive.SetActive(true);
-			Add<Animator>("A", u.guideBtn.transform);
-			u.expressionTxtPositive.AddComponent<TextMeshPro>();
-			u.expressionStaticHolder = u.expressionStaticTxt.AddComponent<TextMeshPro>().transform;
-			Add<TextMeshProUGUI>("T", u.cashExpression.transform).gameObject.AddComponent<AnimatorHook>().enabled = false;
-			(u.expressionTextsPositive, u.expressionTextsNegative, u.expressionPerfectTexts) = (new[] { "N" }, new[] { "O" }, new[] { "P" });
-			(u.expressionColors, u.expressionPerfectColors) = (new[] { Color.green }, new[] { Color.white });
-		});
+		Host.Scene("Level", LevelScene.Build);
 		Host.Step();
 	}
 
@@ -127,10 +75,9 @@ public class LevelTests
 	{
 		Host.Reset();
 		Build();
-		gc.player.transform.position = Vector3.up;
 		ui.ActivateStartScreen();
-		Assert.True(GameObject.FindWithTag("Toilet Paper").transform.position == Vector3.right && ui.tutorialPanel.activeSelf);
-		Assert.Equal(Vector3.up, Object.FindObjectOfType<PathCreator>().path.GetPoint(1));
+		Assert.True(GameObject.FindWithTag("Toilet Paper").transform.position == Vector3.up && ui.tutorialPanel.activeSelf);
+		Assert.Equal(6 * Vector3.forward, Object.FindObjectOfType<PathCreator>().path.GetPoint(1));
 		Host.MouseDown(Vector3.zero);
 		Host.Step();
 		ui.DeactivateStartPanel();
@@ -191,7 +138,7 @@ public class LevelTests
 			return on.Count;
 		}
 		Assert.Equal(new[] { 1, 3, 2, 2 }, new[] { Stars(2, 3), Stars(5, 3), Stars(3, 1), Stars(6, 3) });
-		var r = Add<ObjectRotatorScript>("R");
+		var r = new GameObject("R").AddComponent<ObjectRotatorScript>();
 		r.turnRate = 2f;
 		Host.Step(10);
 		Assert.Equal(20f, r.transform.localEulerAngles.z, 3);
@@ -211,14 +158,14 @@ public class LevelTests
 		{
 			env.toilet.toiletStars = i < 2 ? 1 - 2 * i : 0;
 			ui.SpawnExpressionPositive();
-			seen += t.text + (c.activeSelf ? "!" : "");
+			seen += t.text[0] + (c.activeSelf ? "!" : "");
 			c.SetActive(false);
 		}
-		Assert.True(seen == "NOPPP!PPPP!PP" && t.faceColor.Equals((Color32)Color.white) && t.transform.position == 6 * Vector3.up);
+		Assert.True(seen == "NOPPP!PPPP!PP" && t.faceColor.Equals((Color32)Color.white) && t.transform.position == new Vector3(0, 6, 6));
 		Assert.Equal(new[] { au.positiveNoise, au.negativeNoise, au.positiveNoise, au.confetti }, au.effects.Played.Take(4).Select(p => p.clip));
-		ui.expressionStaticTxt.SetActive(true);
+		ui.expressionStaticTxt.AddComponent<TextMeshPro>().gameObject.SetActive(true);
 		ui.SpawnStaticExpressionPositive(false);
-		Assert.True(Text(ui.expressionStaticHolder) == "N" && ui.expressionStaticHolder.position == 10 * Vector3.up);
+		Assert.True(Text(ui.expressionStaticTxt.transform) == "Nice!" && ui.expressionStaticHolder.position == new Vector3(0, 10, 6));
 	}
 
 	[Fact]

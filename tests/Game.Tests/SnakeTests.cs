@@ -1,7 +1,4 @@
-using JalreTro;
 using MoreMountains.NiceVibrations;
-using PathCreation;
-using TMPro;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -14,63 +11,12 @@ public class SnakeTests
 	SH_Upgrade up;
 	bool died;
 
-	static T Make<T>(string name, float z = 0f) where T : Component
-	{
-		var go = new GameObject(name);
-		go.transform.position = new Vector3(0f, 0f, z);
-		return go.AddComponent<T>();
-	}
-
 	void Build()
 	{
 		EventManager.PlayerDeath = EventManager.PlayerStopped = null;
-		Host.Scene("snake", () =>
-		{
-			Camera cam = Make<Camera>("Cam", -10f);
-			cam.tag = "MainCamera";
-			Make<GameManager>("GM").money = 200;
-			Make<Hub>("Hub").maxSensitivity = 2f;
-			Speed sp = Make<Speed>("Speed");
-			sp.initSpeed = 4f;
-			sp.carSpawnSpeedMult = 1.5f;
-			sp.movSpeed = 7.34f;
-			Make<CurrencyHandler>("Cur");
-			Make<LevelHandler>("LH");
-			Make<CameraController>("Rig").zoomContainer = new GameObject("Zoom").transform;
-			Make<_GameCanvas>("Canvas").girthTxt = Make<TextMeshProUGUI>("Girth");
-			Make<SH_UpgradesManager>("UM").TableStartSize = new[] { 10, 14, 18, 22, 26, 30, 34, 38, 42, 46, 50 };
-			up = Make<SH_Upgrade>("Btn");
-			up.type = SH_UpgradesManager.SH_UpgradeType.MaxSize;
-			up.button = up.gameObject.AddComponent<UnityEngine.UI.Button>();
-			up.priceTxt = Make<TextMeshProUGUI>("Price");
-			up.levelTxt = Make<TextMeshProUGUI>("Level");
-			Make<PathCreator>("Path").bezierPath = new BezierPath(new[] { new Vector3(0f, 0f, -10f), new Vector3(0f, 0f, 110f) });
-			s = Make<SH_SnakeController>("Snake");
-			s.tag = "Player";
-			s.gameObject.AddComponent<BoxCollider>();
-			s.speed = 12f;
-			s.xClampPos = 1.75f;
-			s.rope = Make<RopeParent>("Rope");
-			s.rope.splinePoints.Add(new GameObject("RopeHead").transform);
-			s.headPoint = s.headMesh = new GameObject("Head").transform;
-			s.tailObject = new GameObject("Tail");
-			s.snakeBodyMat = s.snakeHeadMat = new Material();
-			s.hitCounterTxt = Make<TextMeshPro>("Hits");
-			s.OnDeath.AddListener(() => died = true);
-			tr = Make<SH_End_Treasure>("Treasure", 70f);
-			tr.fx = tr.confetti = new GameObject("FX");
-			tr.chest = new GameObject("Chest");
-			tr.chest.transform.position = new Vector3(0f, 0f, 75f);
-			block = Make<SH_Obstacle>("Block", 80f);
-			block.gameObject.AddComponent<BoxCollider>();
-			block.isLevelEnd = block.lastBlock = true;
-			block.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material();
-			block.multTile = block.gameObject;
-			block.multTxt = Make<TextMeshPro>("Mult");
-			block.blockFX = Host.Prefab("BlockFX");
-			Make<SH_End_ObstacleController>("End").endObstacles.Add(block);
-		});
-		Host.Step();
+		SnakeScene.Build();
+		(s, block, tr, up) = (SnakeScene.Snake, SnakeScene.Blocks[2], SnakeScene.Treasure, SnakeScene.Upgrade);
+		s.OnDeath.AddListener(() => died = true);
 	}
 
 	void Touch(Component c) => c.SendMessage("OnTriggerEnter", s.GetComponent<BoxCollider>());
@@ -102,23 +48,18 @@ public class SnakeTests
 	{
 		Host.Reset();
 		Build();
-		GameObject prefab = Host.Prefab("Car");
-		prefab.AddComponent<ZigZagMotion>().enabled = false;
-		SH_Car car = prefab.AddComponent<SH_Car>();
-		car.hitPointText = prefab.AddComponent<TextMeshPro>();
-		car.coinFX = Host.Prefab("Coin");
-		car.eatIndex = 3;
-		car = Object.Instantiate(car);
+		SnakeScene.Car.eatIndex = 3;
+		SH_Car car = Object.Instantiate(SnakeScene.Car);
 		Host.Step(2);
 		Assert.Equal(8f, car.speed);
 		Assert.Equal(Color.Lerp(new Color(0.2980392f, 1f, 0.5764706f, 1f), car.redTxtClr, 7.34f / 25f), car.hitPointText.color);
 		Host.StepSeconds(2.5f);
 		Assert.Equal(4.4f, car.speed, 3);
-		SH_Car other = Object.Instantiate(prefab).GetComponent<SH_Car>();
+		SH_Car other = Object.Instantiate(SnakeScene.Car);
 		Touch(car);
 		Host.Step(6);
 		Assert.True(car == null);
-		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "Coin(Clone)");
+		Assert.Contains(Object.FindObjectsOfType<Transform>(), t => t.name == "CoinFX(Clone)");
 		Assert.Equal(203, GameManager.Instance.money);
 		EventManager.PlayerDeath();
 		Vector3 at = other.transform.position;
@@ -259,7 +200,7 @@ public class SnakeTests
 		s.Death(false);
 		Host.StepSeconds(1f);
 		Assert.Equal(girth, s.growIndex);
-		Assert.Equal(new Vector3(0f, 0f, -10f), Camera.main.transform.position);
+		Assert.Equal(new Vector3(0f, 10f, -10f), Camera.main.transform.position);
 		Assert.Equal(0, GameManager.Instance.globalGirth);
 		Assert.True(raised && died);
 	}
