@@ -65,6 +65,10 @@ namespace UnityStandIn
             loading = inFrame = false;
             pendingLoad = null;
             activeScene = "";
+            if (Directory.Exists(Application.persistentDataPath ?? ""))
+            {
+                Directory.Delete(Application.persistentDataPath, true);
+            }
             string path = Path.Combine(Path.GetTempPath(), "standin-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(path);
             Application.persistentDataPath = path;
