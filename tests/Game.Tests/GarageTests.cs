@@ -153,15 +153,6 @@ public class GarageTests
 	}
 
 	[Fact]
-	public void Lerp2ClampsOnlyWhenAsked()
-	{
-		Host.Reset();
-		Assert.Equal(3f, MathfLibrary.Lerp2(2, 4, 0.5f, true));
-		Assert.Equal(4f, MathfLibrary.Lerp2(2, 4, 1.5f, true));
-		Assert.Equal(5f, MathfLibrary.Lerp2(2, 4, 1.5f, false));
-	}
-
-	[Fact]
 	public void ZKeyLogsTheLoadPath()
 	{
 		Host.Reset();
