@@ -95,6 +95,7 @@ public static class LevelScene
 		Fill(u, false);
 		var g = Add<GameController>("GameController");
 		g.ui = u;
+		g.timeElapsed = ScriptableObject.CreateInstance<FloatVariable>();
 		Fill(g);
 		Fill(g.environmentController);
 		Fill(g.environmentController.currentEnvironmentController);

@@ -2,8 +2,8 @@ using System.Collections;
 using UnityEngine;
 
 /// <summary>
-/// Every method body is empty, so triggers, slotting and rate updates change no field here. The
-/// public fields keep whatever values the Inspector assigns.
+/// Triggers, slotting and rate updates have empty bodies and change no field here; RemovePart and
+/// PlacePart swap and place the slotted part. The other public fields keep what the Inspector assigns.
 /// </summary>
 public class MC_Slot : MonoBehaviour
 {
@@ -86,7 +86,8 @@ public class MC_Slot : MonoBehaviour
 
 	public void PlacePart()
 	{
-		slottedPart.transform.position = transform.position;
+		if (slottedPart != null)
+			slottedPart.transform.position = transform.position;
 	}
 
 	public string slotName;

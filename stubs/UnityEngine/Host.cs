@@ -105,7 +105,7 @@ namespace UnityStandIn
             {
                 loading = false;
             }
-            AwakeAll(behaviours.ToArray());
+            AwakeAll(behaviours.Where(b => !b.awoken).ToArray());
         }
 
         public static GameObject Prefab(string name) => new GameObject(name) { isAsset = true };

@@ -7,8 +7,10 @@ using Xunit;
 using static CircuitScene;
 using T = MC_Part.MC_PartType;
 
-public class CircuitTests
+public class CircuitTests : System.IDisposable
 {
+	public void Dispose() => Assert.Empty(Host.Exceptions);
+
 	static MC_GridController Grid => MC_GridController.Instance;
 	static MC_Bin Bin => Object.FindObjectOfType<MC_Bin>();
 

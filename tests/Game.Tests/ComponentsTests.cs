@@ -7,8 +7,10 @@ using UnityEngine.UI;
 using UnityStandIn;
 using Xunit;
 
-public class ComponentsTests
+public class ComponentsTests : IDisposable
 {
+	public void Dispose() => Assert.Empty(Host.Exceptions);
+
 	static T F<T>() => GameObject.FindObjectOfType<T>();
 
 	static void Near(Vector3 want, Vector3 got, float tol = 0.01f) => Assert.True(Vector3.Distance(want, got) < tol, $"{got}");

@@ -4,8 +4,10 @@ using UnityStandIn;
 using Xunit;
 using static ElectricityScene;
 
-public class ElectricityTests
+public class ElectricityTests : System.IDisposable
 {
+	public void Dispose() => Assert.Empty(Host.Exceptions);
+
 	static void Load() => Host.Scene("Electricity", ElectricityScene.Build);
 
 	[Fact]

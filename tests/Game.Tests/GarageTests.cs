@@ -3,8 +3,10 @@ using UnityEngine.SceneManagement;
 using UnityStandIn;
 using Xunit;
 
-public class GarageTests
+public class GarageTests : System.IDisposable
 {
+	public void Dispose() => Assert.Empty(Host.Exceptions);
+
 	static MC_PartsManager Start()
 	{
 		GarageScene.Build();

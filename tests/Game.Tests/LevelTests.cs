@@ -5,8 +5,10 @@ using UnityEngine;
 using UnityStandIn;
 using Xunit;
 
-public class LevelTests
+public class LevelTests : System.IDisposable
 {
+	public void Dispose() => Assert.Empty(Host.Exceptions);
+
 	static GameController gc => GameController.Instance;
 	static UIController ui => UIController.Instance;
 	static GameManager gm => GameManager.Instance;
@@ -30,6 +32,7 @@ public class LevelTests
 		Build();
 		var g1 = gc;
 		var u = ui;
+		ui.ActivateStartScreen();
 		Host.Step(30);
 		ui.DeactivateStartPanel();
 		Host.Step(60);

@@ -3,8 +3,10 @@ using UnityEngine;
 using UnityStandIn;
 using Xunit;
 
-public class SnakeTests
+public class SnakeTests : System.IDisposable
 {
+	public void Dispose() => Assert.Empty(Host.Exceptions);
+
 	SH_SnakeController s;
 	SH_Obstacle block;
 	SH_End_Treasure tr;
