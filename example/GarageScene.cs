@@ -38,6 +38,10 @@ public static class GarageScene
 		var z = MC_CircuitManager.Instance.zones[0];
 		Console.WriteLine($"zone: locked={z.lockedPanel.activeSelf} unlocked={z.unlockedPanel.activeSelf} price={z.priceTxt.text} button={(z.unlockBtnBg.color == z.canUnlockClr ? "can unlock" : "locked")}");
 		Console.WriteLine($"money={pm.money} stars={pm.stars} unlockedSlots[0]={pm.unlockedSlots[0]} slotCash[0]={pm.slotCash[0]} gameIsLoaded={pm.gameIsLoaded}");
+		pm.money = 50;
+		z.UpdateUI();
+		Console.WriteLine($"money 50 < cost {z.cost}: button={(z.unlockBtnBg.color == z.lockClr ? "locked" : "can unlock")}");
+		Console.WriteLine($"Lerp2(0, 10, 1.5): clamped={MathfLibrary.Lerp2(0, 10, 1.5f, true)} unclamped={MathfLibrary.Lerp2(0, 10, 1.5f, false)}");
 
 		Console.Write("Z key logs the load path: ");
 		Host.KeyDown(KeyCode.Z);
@@ -47,6 +51,12 @@ public static class GarageScene
 		Console.WriteLine("0.1 s after SaveGame: " + SceneManager.GetActiveScene().name);
 		Host.StepSeconds(0.2f);
 		Console.WriteLine("0.3 s after SaveGame: " + SceneManager.GetActiveScene().name + ", loadPath=" + (MC_PartsManager.Instance.loadPath ?? "null"));
+		Host.Pause(true);
+		Console.Write($"paused: save exists={File.Exists(MC_SaveGame.SavePath())}; ");
+		new GameObject("Tutorial").AddComponent<MC_TutorialController>();
+		MC_PartsManager.Instance.canTutorial = true;
+		Host.Focus(false);
+		Console.WriteLine($"during the tutorial, focus lost: save exists={File.Exists(MC_SaveGame.SavePath())}");
 	}
 
 	static GameObject Part(string name, MC_Part.MC_PartType type)

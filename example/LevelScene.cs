@@ -36,11 +36,13 @@ public static class LevelScene
 		}
 		ui.StartCoroutine(ui.SpawnPositiveCash(1250, Vector3.forward, new Vector3(2, 3, 9)));
 		var cash = ui.transform.GetChild(ui.transform.childCount - 1);
+		ui.StartCoroutine(ui.SpawnNegativeCash(40, Vector3.forward, Vector3.up));
+		var neg = ui.transform.GetChild(ui.transform.childCount - 1);
 		GameManager.Instance.money = 995;
 		ui.IncrementMoney(10);
 		GameManager.Instance.money += 10;
-		Host.StepSeconds(0.6f);
-		Console.WriteLine($"sounds {LantaLor_AudioManager.Instance.effects.Played.Count}\nmoney {ui.totalMoneyTxt.text}; cash '{cash.GetComponentInChildren<TMP_Text>().text}', hook={cash.GetComponentInChildren<AnimatorHook>().enabled}");
+		Host.StepSeconds(0.7f);
+		Console.WriteLine($"sounds {LantaLor_AudioManager.Instance.effects.Played.Count}\nmoney {ui.totalMoneyTxt.text}, FormatAmount(-1234567) {ui.FormatAmount(-1234567)}; cash {Cash(cash)}, {Cash(neg)}");
 		(env.sectorNumber, env.sectorNumberInLevel, env.numberOfSectorsInLevel, env.perfectSectors) = (4, 2, 4, 4);
 		ui.UpdateLevelStats();
 		ui.ActivateLevelComplete(true, 0);
@@ -56,8 +58,23 @@ public static class LevelScene
 		var rot = Add<ObjectRotatorScript>("R");
 		rot.turnRate = 2f;
 		Host.Step(50);
+		PlayerPrefs.SetInt("SFX", 0);
+		PlayerPrefs.SetInt("LantaLor_SFXCheck", 1);
 		rot.gameObject.AddComponent<LevelLoader>().LoadLevel();
 		Console.WriteLine($"restart: high score {PlayerPrefs.GetInt("HighScore")}; rotator {rot.transform.localEulerAngles.z:0}deg in 50 steps, LoadLevel clears: {rot == null}");
+		Host.Step();
+		ui.OnSFXButton();
+		ui.OnVibrateButton();
+		Console.WriteLine($"stored SFX 0, SFXCheck 1: canSFX {GameManager.Instance.canSFX}, canVibrate {GameManager.Instance.canVibrate}; icon child on: sfx {Icon(ui.sfxBtn)}, vibrate {Icon(ui.vibrationBtn)}");
+		GameManager.Instance.money = 2500;
+		CrossSceneInformation.IsEEACountry = true;
+		ui.ActivateFadeScreen();
+		ui.ActivateTotalMoneyPanel();
+		ui.ActivateGameOverPanel();
+		ui.CheckGDPR();
+		gc.playerController.procedural = true;
+		ui.ActivateStartScreen();
+		Console.WriteLine($"fade {ui.fadePanel.activeSelf}, total money {ui.totalMoneyPanel.activeSelf} '{ui.totalMoneyTxt.text}', game over {ui.gameOverPanel.activeSelf}, GDPR (EEA) {ui.gdprBtn.activeSelf}; procedural: start panel {ui.startPanel.activeSelf}, hud {ui.hudPanel.activeSelf}, started {gc.HasStarted}");
 	}
 
 	static GameObject Go(string n, Transform p = null, bool on = true)
@@ -67,6 +84,10 @@ public static class LevelScene
 		g.SetActive(on);
 		return g;
 	}
+
+	static string Cash(Transform c) => $"'{c.GetComponentInChildren<TMP_Text>().text}' hook={c.GetComponentInChildren<AnimatorHook>().enabled}";
+
+	static int Icon(GameObject b) => b.transform.GetChild(0).gameObject.activeSelf ? 0 : 1;
 
 	static T Add<T>(string n, Transform p = null) where T : Component => Go(n, p).AddComponent<T>();
 

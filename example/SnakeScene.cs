@@ -123,5 +123,40 @@ public static class SnakeScene
 		Host.StepSeconds(1f);
 		P($"end: block {Blocks[2].multTxt.text} broken {Blocks[2] == null}, multiplier {s.lastMultiplier}, growIndex {s.growIndex}, coins {Host.Get<int>(s, "coinsCollected")}, money {gm.money}, globalGirth {gm.globalGirth}");
 		P($"treasure fx {Treasure.fx.activeSelf}, z {Treasure.transform.position.z:F1}; haptics {string.Join(",", MoreMountains.NiceVibrations.MMVibrationManager.Played)}; camera {Camera.main.transform.position}");
+		int deaths = 0, events = 0;
+		EventManager.PlayerDeath += () => events++;
+		s.OnDeath.AddListener(() => deaths++);
+		s.AddTail(-1);
+		P($"finished snake shrinks: deaths {deaths}, events {events}, globalGirth {gm.globalGirth}, camera {Camera.main.transform.position}");
+		Host.Reset();
+		PlayerPrefs.SetInt("MaxSizeLevel", 10);
+		Build();
+		(s, gm) = (Snake, GameManager.Instance);
+		var um = SH_UpgradesManager.Instance;
+		s.OnDeath.AddListener(() => deaths++);
+		Upgrade.button.onClick.Invoke();
+		s.AddTail(3);
+		Host.StepSeconds(1f);
+		int g = s.growIndex;
+		um.UpgradeStartSize();
+		um.UpgradeIncome();
+		um.UpgradeIncome();
+		P($"new scene: max size stays level {um.maxSizeLevel}; start size bought, growIndex {g} -> {s.growIndex}; income x2: level {um.incomeLevel}, money {gm.money}");
+		Host.MouseDown(new Vector3(900f, 400f));
+		Host.Step();
+		var car = UnityEngine.Object.Instantiate(Car);
+		Host.StepSeconds(1f);
+		for (g = 0; deaths == 1; g++)
+		{
+			s.AddTail(-1);
+			Host.Step(40);
+		}
+		var z = car.transform.position.z;
+		Host.Step(30);
+		P($"shrink {g} at zoom {CameraController.instance.zoomContainer.localScale.x:F2}: deaths {deaths}, events {events}, car z {z:F2} -> {car.transform.position.z:F2}");
+		s.AddTail(1);
+		Blocks[2].SendMessage("OnTriggerEnter", s.GetComponent<BoxCollider>());
+		Host.StepSeconds(1f);
+		P($"finish at growIndex 1: globalGirth {gm.globalGirth}, deaths {deaths}, growIndex 1 s later {s.growIndex}, moving {s.IsMoving}");
 	}
 }
