@@ -8,37 +8,18 @@ namespace PathCreation
 
     public class PathCreator : MonoBehaviour
     {
-        [SerializeField] BezierPath bezier;
-        VertexPath built;
-        int builtVersion;
-        Vector3 builtPos, builtEuler, builtScale;
-
-        public BezierPath bezierPath
-        {
-            get { return bezier; }
-            set { bezier = value; built = null; }
-        }
+        public BezierPath bezierPath { get; set; }
 
         public VertexPath path
         {
             get
             {
-                Transform t = transform;
-                if (built == null || builtVersion != bezier.version || builtPos != t.position || builtEuler != t.rotation.eulerAngles || builtScale != t.lossyScale)
+                Vector3[] pts = new Vector3[bezierPath.NumPoints + (bezierPath.IsClosed ? 1 : 0)];
+                for (int i = 0; i < pts.Length; i++)
                 {
-                    builtVersion = bezier.version;
-                    builtPos = t.position;
-                    builtEuler = t.rotation.eulerAngles;
-                    builtScale = t.lossyScale;
-                    Vector3[] pts = new Vector3[bezier.NumPoints + (bezier.IsClosed ? 1 : 0)];
-                    for (int i = 0; i < pts.Length; i++)
-                    {
-                        Vector3 p = bezier.GetPoint(i % bezier.NumPoints);
-                        pts[i] = builtPos + t.rotation * new Vector3(p.x * builtScale.x, p.y * builtScale.y, p.z * builtScale.z);
-                    }
-                    built = new VertexPath(pts);
+                    pts[i] = transform.TransformPoint(bezierPath.GetPoint(i % bezierPath.NumPoints));
                 }
-                return built;
+                return new VertexPath(pts);
             }
         }
     }
@@ -46,7 +27,6 @@ namespace PathCreation
     public class BezierPath
     {
         readonly List<Vector3> points;
-        internal int version;
 
         public BezierPath(IEnumerable<Vector3> points, bool isClosed = false)
         {
@@ -66,7 +46,6 @@ namespace PathCreation
         public void SetPoint(int i, Vector3 pointPosition, bool suppressPathModifiedEvent = false)
         {
             points[i] = pointPosition;
-            version++;
         }
     }
 

@@ -123,12 +123,9 @@ namespace UnityEngine
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (engineType || f.IsPublic || f.IsDefined(typeof(SerializeField)))
+                    if (engineType ? !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) : SerializedField(f))
                     {
-                        if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && (engineType || Serialized(f.FieldType)))
-                        {
-                            f.SetValue(target, Remap(f.GetValue(source), map));
-                        }
+                        f.SetValue(target, Remap(f.GetValue(source), map));
                     }
                 }
             }
@@ -141,7 +138,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     Type ft = f.FieldType;
-                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && f.GetValue(c) == null && Serialized(ft) && !typeof(Object).IsAssignableFrom(ft))
+                    if (SerializedField(f) && f.GetValue(c) == null && !typeof(Object).IsAssignableFrom(ft))
                     {
                         f.SetValue(c, ft == typeof(string) ? "" : ft.IsArray ? Array.CreateInstance(ft.GetElementType(), 0) : Activator.CreateInstance(ft, true));
                     }
@@ -150,9 +147,14 @@ namespace UnityEngine
             return c;
         }
 
+        static bool SerializedField(FieldInfo f)
+        {
+            return (f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute)) && Serialized(f.FieldType);
+        }
+
         static bool Serialized(Type t)
         {
-            return t.IsPrimitive || t.IsEnum || t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)
+            return t == typeof(string) || t.IsValueType || typeof(Object).IsAssignableFrom(t)
                 || typeof(UnityEventBase).IsAssignableFrom(t) || t.IsArray || (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
                 || t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Delegate).IsAssignableFrom(t);
         }
