@@ -18,7 +18,8 @@ public static class GarageScene
 		Console.WriteLine($"first start: loadPath={pm.loadPath ?? "null"} gameIsLoaded={pm.gameIsLoaded} money={pm.money}");
 
 		Dock("HeartSlot0", "Battery", "gold", 3);
-		Dock("Slot1", "Lamp", "red", 1);
+		Dock("Slot1", "Lamp", "Copper_Mat", 1);
+		Dock("Slot2", "Transformer", "Chrome_Mat", 2);
 		pm.money = 250;
 		pm.stars = 2;
 		pm.unlockedSlots[0] = 1;
@@ -29,12 +30,13 @@ public static class GarageScene
 		Console.WriteLine("-- Garage_Level1 loaded again --");
 		Host.Load("Garage_Level1");
 		Host.Step();
+		PrintSlots();
+		Host.Focus(false);
+		Console.WriteLine("-- focus lost: saved again; Garage_Level1 loaded again --");
+		Host.Load("Garage_Level1");
+		Host.Step();
 		pm = MC_PartsManager.Instance;
-		foreach (MC_Slot s in MC_CircuitManager.Instance.slots)
-		{
-			var p = s.slottedPart;
-			Console.WriteLine(p == null ? $"{s.slotName}: empty" : $"{s.slotName}: {p.name} material={p.data.materialName} upgrades={p.data.upgrade1}/{p.data.upgrade2}/{p.data.upgrade3} at {p.transform.position}");
-		}
+		PrintSlots();
 		var z = MC_CircuitManager.Instance.zones[0];
 		Console.WriteLine($"zone: locked={z.lockedPanel.activeSelf} unlocked={z.unlockedPanel.activeSelf} price={z.priceTxt.text} button={(z.unlockBtnBg.color == z.canUnlockClr ? "can unlock" : "locked")}");
 		Console.WriteLine($"money={pm.money} stars={pm.stars} unlockedSlots[0]={pm.unlockedSlots[0]} slotCash[0]={pm.slotCash[0]} gameIsLoaded={pm.gameIsLoaded}");
@@ -59,6 +61,15 @@ public static class GarageScene
 		Console.WriteLine($"during the tutorial, focus lost: save exists={File.Exists(MC_SaveGame.SavePath())}");
 	}
 
+	static void PrintSlots()
+	{
+		foreach (MC_Slot s in MC_CircuitManager.Instance.slots)
+		{
+			var p = s.slottedPart;
+			Console.WriteLine(p == null ? $"{s.slotName}: empty" : $"{s.slotName}: {p.name} material={p.data.materialName} upgrades={p.data.upgrade1}/{p.data.upgrade2}/{p.data.upgrade3} at {p.transform.position}");
+		}
+	}
+
 	static GameObject Part(string name, MC_Part.MC_PartType type)
 	{
 		var part = Host.Prefab(name).AddComponent<MC_Part>();
@@ -78,7 +89,7 @@ public static class GarageScene
 	// Registers the three garage levels, with their part prefabs.
 	public static void Build()
 	{
-		GameObject[] parts = { Part("Battery", MC_Part.MC_PartType.BATTERY), Part("Lamp", MC_Part.MC_PartType.LAMP) };
+		GameObject[] parts = { Part("Battery", MC_Part.MC_PartType.BATTERY), Part("Lamp", MC_Part.MC_PartType.LAMP), Part("Transformer", MC_Part.MC_PartType.TRANSFORMER) };
 		for (int i = 1; i <= 3; i++)
 			Host.Register("Garage_Level" + i, () => Level(parts));
 	}
@@ -87,12 +98,12 @@ public static class GarageScene
 	{
 		var root = new GameObject("Garage");
 		var pm = root.AddComponent<MC_PartsManager>();
-		pm.materials = new MC_PartsManager.MC_PartMaterial[] { new() { name = "red", matName = "red" }, new() { name = "blue", matName = "Blue_Mat" } };
+		pm.materials = new MC_PartsManager.MC_PartMaterial[] { new() { name = "copper", matName = "Copper_Mat" }, new() { name = "chrome", matName = "Chrome_Mat" } };
 		root.AddComponent<MC_Managers>().onZoneUnlocked.AddListener(() => Console.WriteLine("onZoneUnlocked raised"));
 		var cm = root.AddComponent<MC_CircuitManager>();
 		cm.parts = parts;
 		MC_Slot a = Slot("HeartSlot0", 0, "Battery"), b = Slot("Slot1", 2, "Lamp");
-		Slot("Slot2", 4, "Lamp");
+		Slot("Slot2", 4, "Transformer");
 		var z = new GameObject("Zone").AddComponent<MC_Zone>();
 		z.slots = new[] { a, b };
 		z.cost = 100;
@@ -112,7 +123,7 @@ public static class GarageScene
 		var s = new GameObject(name).AddComponent<MC_Slot>();
 		s.transform.position = new Vector3(x, 0, 0);
 		s.slotName = name;
-		s.prefabTypes = new[] { type, type };
+		s.prefabTypes = new[] { type, type, type };
 		return s;
 	}
 }

@@ -265,8 +265,7 @@ public class MC_CircuitManager : MonoBehaviour {
             // each must hold at least parts.Length entries.
             for (int i = 0; i < parts.Length; i++)
             {
-                // Once a material is found for this slot, later i skip the lookup.
-                if (matName == null)
+                if (slot.slotName == MC_PartsManager.Instance.loadSlots[i])
                 {
                     for (int j = 0; j < MC_PartsManager.Instance.materials.Length; j++)
                     {

@@ -81,7 +81,8 @@ public class MC_Slot : MonoBehaviour
 			if (prefab.name == partName)
 				slottedPart = Instantiate(prefab).GetComponent<MC_Part>();
 		}
-		slottedPart.data.materialName = matName;
+		MC_PartsManager.MC_PartMaterial material = System.Array.Find(MC_PartsManager.Instance.materials, m => m.matName == matName);
+		slottedPart.data.materialName = material != null ? material.name : matName;
 	}
 
 	public void PlacePart()

@@ -16,6 +16,7 @@ public class GarageTests : System.IDisposable
 	}
 
 	static MC_Slot Slot(string name) => MC_CircuitManager.Instance.slots.Find(s => s.slotName == name);
+	static string Material(string slot) => Slot(slot).slottedPart.data.materialName;
 
 	static MC_Part Dock(string slot, string mat, int upgrade)
 	{
@@ -32,7 +33,7 @@ public class GarageTests : System.IDisposable
 	{
 		Host.Reset();
 		MC_PartsManager pm = Start();
-		Dock("Slot1", "blue", 2);
+		Dock("Slot1", "Copper_Mat", 2);
 		pm.money = 250;
 		pm.stars = 2;
 		pm.unlockedSlots[19] = 1;
@@ -41,7 +42,7 @@ public class GarageTests : System.IDisposable
 		MC_LevelData d = MC_SaveGame.Load();
 		Assert.Equal((250, 2, 1, 40, 3), (d.cash, d.stars, d.unlockedSlots[19], d.cashSlots[3], d.units.Count));
 		MC_Unit u = d.units[1];
-		Assert.Equal(("Lamp", "blue", 2, 3, 7f, 1f, "Slot1"), (u.part, u.material, u.upgrade1, u.upgrade3, u.posX, u.posY, u.slot));
+		Assert.Equal(("Lamp", "copper", 2, 3, 7f, 1f, "Slot1"), (u.part, u.material, u.upgrade1, u.upgrade3, u.posX, u.posY, u.slot));
 	}
 
 	[Fact]
@@ -49,8 +50,8 @@ public class GarageTests : System.IDisposable
 	{
 		Host.Reset();
 		MC_PartsManager pm = Start();
-		Dock("HeartSlot0", "blue", 3);
-		Dock("Slot1", "blue", 1);
+		Dock("HeartSlot0", "Copper_Mat", 3);
+		Dock("Slot1", "Copper_Mat", 1);
 		pm.money = 250;
 		pm.stars = 2;
 		pm.unlockedSlots[0] = 1;
@@ -83,7 +84,7 @@ public class GarageTests : System.IDisposable
 	{
 		Host.Reset();
 		Start();
-		Dock("Slot1", "blue", 1);
+		Dock("Slot1", "Copper_Mat", 1);
 		Host.Pause(true);
 		MC_Unit empty = MC_SaveGame.Load().units[2];
 		Assert.Equal((null, null), (empty.part, empty.slot));
@@ -94,16 +95,19 @@ public class GarageTests : System.IDisposable
 	}
 
 	[Fact]
-	public void MaterialIsLookedUpByNameAndHeartSlotIsGold()
+	public void EachPartKeepsItsOwnMaterialThroughSavesAndHeartSlotIsGold()
 	{
 		Host.Reset();
 		Start();
-		Dock("HeartSlot0", "blue", 0);
-		Dock("Slot1", "blue", 0);
-		Host.Quit();
-		Start();
-		Assert.Equal("gold", Slot("HeartSlot0").slottedPart.data.materialName);
-		Assert.Equal("Blue_Mat", Slot("Slot1").slottedPart.data.materialName);
+		Dock("HeartSlot0", "Chrome_Mat", 0);
+		Dock("Slot1", "Copper_Mat", 0);
+		Dock("Slot2", "Chrome_Mat", 0);
+		for (int load = 0; load < 2; load++)
+		{
+			Host.Quit();
+			Start();
+			Assert.Equal(("gold", "copper", "chrome"), (Material("HeartSlot0"), Material("Slot1"), Material("Slot2")));
+		}
 	}
 
 	[Fact]
