@@ -17,6 +17,7 @@ public static class SnakeScene
 	}
 
 	public static SH_SnakeController Snake;
+	public static SH_Upgrade[] Upgrades;
 	public static SH_Upgrade Upgrade;
 	public static SH_End_Treasure Treasure;
 	public static List<SH_Obstacle> Blocks;
@@ -45,11 +46,17 @@ public static class SnakeScene
 			Make<CameraController>("CameraRig").zoomContainer = new GameObject("Zoom").transform;
 			Make<_GameCanvas>("Canvas").girthTxt = Make<TextMeshProUGUI>("Girth");
 			Make<SH_UpgradesManager>("Upgrades").TableStartSize = new[] { 10, 14, 18, 22, 26, 30, 34, 38, 42, 46, 50 };
-			var up = Upgrade = Make<SH_Upgrade>("MaxSizeButton");
-			up.type = SH_UpgradesManager.SH_UpgradeType.MaxSize;
-			up.button = up.gameObject.AddComponent<UnityEngine.UI.Button>();
-			up.priceTxt = Make<TextMeshProUGUI>("Price");
-			up.levelTxt = Make<TextMeshProUGUI>("Level");
+			Upgrades = new SH_Upgrade[3];
+			for (int i = 0; i < 3; i++)
+			{
+				var type = (SH_UpgradesManager.SH_UpgradeType)i;
+				var up = Upgrades[i] = Make<SH_Upgrade>(type + "Button");
+				up.type = type;
+				up.button = up.gameObject.AddComponent<UnityEngine.UI.Button>();
+				up.priceTxt = Make<TextMeshProUGUI>(type + "Price");
+				up.levelTxt = Make<TextMeshProUGUI>(type + "Level");
+			}
+			Upgrade = Upgrades[1];
 			Make<PathCreator>("Path").bezierPath = new BezierPath(new[] { Vector3.forward * -10f, Vector3.forward * 110f });
 			var s = Snake = Make<SH_SnakeController>("Snake");
 			s.tag = "Player";
@@ -84,6 +91,8 @@ public static class SnakeScene
 
 	static void P(string s) => Console.WriteLine(s);
 
+	static string Labels() => string.Join(", ", Array.ConvertAll(Upgrades, u => $"{u.type} level {u.levelTxt.text} price {u.priceTxt.text}"));
+
 	public static void Run()
 	{
 		Build();
@@ -91,6 +100,7 @@ public static class SnakeScene
 		var gm = GameManager.Instance;
 		var touch = new List<Component>(Blocks);
 		touch.Insert(0, Treasure);
+		P("buttons: " + Labels());
 		Upgrade.button.onClick.Invoke();
 		P($"bought max size: money {gm.money}, level {Upgrade.levelTxt.text}, next {Upgrade.priceTxt.text}");
 		foreach (int e in new[] { 3, -1, 4 })
@@ -128,6 +138,9 @@ public static class SnakeScene
 		s.OnDeath.AddListener(() => deaths++);
 		s.AddTail(-1);
 		P($"finished snake shrinks: deaths {deaths}, events {events}, globalGirth {gm.globalGirth}, camera {Camera.main.transform.position}");
+		Host.Load("snake");
+		Host.Step();
+		P("snake loaded again, same upgrades manager: buttons " + Labels());
 		Host.Reset();
 		PlayerPrefs.SetInt("MaxSizeLevel", 10);
 		Build();

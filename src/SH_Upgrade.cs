@@ -19,6 +19,7 @@ public class SH_Upgrade : MonoBehaviour
     {
         button.onClick.AddListener(DoUpgrade);
         SH_UpgradesManager.Instance.OnPriceUpdated.AddListener(UpdateInfo);
+        SH_UpgradesManager.Instance.LoadUpgrades();
     }
     private void Update() 
     {

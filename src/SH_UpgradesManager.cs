@@ -100,7 +100,7 @@ public class SH_UpgradesManager : MonoBehaviour
     /// Each level defaults to 0 when its key is absent; the values passed on are for the next
     /// level, level + 1.
     /// </summary>
-    private void LoadUpgrades()
+    public void LoadUpgrades()
     {
         startSizeLevel = PlayerPrefs.GetInt("StartSizeLevel", 0);
         UpdateSlotInfo(SH_UpgradeType.StartSize, CalculateUpgradeCost(startSizeLevel + 1), startSizeLevel+1);

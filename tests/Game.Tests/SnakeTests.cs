@@ -130,6 +130,7 @@ public class SnakeTests : System.IDisposable
 	{
 		Host.Reset();
 		Build();
+		Assert.All(SnakeScene.Upgrades, u => Assert.Equal(("80", "1"), (u.priceTxt.text, u.levelTxt.text)));
 		up.button.onClick.Invoke();
 		Assert.Equal(120, GameManager.Instance.money);
 		Assert.Equal(1, PlayerPrefs.GetInt("MaxSizeLevel"));
@@ -143,6 +144,9 @@ public class SnakeTests : System.IDisposable
 		SH_UpgradesManager.Instance.UpgradeIncome();
 		Assert.Equal(0, SH_UpgradesManager.Instance.incomeLevel);
 		Assert.Equal(40, GameManager.Instance.money);
+		Host.Load("snake");
+		Host.Step();
+		Assert.Equal(("120", "2", "80", "1"), (SnakeScene.Upgrade.priceTxt.text, SnakeScene.Upgrade.levelTxt.text, SnakeScene.Upgrades[2].priceTxt.text, SnakeScene.Upgrades[2].levelTxt.text));
 	}
 
 	[Fact]
