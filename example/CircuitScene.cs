@@ -117,6 +117,9 @@ public static class CircuitScene
 		Host.MouseUp(Vector3.zero);
 		Host.Step();
 		WriteLine($"bin: money {MC_PartsManager.Instance.money}, '{bin.incomeFXTxt.text}', {free == null}");
+		Host.MouseUp(Vector3.zero);
+		Host.Step();
+		WriteLine($"release again, nothing over the bin: money {MC_PartsManager.Instance.money}");
 		Send(bin, tr);
 		Send(bin, tr, "OnTriggerExit");
 		Host.MouseUp(Vector3.zero);

@@ -60,8 +60,9 @@ public static class LevelScene
 		Host.Step(50);
 		PlayerPrefs.SetInt("SFX", 0);
 		PlayerPrefs.SetInt("LantaLor_SFXCheck", 1);
+		float turned = rot.transform.localEulerAngles.z;
 		rot.gameObject.AddComponent<LevelLoader>().LoadLevel();
-		Console.WriteLine($"restart: high score {PlayerPrefs.GetInt("HighScore")}; rotator {rot.transform.localEulerAngles.z:0}deg in 50 steps, LoadLevel clears: {rot == null}");
+		Console.WriteLine($"restart: high score {PlayerPrefs.GetInt("HighScore")}; rotator {turned:0}deg in 50 steps, LoadLevel clears: {rot == null}");
 		Host.Step();
 		ui.OnSFXButton();
 		ui.OnVibrateButton();

@@ -57,6 +57,7 @@ public class MC_Bin : MonoBehaviour
         incomeFXTxt.text = "£"+toDiscardPart.data.cash;
         MC_PartsManager.Instance.money += toDiscardPart.data.cash;
         Destroy(toDiscardPart.gameObject);
+        canDiscard = false;
     }
 
     void DisableFX()

@@ -10,11 +10,11 @@ namespace UnityEngine
         [NonSerialized]
         internal GameObject owner;
 
-        internal override Object Named => gameObject;
+        internal override Object Named => owner;
 
         public GameObject gameObject
         {
-            get { return owner; }
+            get { return Alive(owner); }
             internal set { owner = value; }
         }
 

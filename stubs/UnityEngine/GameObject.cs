@@ -23,8 +23,8 @@ namespace UnityEngine
             Host.objects.Add(this);
         }
 
-        public Transform transform => (Transform)components[0];
-        public GameObject gameObject => this;
+        public Transform transform => Alive((Transform)components[0]);
+        public GameObject gameObject => Alive(this);
         public string tag { get; set; } = "Untagged";
         internal bool IsAsset => transform.root.gameObject.isAsset;
 

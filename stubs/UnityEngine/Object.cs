@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object and ScriptableObject: names, destruction, Instantiate and Find.
+// Stand-in for UnityEngine.Object, ScriptableObject and MissingReferenceException: names, destruction, Instantiate and Find.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -10,6 +10,13 @@ using UnityStandIn;
 
 namespace UnityEngine
 {
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+
     public class Object
     {
         internal bool destroyed;
@@ -41,6 +48,8 @@ namespace UnityEngine
         public override int GetHashCode() => RuntimeHelpers.GetHashCode(this);
 
         public override string ToString() => name;
+
+        internal T Alive<T>(T value) => destroyed ? throw new MissingReferenceException(GetType().Name + " " + name + " was destroyed but is still used") : value;
 
         public static void Destroy(Object obj) => Destroy(obj, 0f);
 

@@ -155,6 +155,9 @@ public class CircuitTests : System.IDisposable
 		Assert.True(p == null);
 		Host.StepSeconds(0.7f);
 		Assert.False(Bin.incomeFX.activeSelf);
+		Host.MouseUp(Vector3.zero);
+		Host.Step();
+		Assert.Equal(25, MC_PartsManager.Instance.money);
 	}
 
 	[Fact]

@@ -31,7 +31,6 @@ public class LevelTests : System.IDisposable
 		Host.Reset();
 		Build();
 		var g1 = gc;
-		var u = ui;
 		ui.ActivateStartScreen();
 		Host.Step(30);
 		ui.DeactivateStartPanel();
@@ -44,7 +43,7 @@ public class LevelTests : System.IDisposable
 		g1.currentLevel = 15;
 		g1.LevelComplete();
 		Assert.True(g1.currentMoney == 45 && g1.highScore == 45 && g1.progressedLevels == 15 && !g1.HasStarted && PlayerPrefs.GetInt("CurrentLevel", -1) == 0
-			&& !u.hudPanel.activeSelf && u.confettiBurst.gameObject.activeSelf && u.levelCompleteStarsPanel.activeSelf && g1.currentLevel == 0 && g1 != gc);
+			&& g1.currentLevel == 0 && g1 != gc);
 		g1.OnNextButton();
 		var g2 = gc;
 		g2.currentMoney = 70;
