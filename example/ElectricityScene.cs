@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using UnityEngine;
 using UnityStandIn;
 
@@ -48,8 +47,6 @@ public static class ElectricityScene
 		return p;
 	}
 
-	public static object Call(MC_ElectricPath p, string m, params object[] a) => typeof(MC_ElectricPath).GetMethod(m, (System.Reflection.BindingFlags)36).Invoke(p, a);
-
 	public static MC_ElectricShot Spawn(MC_ElectricPath p)
 	{
 		var s = UnityEngine.Object.Instantiate(pf);
@@ -77,7 +74,6 @@ public static class ElectricityScene
 		slot.hasShot = true;
 		Func<object> sent = () => !slot.hasShot;
 		P("  next shot by 0.9 s ", Wait(0.9f, sent), ", by 1 s ", Wait(0.1f, sent));
-		P("6 route ", Call(em, "GetTotalDistance"), "; at 3, 7, 20 ", string.Join(" ", Array.ConvertAll(new object[] { 3f, 7f, 20f }, d => Call(em, "GetPositionAtDistance", d))));
 
 		em.ToggleElectricity(false);
 		slot.hasShot = true;
@@ -85,14 +81,9 @@ public static class ElectricityScene
 		em.UpdateElectricity(2);
 		P("3 off: mesh ", shot.mesh.activeSelf, ", shot in 3 s ", sent(), "; power ", Host.Get<int>(em, "powerLevel"));
 
-		Host.Set(jn, "canSpawnAtJunction", true);
-		var first = Spawn(jn);
-		jn.StartCoroutine((IEnumerator)Call(jn, "MoveObject", first.gameObject, 0f));
-		P("2 exit shown ", jn.allowedPaths[0].gameObject.activeSelf, ", anim speed ", jn.GetComponent<Animator>().speed, "; shot at ", Wait(0.2f, () => first.transform.position));
-		Host.StepSeconds(0.25f);
-		var next = jn.allowedPaths.Find(e => e.junctionObjects.Count > 0).junctionObjects[0].GetComponent<MC_ElectricShot>();
-		P("  ended: removed ", first == null, "; new on ", next.electricPath, ", speed ", next.speed, ", ", Mat(next));
-		Host.Set(jn, "canSpawnAtJunction", false);
+		shot.tag = "ElectricShot";
+		jn.SendMessage("OnTriggerEnter", shot.col);
+		P("2 junction: exit shown ", jn.allowedPaths[0].gameObject.activeSelf, ", anim speed ", jn.GetComponent<Animator>().speed, "; a shot entering it spawns ", Wait(1, () => jn.junctionObjects.Count));
 
 		slot.hasShot = true;
 		em.ToggleElectricity(true);

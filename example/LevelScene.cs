@@ -75,7 +75,8 @@ public static class LevelScene
 		ui.CheckGDPR();
 		gc.playerController.procedural = true;
 		ui.ActivateStartScreen();
-		Console.WriteLine($"fade {ui.fadePanel.activeSelf}, total money {ui.totalMoneyPanel.activeSelf} '{ui.totalMoneyTxt.text}', game over {ui.gameOverPanel.activeSelf}, GDPR (EEA) {ui.gdprBtn.activeSelf}; procedural: start panel {ui.startPanel.activeSelf}, hud {ui.hudPanel.activeSelf}, started {gc.HasStarted}");
+		Host.StepSeconds(2.1f);
+		Console.WriteLine($"fade {ui.fadePanel.activeSelf}, total money {ui.totalMoneyPanel.activeSelf} '{ui.totalMoneyTxt.text}', game over {ui.gameOverPanel.activeSelf}, GDPR (EEA) {ui.gdprBtn.activeSelf}; procedural: start panel {ui.startPanel.activeSelf}, hud {ui.hudPanel.activeSelf}, started {gc.HasStarted}, guide shown 2.1 s later {ui.guideBtn.activeSelf}");
 	}
 
 	static GameObject Go(string n, Transform p = null, bool on = true)
@@ -129,6 +130,7 @@ public static class LevelScene
 		paper.tag = "Toilet Paper";
 		paper.Paths = new() { Go("S", path.transform).transform };
 		u.startPanel.SetActive(true);
+		u.guideBtn.SetActive(true);
 		u.expressionTxtPositive.SetActive(true);
 		Add<Animator>("A", u.guideBtn.transform);
 		u.expressionTxtPositive.AddComponent<TextMeshPro>();

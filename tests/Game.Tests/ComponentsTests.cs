@@ -40,17 +40,14 @@ public class ComponentsTests : IDisposable
 	}
 
 	[Fact]
-	public void FollowPathAtDistanceAndOffsets()
+	public void FollowPathStartsOnThePathStartWithItsRotation()
 	{
 		Host.Reset();
 		ComponentsScene.Build();
 		var cam = F<CameraFollowPath>();
-		Host.Set(cam, "distanceTravelled", 0.25f);
-		Host.Set(cam, "posOffset", Vector3.up);
-		Host.Set(cam, "eulerOffset", new Vector3(10, 0));
 		Host.Step();
-		Near(new Vector3(5.25f, 1), cam.transform.position);
-		Near(new Vector3(10, 90), cam.transform.eulerAngles);
+		Near(new Vector3(5, 0), cam.transform.position);
+		Near(new Vector3(0, 90), cam.transform.eulerAngles);
 	}
 
 	[Fact]

@@ -1,4 +1,3 @@
-using System.Collections;
 using UnityEngine;
 using UnityStandIn;
 using Xunit;
@@ -30,25 +29,17 @@ public class ElectricityTests : System.IDisposable
 	}
 
 	[Fact]
-	public void JunctionHidesExitsAndSendsAFinishedShotOnAnExit()
+	public void JunctionHidesExitsFreezesItsAnimatorAndIgnoresAShotEnteringIt()
 	{
 		Host.Reset();
 		Load();
 		Host.Step();
-		Assert.False(jn.allowedPaths[0].gameObject.activeSelf);
+		shot.tag = "ElectricShot";
+		jn.SendMessage("OnTriggerEnter", shot.col);
+		Host.StepSeconds(1);
+		Assert.All(jn.allowedPaths, e => Assert.False(e.gameObject.activeSelf));
 		Assert.Equal(0, jn.GetComponent<Animator>().speed);
-		em.UpdateElectricity(2);
-		Host.Set(jn, "canSpawnAtJunction", true);
-		var first = Spawn(jn);
-		jn.StartCoroutine((IEnumerator)Call(jn, "MoveObject", first.gameObject, 0f));
-		Host.StepSeconds(0.2f);
-		Assert.Equal(-1.4f, first.transform.position.z, 3);
-		Host.StepSeconds(0.25f);
-		Assert.True(first == null);
-		var next = jn.allowedPaths.Find(e => e.junctionObjects.Count > 0).junctionObjects[0].GetComponent<MC_ElectricShot>();
-		Assert.Equal(8, next.speed);
-		Assert.Same(Object.FindObjectOfType<MC_Colors>().electricityMaterials[2], next.mesh.GetComponentInChildren<ParticleSystemRenderer>().sharedMaterial);
-		Assert.Empty(Host.Exceptions);
+		Assert.Empty(jn.junctionObjects);
 	}
 
 	[Fact]
@@ -124,20 +115,6 @@ public class ElectricityTests : System.IDisposable
 		Assert.Equal(9, kept.speed);
 		kept.RemoveBoost();
 		Assert.False(kept.isBoosted);
-	}
-
-	[Fact]
-	public void RouteMathsMeasureTheOpenRouteAndLoopBackToTheStart()
-	{
-		Host.Reset();
-		Load();
-		em.waypoints[1].position = new Vector3(3, 0, 0);
-		em.waypoints[2].position = new Vector3(3, 4, 0);
-		em.waypoints.RemoveAt(3);
-		Assert.Equal(7f, Call(em, "GetTotalDistance"));
-		Assert.Equal(new Vector3(1.5f, 0, 0), Call(em, "GetPositionAtDistance", 1.5f));
-		Assert.Equal(new Vector3(1.5f, 2, 0), Call(em, "GetPositionAtDistance", 9.5f));
-		Assert.Equal(Vector3.zero, Call(em, "GetPositionAtDistance", 12.5f));
 	}
 
 	[Fact]

@@ -97,10 +97,13 @@ public class LevelTests : System.IDisposable
 		CrossSceneInformation.IsEEACountry = true;
 		ui.CheckGDPR();
 		CrossSceneInformation.IsEEACountry = false;
+		Assert.True(ui.fadePanel.activeSelf && ui.gameOverPanel.activeSelf && ui.gdprBtn.activeSelf && ui.totalMoneyTxt.text == "1,500");
+		Build();
 		gc.playerController.procedural = true;
 		ui.ActivateSettingsPanel();
 		ui.ActivateStartScreen();
-		Assert.True(ui.fadePanel.activeSelf && ui.gameOverPanel.activeSelf && ui.gdprBtn.activeSelf && ui.totalMoneyTxt.text == "1,500" && gc.HasStarted && !ui.guideBtn.activeSelf);
+		Host.StepSeconds(2.1f);
+		Assert.True(gc.HasStarted && !ui.startPanel.activeSelf && ui.hudPanel.activeSelf && !ui.guideBtn.activeSelf);
 	}
 
 	[Fact]

@@ -74,7 +74,8 @@ public class SnakeTests : System.IDisposable
 	{
 		Host.Reset();
 		Build();
-		Host.Set(s, "maxSize", 4);
+		SH_UpgradesManager.Instance.TableStartSize[0] = 4;
+		s.UpdateMaxSize(0);
 		s.AddTail(3);
 		Host.StepSeconds(1f);
 		Assert.Equal(4, s.growIndex);
