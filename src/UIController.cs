@@ -324,9 +324,8 @@ public class UIController : MonoBehaviour
 
 	public void SpawnStaticExpressionPositive(bool isPerfect)
 	{
-		// Nothing happens while the text is inactive, so a call made while it is showing is
-		// dropped rather than queued.
-		if (this.expressionStaticTxt.activeInHierarchy)
+		// A call made while the text is showing is dropped rather than queued.
+		if (!this.expressionStaticTxt.activeInHierarchy)
 		{
 			TMP_Text component = this.expressionStaticTxt.GetComponent<TMP_Text>();
 			int num;

@@ -168,9 +168,10 @@ public class LevelTests : System.IDisposable
 		}
 		Assert.True(seen == "NOPPP!PPPP!PP" && t.faceColor.Equals((Color32)Color.white) && t.transform.position == new Vector3(0, 6, 6));
 		Assert.Equal(new[] { au.positiveNoise, au.negativeNoise, au.positiveNoise, au.confetti }, au.effects.Played.Take(4).Select(p => p.clip));
-		ui.expressionStaticTxt.AddComponent<TextMeshPro>().gameObject.SetActive(true);
+		ui.expressionStaticTxt.AddComponent<TextMeshPro>();
 		ui.SpawnStaticExpressionPositive(false);
-		Assert.True(Text(ui.expressionStaticTxt.transform) == "Nice!" && ui.expressionStaticHolder.position == new Vector3(0, 10, 6));
+		ui.SpawnStaticExpressionPositive(true);
+		Assert.True(ui.expressionStaticTxt.activeSelf && Text(ui.expressionStaticTxt.transform) == "Nice!" && ui.expressionStaticHolder.position == new Vector3(0, 10, 6));
 	}
 
 	[Fact]
