@@ -91,9 +91,9 @@ public class MC_BuyButton : MonoBehaviour
             a = 5;
         }
 
-        // Example: base 10 with 3 unlocked gives 10*4^3 = 640. The int result overflows quickly as
-        // unlocked grows.
-        cost = baseCost * (int)Mathf.Pow(3 + a, unlocked);
+        // Example: base 10 with 3 unlocked gives 10*4^3 = 640. A price past the int range stays at
+        // int.MaxValue.
+        cost = (int)System.Math.Min((double)baseCost * Mathf.Pow(3 + a, unlocked), int.MaxValue);
     }
 
     void UpdateCost() {
@@ -117,7 +117,7 @@ public class MC_BuyButton : MonoBehaviour
         MC_Managers.Instance.onZoneUnlocked.AddListener(delegate {
             // Each zone unlock multiplies the price by 4 until the next purchase works it out
             // again from baseCost.
-            cost *= 4;
+            cost = (int)System.Math.Min(cost * 4L, int.MaxValue);
         });
     }
 }

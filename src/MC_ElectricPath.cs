@@ -246,7 +246,7 @@ public class MC_ElectricPath : MonoBehaviour
                 newPosition = Vector3.MoveTowards(transform.position, transform.parent.position + ((transform.parent.parent.forward * -1) * 4), distanceTravelled); // Fw checks on joint not facing reverse
             }
             obj.transform.position = newPosition;
-            distanceTravelled += speed * Time.deltaTime;
+            distanceTravelled += obj.GetComponent<MC_ElectricShot>().speed * Time.deltaTime;
 
 
             if(distanceTravelled >= totalDistance)
@@ -255,8 +255,6 @@ public class MC_ElectricPath : MonoBehaviour
 
                 if (type == ElectricPathType.Emitter)
                 {
-                    // Setting the path speed to 0 also stops every other shot this path is still
-                    // moving, because they all read the same speed field.
                     speed = 0;
                     emitterShot.speed = 0;
                     // The shot is removed from the list before Destroy, so later loops over
@@ -332,16 +330,14 @@ public class MC_ElectricPath : MonoBehaviour
 
     private void UpdateObjectSpeed()
     {
-        // speedBackup is clamped at 0, but each shot's speed is not clamped.
+        // speedBackup is clamped at 0 and given to each shot.
         speedBackup = speed;
         speedBackup += currentMultiplier;
         if(speedBackup <= 0) { speedBackup = 0; }
 
         foreach (GameObject obj in objects)
         {
-            // The multiplier is added on every call. After the second call in _Boost, each shot
-            // has gained 10 and then lost nothing.
-            obj.GetComponent<MC_ElectricShot>().speed += currentMultiplier;
+            obj.GetComponent<MC_ElectricShot>().speed = speedBackup;
         }
     }
 } 

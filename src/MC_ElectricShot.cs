@@ -66,9 +66,7 @@ public class MC_ElectricShot : MonoBehaviour
 
         if (_slot != null)
         {
-            // When more than one shot is listed, the oldest one is removed, not necessarily this
-            // one.
-            electricPath.objects.Remove(electricPath.objects.Count > 1 ? electricPath.objects[0] : gameObject);
+            electricPath.objects.Remove(gameObject);
         }
         GlobalUse.SetActiveRecursively(gameObject, false);
         
@@ -87,8 +85,7 @@ public class MC_ElectricShot : MonoBehaviour
     public void BoostSpeed(float _ampVal)
     {
         isBoosted = true;
-        // The pre-boost speed is saved here. RemoveBoost only clears the flag and does not restore
-        // it.
+        // The pre-boost speed is saved here for RemoveBoost to restore.
         speedBeforeBoost = speed;
         speed += _ampVal;
         ampVal = _ampVal;
@@ -104,7 +101,7 @@ public class MC_ElectricShot : MonoBehaviour
     public void RemoveBoost()
     {
         isBoosted = false;
-        
+        speed = speedBeforeBoost;
     }
 
 }

@@ -103,6 +103,7 @@ public class MC_GridController : MonoBehaviour
             //Find Index number of previous slot where this item is
             int prevIndex = FindGridSlot(previousSlot);
             slotOccupied[prevIndex] = false;
+            addedParts.Remove(FindItem(part));
         }
 
         //Add to inventory and remove from world
@@ -118,7 +119,6 @@ public class MC_GridController : MonoBehaviour
         Debug.Log("FOUND SLOT INDEX: " + index);
         slotOccupied[index] = true;
 
-        // A part that is docked again adds a second entry. FindItem returns the first match.
         addedParts.Add(new MC_GridSlotItem { item = part, itemSlot = newSlot });
 
         if (part.type == MC_Part.MC_PartType.TRANSFORMER) {

@@ -67,10 +67,11 @@ public class MC_GridSlot : MonoBehaviour
 
 
         //If this slot is occupied by lamp and it detects transformer on top of it
-        if (!other.CompareTag("Lamp") && isUsed) {
+        if (other.CompareTag("Transformer") && isUsed && slottedPart != null) {
 
             MC_UIPanelController.Instance.releaseInstruction.SetActive(true);
 
+            MC_GridController.Instance.RemoveSlot(slottedPart);
             Destroy(slottedPart.gameObject); //destroys the part inside the slot
 
             slottedPart = null;
@@ -78,9 +79,6 @@ public class MC_GridSlot : MonoBehaviour
 
             slotted = true;
 
-            // Looks up the entering part, not the destroyed one, so the destroyed part's grid
-            // entry and occupancy stay.
-            MC_GridController.Instance.RemoveSlot(other.gameObject.GetComponent<MC_Part>());
             UpdateSlot();
         }
     }
@@ -99,7 +97,7 @@ public class MC_GridSlot : MonoBehaviour
 
     public void ReplaceAttachedItem(MC_Part newPart) {
         //replaces the part attached to the slot and destroys it
-        Destroy(slottedPart);
+        Destroy(slottedPart.gameObject);
         slottedPart = newPart; //assign new part to this part slot
 
         if (slottedPart.CompareTag("Transformer")) {

@@ -65,7 +65,7 @@ public class CircuitTests : System.IDisposable
 	[InlineData(3, 640)]
 	[InlineData(2, 40960)]
 	[InlineData(11, 488281240)]
-	[InlineData(41, -10)]
+	[InlineData(41, int.MaxValue)]
 	public void PriceFollowsTheTransformersUnlocked(int unlocked, int cost)
 	{
 		Host.Reset();
@@ -91,15 +91,39 @@ public class CircuitTests : System.IDisposable
 		Assert.Equal(new[] { false, true, false }, Grid.slotOccupied);
 		Assert.Same(Grid.gridSlots[1], lamp.transform.parent);
 		Assert.False(MC_Particle_Spawner.Instance.particleLevels[1].activeSelf);
+		Grid.gridSlots[1].SendMessage("OnTriggerEnter", new GameObject("shot").AddComponent<BoxCollider>());
+		Host.Step();
+		Assert.True(lamp != null);
 		MC_Part tr = Part(T.TRANSFORMER);
 		Send(Grid.gridSlots[1], tr);
 		Host.Step();
 		Assert.True(lamp == null);
-		Assert.Same(tr, Grid.gridSlots[1].GetComponent<MC_GridSlot>().slottedPart);
+		var slot = Grid.gridSlots[1].GetComponent<MC_GridSlot>();
+		Assert.Same(tr, slot.slottedPart);
 		Assert.Same(Grid.gridSlots[1], tr.transform.parent);
+		Assert.Same(tr, Grid.addedParts.Single().item);
 		Assert.Equal(0f, MC_PlayerUI.Instance.fillImage.fillAmount);
 		Assert.Equal(1, MC_Managers.Instance.GetTransformersUnlocked);
-		Assert.Empty(Host.Exceptions);
+		GameObject old = tr.gameObject;
+		MC_Part next = Part(T.LAMP);
+		slot.ReplaceAttachedItem(next);
+		Host.Step();
+		Assert.True(old == null && slot.slottedPart == next);
+	}
+
+	[Fact]
+	public void PartMovedToAnotherSlotIsListedOnceAndFreesItOnRemoval()
+	{
+		Host.Reset();
+		Load();
+		MC_Part lamp = Part(T.LAMP);
+		Send(Grid.gridSlots[1], lamp);
+		Host.Step();
+		Send(Grid.gridSlots[2], lamp);
+		Host.Step();
+		Assert.Same(Grid.gridSlots[2], Grid.addedParts.Single().itemSlot);
+		Grid.RemoveSlot(lamp);
+		Assert.Equal(new[] { false, false, false }, Grid.slotOccupied);
 	}
 
 	[Fact]

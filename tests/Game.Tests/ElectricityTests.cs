@@ -114,7 +114,7 @@ public class ElectricityTests : System.IDisposable
 		kept.BoostSpeed(5);
 		Assert.Equal(9, kept.speed);
 		kept.RemoveBoost();
-		Assert.False(kept.isBoosted);
+		Assert.Equal((false, 4f), (kept.isBoosted, kept.speed));
 	}
 
 	[Fact]
