@@ -57,6 +57,10 @@ public class SH_Car : MonoBehaviour
     {
         EventManager.PlayerDeath += OnPlayerDeath;
     }
+    void OnDisable()
+    {
+        EventManager.PlayerDeath -= OnPlayerDeath;
+    }
     private void Update()
     {
         // Path following is skipped while ZigZagMotion is enabled; eating turns it off.
@@ -130,9 +134,7 @@ public class SH_Car : MonoBehaviour
     }
     private void DealDamage()
     {
-        // Spawned at the car's local position but parented to the root object, so it lands in the
-        // right place only when the root sits at the origin.
-        Instantiate(coinFX, transform.localPosition, Quaternion.identity, transform.root);
+        Instantiate(coinFX, transform.position, Quaternion.identity, transform.root);
         SH_SnakeController.Instance.AddTail(eatIndex);
         Destroy(gameObject);
     }

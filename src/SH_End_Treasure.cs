@@ -11,6 +11,10 @@ public class SH_End_Treasure : MonoBehaviour
     {
         EventManager.PlayerDeath += OnPlayerDeath;
     }
+    void OnDisable()
+    {
+        EventManager.PlayerDeath -= OnPlayerDeath;
+    }
     void OnTriggerEnter(Collider other)
     {
         // Any object tagged Player restarts the effect on every entry, so overlapping runs each

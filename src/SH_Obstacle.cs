@@ -22,6 +22,10 @@ public class SH_Obstacle : MonoBehaviour
     {
         EventManager.PlayerStopped += StopSnake;
     }
+    private void OnDisable()
+    {
+        EventManager.PlayerStopped -= StopSnake;
+    }
     private void OnTriggerEnter(Collider other)
     {
         // Only the block marked lastBlock ends the level; other end blocks let the snake pass.
@@ -39,7 +43,7 @@ public class SH_Obstacle : MonoBehaviour
         transform.GetComponent<BoxCollider>().enabled = false;
         SH_SnakeController.Instance.ScaleDown();
         LevelHandler.Instance.EndLevel(multiplier);
-        Instantiate(blockFX, transform.localPosition, Quaternion.identity);
+        Instantiate(blockFX, transform.position, Quaternion.identity);
         Destroy(gameObject);
     }
     private void StopSnake()

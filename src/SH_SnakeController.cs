@@ -196,7 +196,7 @@ public partial class SH_SnakeController : MonoBehaviour {
             if (Input.GetMouseButtonDown(0))
             {
                 refVelo = Vector3.zero;
-                refRopeVelo = Vector3.one*750;
+                refRopeVelo = Vector3.zero;
                 _lastMousePos = Input.mousePosition;
             }
 
@@ -257,8 +257,7 @@ public partial class SH_SnakeController : MonoBehaviour {
         index = Mathf.Clamp(index, 0, maxSize);
 
         int bestScore = PlayerPrefs.GetInt("BestScore");
-        // The best score is saved as growIndex, though the check compares coinsCollected.
-        if (coinsCollected >= bestScore && giveMoney)
+        if (growIndex >= bestScore && giveMoney)
         {
             bestScore = growIndex;
             PlayerPrefs.SetInt("BestScore", bestScore);
@@ -324,6 +323,7 @@ public partial class SH_SnakeController : MonoBehaviour {
 
         Vector3 headScaleVelo = Vector3.zero;
         Vector3 bodyScaleVelo = Vector3.zero;
+        Vector3 camVelo = Vector3.zero;
 
         // The head flips between shrinking and growing around maxHeadSize, which is never assigned
         // here and so stays 0; any positive head scale makes GrowHead true.
@@ -333,17 +333,14 @@ public partial class SH_SnakeController : MonoBehaviour {
 
         bool firstChangeZ = true;
 
+        growIndex += index;
+        PlayerPrefs.SetInt("Girth", growIndex);
+        GameManager.Instance.AddGirth(2);
+        _GameCanvas.instance.SetGirth();
+
         while (t < 1f)
         {
             t += Time.deltaTime * 2;
-
-            // growIndex is raised by the full index on every frame of the loop, not once per call,
-            // so the total gain depends on how many frames pass before t reaches 1 (about half a
-            // second at t += deltaTime * 2).
-            growIndex += index;
-            PlayerPrefs.SetInt("Girth", growIndex);
-            GameManager.Instance.AddGirth(2);
-            _GameCanvas.instance.SetGirth();
 
             // Clamping here also ends the loop early by forcing t to 1.
             if (growIndex > maxSize)
@@ -370,10 +367,8 @@ public partial class SH_SnakeController : MonoBehaviour {
             CameraController.instance.zoomContainer.transform.localScale -= Vector3.one * 0.001f;
 
 
-            // refCamYOffset is used both as the SmoothDamp velocity ref and as the result, so each
-            // call overwrites its own velocity.
-            refCamYOffset = Mathf.SmoothDamp(Camera.main.transform.position.y, Camera.main.transform.position.y - 0.05f, ref refCamYOffset, 0.5f);
-            refCamZOffset = Mathf.SmoothDamp(Camera.main.transform.position.z, Camera.main.transform.position.z + 0.05f, ref refCamZOffset, 0.5f);
+            refCamYOffset = Mathf.SmoothDamp(Camera.main.transform.position.y, Camera.main.transform.position.y - 0.05f, ref camVelo.y, 0.5f);
+            refCamZOffset = Mathf.SmoothDamp(Camera.main.transform.position.z, Camera.main.transform.position.z + 0.05f, ref camVelo.z, 0.5f);
             // The camera moves only while it is still inside the limit set in Awake, 5 units from
             // the start offset.
             if (Camera.main.transform.position.y < maxCamYOffset)
@@ -401,6 +396,7 @@ public partial class SH_SnakeController : MonoBehaviour {
 
         Vector3 headScaleVelo = Vector3.zero;
         Vector3 bodyScaleVelo = Vector3.zero;
+        Vector3 camVelo = Vector3.zero;
 
         bool ShrinkHead = headMesh.lossyScale.x >  minHeadSize;
 
@@ -453,8 +449,8 @@ public partial class SH_SnakeController : MonoBehaviour {
             if(endLevel)
                 CameraController.instance.zoomContainer.transform.localScale += Vector3.one * 0.001f;
 
-            refCamYOffset = Mathf.SmoothDamp(Camera.main.transform.position.y, Camera.main.transform.position.y + 0.05f, ref refCamYOffset, 0.5f);
-            refCamZOffset = Mathf.SmoothDamp(Camera.main.transform.position.z, Camera.main.transform.position.z - 0.05f, ref refCamZOffset, 0.5f);
+            refCamYOffset = Mathf.SmoothDamp(Camera.main.transform.position.y, Camera.main.transform.position.y + 0.05f, ref camVelo.y, 0.5f);
+            refCamZOffset = Mathf.SmoothDamp(Camera.main.transform.position.z, Camera.main.transform.position.z - 0.05f, ref camVelo.z, 0.5f);
             // The camera eases back only while it is still past its starting offset, so it never
             // moves beyond the initial framing.
             if (Camera.main.transform.position.y > initCamYOffset)

@@ -76,13 +76,16 @@ public class SnakeTests : System.IDisposable
 		Build();
 		SH_UpgradesManager.Instance.TableStartSize[0] = 4;
 		s.UpdateMaxSize(0);
+		s.AddTail(1);
+		Host.StepSeconds(1f);
+		Assert.Equal((3, 2), (s.growIndex, GameManager.Instance.girthCount));
 		s.AddTail(3);
 		Host.StepSeconds(1f);
 		Assert.Equal(4, s.growIndex);
-		Assert.Equal(203, GameManager.Instance.money);
+		Assert.Equal(204, GameManager.Instance.money);
 		Assert.Equal(GameManager.Instance.girthCount.ToString(), _GameCanvas.instance.girthTxt.text);
 		Assert.True(CameraController.instance.zoomContainer.localScale.x < 1f);
-		Assert.Equal(2, PlayerPrefs.GetInt("BestScore"));
+		Assert.Equal(3, PlayerPrefs.GetInt("BestScore"));
 		Assert.Equal(4.8f, s.tailObject.transform.localScale.z, 3);
 		s.AddTail(-1);
 		Host.StepSeconds(1f);
