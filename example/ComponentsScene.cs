@@ -23,7 +23,7 @@ public static class ComponentsScene
 	public static void Build() => Host.Scene("components", () =>
 	{
 		var player = Obj(2, 3); player.tag = "Player"; player.With<ControlleCubeBehaviour>();
-		var rig = Add<CameraControllerRig>(); Add<Camera>(rig.transform);
+		var rig = Add<CameraControllerRig>(); Add<Camera>(rig.transform); rig.transform.position = Vector3.forward * -10;
 		rig.targets = new List<GameObject> { player.gameObject }; Host.Set(rig, "camZoomExplodeDuration", 0.1f);
 		Obj(5).With<PathCreator>().bezierPath = new BezierPath(new[] { Vector3.zero, Vector3.right });
 		Add<CameraFollowPath>();
@@ -69,7 +69,7 @@ public static class ComponentsScene
 		var sky = RenderSettings.skybox;
 		P($"sky {string.Join("/", F<Dropdown>().options)}: {sky.name} {sky.GetFloat("_Rotation")}; cloth {cloth.clothSolverFrequency} {cloth.coefficients[0].maxDistance}");
 		var run = F<ZigZagMotion>(); var body = run.transform.GetChild(0); var wall = F<WallTrigger>(); var hit = run.GetComponent<Collider>();
-		P($"mirror[0] = source[{Host.Get<Texture2D>(F<TextureCopy>(), "destinationEditableTexture").GetPixels()[0].r}]; runner {run.transform.position}, body {body.localPosition}");
+		P($"mirror[0] = source[{((Texture2D)F<TextureCopy>().destinationObject.material.mainTexture).GetPixels()[0].r}]; runner {run.transform.position}, body {body.localPosition}");
 		wall.SendMessage("OnTriggerStay", hit); Host.Step(30);
 		P($"wall push {run.transform.position}, zigzag {run.enableZigZag}");
 		wall.SendMessage("OnTriggerExit", hit);

@@ -100,7 +100,7 @@ public class CameraControllerRig : MonoBehaviour
             if (!targets[i].activeSelf)
                 continue;
 
-            averagePos += FindRequiredSize() * targets[i].transform.position;
+            averagePos += targets[i].transform.position;
             numTargets++;
         }
 
@@ -108,8 +108,7 @@ public class CameraControllerRig : MonoBehaviour
         if (numTargets > 0)
             averagePos /= numTargets;
 
-        // The same Z offset is added to all three axes.
-        averagePos += Vector3.one * playerStartCamOffsetZ;
+        averagePos += Vector3.forward * playerStartCamOffsetZ;
         desiredPosition = averagePos;
     }
     private void Zoom()

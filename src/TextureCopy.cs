@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Copies the source renderer's texture, turned by 180 degrees, into a separate copy of the
-/// destination texture every frame.
+/// destination texture every frame; the destination material shows that copy.
 /// </summary>
 public class TextureCopy : MonoBehaviour
 {
@@ -21,7 +21,8 @@ public class TextureCopy : MonoBehaviour
         // Hedef objenin düzenlenebilir bir ayna dokusu oluştur ve kaynak dokuyu aynala
         Texture2D originalTexture2 = (Texture2D)destinationObject.material.mainTexture;
         destinationEditableTexture = Instantiate(originalTexture2); // Hedef dokunun düzenlenebilir bir kopyasını oluştur
-        destinationEditableTexture.name = originalTexture.name + "_Editable";
+        destinationEditableTexture.name = originalTexture2.name + "_Editable";
+        destinationObject.material.mainTexture = destinationEditableTexture;
     }
     void Update()
     {

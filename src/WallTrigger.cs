@@ -12,9 +12,9 @@ public class WallTrigger : MonoBehaviour
         if (other.CompareTag("Player"))
         {
             Rigidbody rb = other.GetComponent<Rigidbody>();
-            ZigZagMotion zigzag = other.GetComponent<ZigZagMotion>();
-            // Assumes every Player carries ZigZagMotion; this runs before the Rigidbody null
-            // check.
+            ZigZagMotion zigzag = other.GetComponentInParent<ZigZagMotion>();
+            // Assumes every Player carries ZigZagMotion on itself or a parent; this runs before the
+            // Rigidbody null check.
             zigzag.enableZigZag = false;
             if (rb != null)
             {
@@ -29,7 +29,7 @@ public class WallTrigger : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
-            ZigZagMotion zigzag = other.GetComponent<ZigZagMotion>();
+            ZigZagMotion zigzag = other.GetComponentInParent<ZigZagMotion>();
             zigzag.enableZigZag = true;
         }
     }

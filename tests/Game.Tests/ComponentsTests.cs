@@ -29,10 +29,10 @@ public class ComponentsTests : IDisposable
 		F<ControlleCubeBehaviour>().playerMovement.targetSize = 1;
 		Host.Set(rig, "camZoomExplodeDuration", 0.5f);
 		Host.Step();
-		Near(new Vector3(0, 3), rig.transform.position);
+		Near(new Vector3(0, 3, -10), rig.transform.position);
 		rig.moveX = true;
 		Host.StepSeconds(3);
-		Near(new Vector3(2, 3) * (2 + 1 / 6f), rig.transform.position, 0.05f);
+		Near(new Vector3(2, 3, -10), rig.transform.position, 0.05f);
 		rig.targets.Clear();
 		rig.SetStartPositionAndSize();
 		Host.StepSeconds(0.6f);
@@ -122,7 +122,7 @@ public class ComponentsTests : IDisposable
 		var tc = F<TextureCopy>();
 		var src = (Texture2D)tc.sourceObject.sharedMaterial.mainTexture;
 		Host.Step(2);
-		var copy = Host.Get<Texture2D>(tc, "destinationEditableTexture");
+		var copy = (Texture2D)tc.destinationObject.material.mainTexture;
 		Assert.Equal(new float[] { 3, 2, 1, 0 }, Array.ConvertAll(copy.GetPixels(), c => c.r));
 		Assert.Equal((2, 0), (copy.ApplyCount, src.ApplyCount));
 		var cloth = F<Cloth>();
@@ -165,6 +165,12 @@ public class ComponentsTests : IDisposable
 		Host.Step();
 		Assert.Equal(0f, z.transform.GetChild(0).localPosition.x);
 		wall.SendMessage("OnTriggerExit", z.GetComponent<Collider>());
+		Assert.True(z.enableZigZag);
+		var body = z.transform.GetChild(0).GetComponent<Collider>();
+		body.tag = "Player";
+		wall.SendMessage("OnTriggerStay", body);
+		Assert.False(z.enableZigZag);
+		wall.SendMessage("OnTriggerExit", body);
 		Assert.True(z.enableZigZag);
 	}
 
