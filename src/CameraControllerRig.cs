@@ -17,7 +17,7 @@ public class CameraControllerRig : MonoBehaviour
     private float zoomSpeed;
     private Vector3 moveVelocity;
     private Vector3 desiredPosition;
-    private float camWidth;
+    private float camFieldOfView;
     [SerializeField]private float camZoomLevel;
     public float playerStartCamOffsetX;
     public float playerStartCamOffsetY;
@@ -34,9 +34,9 @@ public class CameraControllerRig : MonoBehaviour
     {
         m_Camera = GetComponentInChildren<Camera>();
         screenEdgeBuffer = 10;
-        // camWidth holds the field of view in degrees, so screenEdgeBuffer 10 at a FOV of 60 gives
+        // camFieldOfView holds the field of view in degrees, so screenEdgeBuffer 10 at a FOV of 60 gives
         // a buffer factor of 1 + 10/60.
-        camWidth = m_Camera.fieldOfView;
+        camFieldOfView = m_Camera.fieldOfView;
         // Reads playerStartCamOffsetZ before it is overwritten on the next lines, so it uses the
         // inspector value.
         camZoomLevel = transform.position.z + playerStartCamOffsetZ;
@@ -113,7 +113,7 @@ public class CameraControllerRig : MonoBehaviour
     }
     private void Zoom()
     {
-            float firstSize = FindRequiredSize();
+            float requiredSize = FindRequiredSize();
             float playerSize = 0;
             float targetPlayerSize = 0;
             for (int i = 0; i < targets.Count; i++)
@@ -125,24 +125,24 @@ public class CameraControllerRig : MonoBehaviour
                     targetPlayerSize = targets[i].GetComponent<ControlleCubeBehaviour>().playerMovement.targetSize;
                 }
             }
-            // firstSize / 4 reaches 1 at a size of 4; Lerp clamps larger values.
-            camZoomLevel = Mathf.Lerp(minZoomSize, playerStartCamOffsetZ, firstSize / 4);
+            // requiredSize / 4 reaches 1 at a size of 4; Lerp clamps larger values.
+            camZoomLevel = Mathf.Lerp(minZoomSize, playerStartCamOffsetZ, requiredSize / 4);
     }
     private float FindRequiredSize()
     {
-        float sizeBuffer = 1 + (screenEdgeBuffer / (camWidth));
+        float sizeBuffer = 1 + (screenEdgeBuffer / (camFieldOfView));
         if(moveX)
         {
             // Both sizes start at 2 and are replaced by the last active Player target.
             float sizeX = Mathf.Abs(-2);
             float size = Mathf.Abs(-2);
-            bool isInView = false;
+            bool hasActiveTarget = false;
             for (int i = 0; i < targets.Count; i++)
             {
                 if (!targets[i].activeSelf)
                     continue;
 
-                isInView = true;
+                hasActiveTarget = true;
                 if (targets[i].tag == "Player")
                 {
                     ControlleCubeBehaviour playerBehaviours = targets[i].GetComponent<ControlleCubeBehaviour>();
@@ -151,7 +151,7 @@ public class CameraControllerRig : MonoBehaviour
                 }
             }
             // With no active targets the size falls back to 1.
-            if (!isInView) return 1;
+            if (!hasActiveTarget) return 1;
             return sizeBuffer + size;
         }
         else
