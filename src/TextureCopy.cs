@@ -13,15 +13,15 @@ public class TextureCopy : MonoBehaviour
     void Start()
     {
         // Kaynak objenin düzenlenebilir bir kopyasını oluştur
-        Texture2D originalTexture = (Texture2D)sourceObject.material.mainTexture;
+        Texture2D originalSourceTexture = (Texture2D)sourceObject.material.mainTexture;
         // Both textures are duplicated so writing pixels never changes the shared texture assets.
-        sourceEditableTexture = Instantiate(originalTexture); // Kaynak dokunun düzenlenebilir bir kopyasını oluştur
-        sourceEditableTexture.name = originalTexture.name + "_Editable";
+        sourceEditableTexture = Instantiate(originalSourceTexture); // Kaynak dokunun düzenlenebilir bir kopyasını oluştur
+        sourceEditableTexture.name = originalSourceTexture.name + "_Editable";
 
         // Hedef objenin düzenlenebilir bir ayna dokusu oluştur ve kaynak dokuyu aynala
-        Texture2D originalTexture2 = (Texture2D)destinationObject.material.mainTexture;
-        destinationEditableTexture = Instantiate(originalTexture2); // Hedef dokunun düzenlenebilir bir kopyasını oluştur
-        destinationEditableTexture.name = originalTexture2.name + "_Editable";
+        Texture2D originalDestinationTexture = (Texture2D)destinationObject.material.mainTexture;
+        destinationEditableTexture = Instantiate(originalDestinationTexture); // Hedef dokunun düzenlenebilir bir kopyasını oluştur
+        destinationEditableTexture.name = originalDestinationTexture.name + "_Editable";
         destinationObject.material.mainTexture = destinationEditableTexture;
     }
     void Update()
