@@ -13,8 +13,8 @@ public class LookAtScript : MonoBehaviour
 	private void LateUpdate()
 	{
 		// If target and object share a position this vector is zero.
-		Vector3 vector = m_Target.position - transform.position;
-		var targetRotation = Quaternion.LookRotation(vector);
+		Vector3 toTarget = m_Target.position - transform.position;
+		var targetRotation = Quaternion.LookRotation(toTarget);
 		// Slerp by speed times frame time eases toward the target without overshooting.
 		transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, m_Speed * Time.deltaTime);
 	}
