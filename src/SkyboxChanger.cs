@@ -15,12 +15,12 @@ public class SkyboxChanger : MonoBehaviour
         _dropdown = GetComponent<Dropdown>();
 
         Material[] skyMats = Skyboxes;
-        List<string> m_DropOptions = new List<string>();
+        List<string> dropOptions = new List<string>();
         for (int i = 0; i < skyMats.Length; ++i)
         {
-            m_DropOptions.Add(skyMats[i].name);
+            dropOptions.Add(skyMats[i].name);
         }
-        _dropdown.AddOptions(m_DropOptions);
+        _dropdown.AddOptions(dropOptions);
     }
 
     public void ChangeSkybox()
