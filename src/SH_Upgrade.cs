@@ -28,12 +28,12 @@ public class SH_Upgrade : MonoBehaviour
     /// Only the slot whose type matches reacts, so every slot can listen to the same event and
     /// ignore the others.
     /// </summary>
-    private void UpdateInfo(SH_UpgradesManager.SH_UpgradeType _type, int level, int price)
+    private void UpdateInfo(SH_UpgradesManager.SH_UpgradeType _type, int price, int level)
     {
         if(_type == type)
         {
-            levelTxt.text = price.ToString();
-            priceTxt.text = level.ToString();
+            levelTxt.text = level.ToString();
+            priceTxt.text = price.ToString();
         }    
     }
     /// <summary>

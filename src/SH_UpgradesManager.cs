@@ -130,9 +130,9 @@ public class SH_UpgradesManager : MonoBehaviour
     /// <summary>
     /// Arguments are forwarded to the event in the order received.
     /// </summary>
-    private void UpdateSlotInfo(SH_UpgradeType type, int level, int price)
+    private void UpdateSlotInfo(SH_UpgradeType type, int price, int level)
     {
-        OnPriceUpdated?.Invoke(type, level, price);
+        OnPriceUpdated?.Invoke(type, price, level);
     }
 
     private void ApplyUpgrades()
