@@ -15,7 +15,7 @@ public class SH_Car : MonoBehaviour
     public float speed;
     private float initSpeed;
     private float distanceTravelled;
-    private new Vector3 pathPosition, pathEuler;
+    private Vector3 pathPosition, pathEuler;
 
     private bool isMoving;
     private bool isSprinting;

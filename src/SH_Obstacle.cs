@@ -71,7 +71,7 @@ public class SH_Obstacle : MonoBehaviour
             mult -= (int)mult;
             mult = 1 - mult;
             mult *= 10.0f;
-            multiplier = Mathf.RoundToInt((float)mult);
+            multiplier = Mathf.RoundToInt(mult);
             multiplier /= 10f;
             multTxt.text = multiplier.ToString() + 'X';
             multTile.transform.GetComponent<MeshRenderer>().material.color = clr;
