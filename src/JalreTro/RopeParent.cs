@@ -1,13 +1,8 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Quaternion = System.Numerics.Quaternion;
 
 namespace JalreTro
 {
-	/// <summary>
-	/// Quaternion in this file means System.Numerics.Quaternion, not UnityEngine's, so convert
-	/// before passing it to Transform APIs.
-	/// </summary>
 	[ExecuteAlways]
 	[RequireComponent(typeof(MeshFilter), typeof(MeshRenderer))]
 	public class RopeParent : MonoBehaviour
