@@ -4,12 +4,12 @@ public partial class SH_SnakeController
 {
     public Transform sectionsParent;
 
-    public void AddTail(int i)
+    public void AddTail(int amount)
     {
-        if (i >= 0)
-            Grow(i);
+        if (amount >= 0)
+            Grow(amount);
         else
-            Shrink(-i);
+            Shrink(-amount);
     }
 
     public void ScaleDown()

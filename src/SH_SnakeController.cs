@@ -218,9 +218,9 @@ public partial class SH_SnakeController : MonoBehaviour {
 
 
             // The head x is held within ±xClampPos, and its height is fixed at 1.5.
-            Vector3 final = new Vector3(Mathf.Clamp(worldPos.x, -xClampPos, xClampPos), 1.5f, headPoint.position.z); ;
+            Vector3 headTarget = new Vector3(Mathf.Clamp(worldPos.x, -xClampPos, xClampPos), 1.5f, headPoint.position.z);
 
-            rope.headPosition = Vector3.SmoothDamp(rope.headPosition, final, ref refRopeVelo, smoothTime);
+            rope.headPosition = Vector3.SmoothDamp(rope.headPosition, headTarget, ref refRopeVelo, smoothTime);
 
             smoothTime = .15f;
 
