@@ -266,17 +266,17 @@ public class UIController : MonoBehaviour
 	{
 		if (this.expressionTxtPositive.activeInHierarchy)
 		{
-			TMP_Text component = this.expressionTxtPositive.GetComponent<TMP_Text>();
+			TMP_Text expressionText = this.expressionTxtPositive.GetComponent<TMP_Text>();
 			int toiletStars = this.gc.environmentController.currentEnvironmentController.toilet.toiletStars;
 			// Stars of 1 or more give a positive text, -1 a negative one, and any other value
 			// (such as 0) counts as perfect.
 			if (toiletStars >= 1)
 			{
-				int num = UnityEngine.Random.Range(0, this.expressionTextsPositive.Length);
-				component.text = this.expressionTextsPositive[num];
+				int positiveIndex = UnityEngine.Random.Range(0, this.expressionTextsPositive.Length);
+				expressionText.text = this.expressionTextsPositive[positiveIndex];
 				// The colour array is indexed with the text index, so expressionColors must be at
 				// least as long as both the positive and the negative text arrays.
-				component.faceColor = this.expressionColors[num];
+				expressionText.faceColor = this.expressionColors[positiveIndex];
 				// Scale starts at zero, presumably for an animator on the object to grow it when
 				// it is activated.
 				this.expressionTxtPositive.transform.localScale = Vector3.zero;
@@ -290,9 +290,9 @@ public class UIController : MonoBehaviour
 			}
 			if (toiletStars == -1)
 			{
-				int num2 = UnityEngine.Random.Range(0, this.expressionTextsNegative.Length);
-				component.text = this.expressionTextsNegative[num2];
-				component.faceColor = this.expressionColors[num2];
+				int negativeIndex = UnityEngine.Random.Range(0, this.expressionTextsNegative.Length);
+				expressionText.text = this.expressionTextsNegative[negativeIndex];
+				expressionText.faceColor = this.expressionColors[negativeIndex];
 				this.expressionTxtPositive.transform.localScale = Vector3.zero;
 				this.expressionTxtPositive.transform.localEulerAngles = Vector3.zero + Vector3.forward * UnityEngine.Random.Range(-5f, 5f);
 				this.expressionTxtPositive.transform.position = this.gc.player.transform.localPosition + Vector3.up * 6f;
@@ -308,11 +308,11 @@ public class UIController : MonoBehaviour
 				this.perfectCounter = -1;
 				this.confettiBurst.gameObject.SetActive(true);
 			}
-			int num3 = UnityEngine.Random.Range(0, this.expressionPerfectTexts.Length);
-			component.text = this.expressionPerfectTexts[num3];
+			int perfectIndex = UnityEngine.Random.Range(0, this.expressionPerfectTexts.Length);
+			expressionText.text = this.expressionPerfectTexts[perfectIndex];
 			// expressionPerfectColors must be at least as long as expressionPerfectTexts, since
 			// they share one random index.
-			component.faceColor = this.expressionPerfectColors[num3];
+			expressionText.faceColor = this.expressionPerfectColors[perfectIndex];
 			this.expressionTxtPositive.transform.localScale = Vector3.zero;
 			this.expressionTxtPositive.transform.localEulerAngles = Vector3.zero + Vector3.forward * UnityEngine.Random.Range(-5f, 5f);
 			this.expressionTxtPositive.transform.position = this.gc.player.transform.localPosition + Vector3.up * 6f;
@@ -327,8 +327,8 @@ public class UIController : MonoBehaviour
 		// A call made while the text is showing is dropped rather than queued.
 		if (!this.expressionStaticTxt.activeInHierarchy)
 		{
-			TMP_Text component = this.expressionStaticTxt.GetComponent<TMP_Text>();
-			int num;
+			TMP_Text expressionText = this.expressionStaticTxt.GetComponent<TMP_Text>();
+			int textIndex;
 			if (isPerfect)
 			{
 				this.perfectCounter++;
@@ -337,16 +337,16 @@ public class UIController : MonoBehaviour
 					this.perfectCounter = -1;
 					this.confettiBurst.gameObject.SetActive(true);
 				}
-				num = UnityEngine.Random.Range(0, this.expressionPerfectTexts.Length);
-				component.text = this.expressionPerfectTexts[num];
-				component.faceColor = this.expressionPerfectColors[num];
+				textIndex = UnityEngine.Random.Range(0, this.expressionPerfectTexts.Length);
+				expressionText.text = this.expressionPerfectTexts[textIndex];
+				expressionText.faceColor = this.expressionPerfectColors[textIndex];
 				this.audioManager.PlaySFX(this.audioManager.confetti);
 			}
 			else
 			{
-				num = UnityEngine.Random.Range(0, this.expressionTextsPositive.Length);
-				component.text = this.expressionTextsPositive[num];
-				component.faceColor = this.expressionColors[num];
+				textIndex = UnityEngine.Random.Range(0, this.expressionTextsPositive.Length);
+				expressionText.text = this.expressionTextsPositive[textIndex];
+				expressionText.faceColor = this.expressionColors[textIndex];
 			}
 			this.expressionStaticHolder.localScale = Vector3.zero;
 			this.expressionStaticHolder.localEulerAngles = Vector3.zero + Vector3.forward * UnityEngine.Random.Range(-5f, 5f);
