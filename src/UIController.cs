@@ -211,15 +211,15 @@ public class UIController : MonoBehaviour
 	public void ActivateStartScreen()
 	{
 		this.tutorialPanel.SetActive(true);
-		Transform2Path component = GameObject.FindWithTag("Toilet Paper").GetComponent<Transform2Path>();
-		PathCreator component2 = component.Paths[0].transform.parent.GetComponent<PathCreator>();
+		Transform2Path toiletPaper = GameObject.FindWithTag("Toilet Paper").GetComponent<Transform2Path>();
+		PathCreator pathCreator = toiletPaper.Paths[0].transform.parent.GetComponent<PathCreator>();
 		// The toilet paper path is rebuilt to run from its current first point to the player, and
 		// must be set before InitializePath so the follower uses the new shape.
-		component2.bezierPath.SetPoint(0, component2.path.GetPoint(0), false);
-		component2.bezierPath.SetPoint(1, this.gc.player.transform.position, false);
+		pathCreator.bezierPath.SetPoint(0, pathCreator.path.GetPoint(0), false);
+		pathCreator.bezierPath.SetPoint(1, this.gc.player.transform.position, false);
 		// The auto control length is set to float.MaxValue.
-		component2.bezierPath.AutoControlLength = 3.4028235E+38f;
-		component.InitializePath();
+		pathCreator.bezierPath.AutoControlLength = float.MaxValue;
+		toiletPaper.InitializePath();
 		// In procedural mode the start panel is skipped and play begins at once, so the guide
 		// button is never faded in.
 		if (this.gc.playerController.procedural)
