@@ -369,9 +369,9 @@ public class UIController : MonoBehaviour
 		cashText.enableVertexGradient = true;
 		for (;;)
 		{
-			Color color = Color.Lerp(Color.black, Color.white, elapsedTime / timeToWait);
-			Color color2 = Color.Lerp(Color.black, new Color(1f, 0.9859337f, 0.5990566f), elapsedTime / timeToWait);
-			cashText.colorGradient = new VertexGradient(color, color, color2, color2);
+			Color topColor = Color.Lerp(Color.black, Color.white, elapsedTime / timeToWait);
+			Color bottomColor = Color.Lerp(Color.black, new Color(1f, 0.9859337f, 0.5990566f), elapsedTime / timeToWait);
+			cashText.colorGradient = new VertexGradient(topColor, topColor, bottomColor, bottomColor);
 			// Both ends are projected again every frame, so the popup follows the world points
 			// while the camera moves.
 			currentCash.transform.position = Camera.main.WorldToScreenPoint(startPos);
@@ -403,9 +403,9 @@ public class UIController : MonoBehaviour
 		cashText.enableVertexGradient = true;
 		for (;;)
 		{
-			Color color = Color.Lerp(Color.black, Color.white, elapsedTime / timeToWait);
-			Color color2 = Color.Lerp(Color.black, new Color(0.9372549f, 0.9215686f, 0.6313726f), elapsedTime / timeToWait);
-			cashText.colorGradient = new VertexGradient(color, color, color2, color2);
+			Color topColor = Color.Lerp(Color.black, Color.white, elapsedTime / timeToWait);
+			Color bottomColor = Color.Lerp(Color.black, new Color(0.9372549f, 0.9215686f, 0.6313726f), elapsedTime / timeToWait);
+			cashText.colorGradient = new VertexGradient(topColor, topColor, bottomColor, bottomColor);
 			currentCash.transform.position = Camera.main.WorldToScreenPoint(startPos);
 			currentCash.transform.position = Vector3.Lerp(Camera.main.WorldToScreenPoint(startPos), Camera.main.WorldToScreenPoint(endPos), elapsedTime / timeToWait);
 			elapsedTime += Time.deltaTime * 3f;
