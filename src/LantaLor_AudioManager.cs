@@ -63,7 +63,6 @@ public class LantaLor_AudioManager : MonoBehaviour
     #region Established
     void Update() { }
 
-    // PlaySFX
     public void PlaySFX(AudioClip effect, float vol = 1)
     {
         if (manager.canSFX)
@@ -72,7 +71,6 @@ public class LantaLor_AudioManager : MonoBehaviour
         }
     }
 
-    // PlayGameplay
     public void PlayGameplay(AudioClip effect, float vol = 1, float pitch = 1, bool canLoop = false) { }
 
     /// <summary>
@@ -83,10 +81,8 @@ public class LantaLor_AudioManager : MonoBehaviour
 
     public void PlaySpray() { }
 
-    // StopEffect
     public void StopEffect() { }
 
-    // StopGameplay
     public void StopGameplay() { }
 
     #endregion

@@ -40,34 +40,24 @@ public class LantaLor_HapticManager : MonoBehaviour
     #region Established
     void Update() { }
 
-    // PlayStamp
     public void PlayStamp() { }
 
-    // PlayStars
     public void PlayStars() { }
 
-    // PlayMoneyShower
     public void PlayMoneyShower() { }
 
-    // PlaySplash
     public void PlaySplash() { }
 
-    // PlayContinuous -> Public
     public void PlayContinuous(float _intensity, float _sharpness, float _duration, bool reset = false) { }
 
-    // _PlayContinuous
     public IEnumerator _PlayContinuous(float _intensity, float _sharpness, float _duration) { yield break; }
 
-    // PlayTransient
     public void PlayTransient(float _intensity, float _sharpness) { }
 
-    // StopContinuous
     public void StopContinuous() { }
 
-    // ButtonPress
     public void ButtonPress() { }
 
-    // PlayPreset
     public void PlayPreset(HapticTypes type) { }
 
     /// <summary>
