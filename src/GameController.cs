@@ -11,7 +11,7 @@ public class GameController : MonoBehaviour
 
 	private LantaLor_HapticManager haptic;
 
-	public GameController.ReplayStates replayState;
+	public ReplayStates replayState;
 
 	public int currentLevel;
 

@@ -388,7 +388,7 @@ public class UIController : MonoBehaviour
 		yield return new WaitForSeconds(0.15f);
 		currentCash.GetComponentInChildren<AnimatorHook>().enabled = true;
 		this.audioManager.PlaySFX(this.audioManager.cash);
-		global::UnityEngine.Object.Destroy(currentCash, 3f);
+		UnityEngine.Object.Destroy(currentCash, 3f);
 		yield break;
 	}
 
@@ -418,7 +418,7 @@ public class UIController : MonoBehaviour
 		yield return new WaitForSeconds(0.25f);
 		currentCash.GetComponentInChildren<AnimatorHook>().enabled = true;
 		this.audioManager.PlaySFX(this.audioManager.cash);
-		global::UnityEngine.Object.Destroy(currentCash, 3f);
+		UnityEngine.Object.Destroy(currentCash, 3f);
 		yield break;
 	}
 
