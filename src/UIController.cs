@@ -77,7 +77,6 @@ public class UIController : MonoBehaviour
 		this.guideBtn.GetComponentInChildren<Animator>().SetTrigger("FadeOut");
 		yield return new WaitForSeconds(2f);
 		this.guideBtn.SetActive(false);
-		yield break;
 	}
 
 	public void IncrementMoney(int income, float delay = 0f)
@@ -111,7 +110,6 @@ public class UIController : MonoBehaviour
 			}
 			yield return null;
 		}
-		yield break;
 	}
 
 	public string FormatAmount(int amount)
@@ -147,7 +145,6 @@ public class UIController : MonoBehaviour
 			// filled star; stars beyond the child count would throw.
 			this.levelCompleteStarsPanel.transform.GetChild(i).GetChild(1).gameObject.SetActive(true);
 		}
-		yield break;
 	}
 
 	public void DeactivateStartPanel()
@@ -389,7 +386,6 @@ public class UIController : MonoBehaviour
 		currentCash.GetComponentInChildren<AnimatorHook>().enabled = true;
 		this.audioManager.PlaySFX(this.audioManager.cash);
 		UnityEngine.Object.Destroy(currentCash, 3f);
-		yield break;
 	}
 
 	public IEnumerator SpawnNegativeCash(int amount, Vector3 startPos, Vector3 endPos)
@@ -419,7 +415,6 @@ public class UIController : MonoBehaviour
 		currentCash.GetComponentInChildren<AnimatorHook>().enabled = true;
 		this.audioManager.PlaySFX(this.audioManager.cash);
 		UnityEngine.Object.Destroy(currentCash, 3f);
-		yield break;
 	}
 
 	public void OnVibrateButton()
