@@ -6,15 +6,15 @@ using UnityEngine.SceneManagement;
 
 public class MC_CircuitManager : MonoBehaviour {
 
-    private static MC_CircuitManager bx;
+    private static MC_CircuitManager _instance;
     public static MC_CircuitManager Instance
     {
-        get { return bx; }
+        get { return _instance; }
         // The first instance assigned stays; any later one has its component destroyed.
         set
         {
-            if (bx == null)
-                bx = value;
+            if (_instance == null)
+                _instance = value;
             else
                 Destroy(value);
         }
@@ -105,15 +105,15 @@ public class MC_CircuitManager : MonoBehaviour {
         bool closeEnough = false;
         float t = 0;
 
-        float EqNo = 1f;
-        //EqYess : The closer to 0 the more precise the interpolation
-        float EqYess = 0.0005f;
+        float damping = 1f;
+        //tolerance : The closer to 0 the more precise the interpolation
+        float tolerance = 0.0005f;
 
         while (!closeEnough)
         {
-            // With EqNo at 1 this is 50 per second. At 60 fps the first frame gives t≈0.83 and the
+            // With damping at 1 this is 50 per second. At 60 fps the first frame gives t≈0.83 and the
             // second passes 1, where Vector3.Lerp clamps, so the move takes about two frames.
-            float speedCalc = ((1 / EqNo) * (1 / (0.01f * ((1 / EqNo) + 1)))) * Time.deltaTime;
+            float speedCalc = ((1 / damping) * (1 / (0.01f * ((1 / damping) + 1)))) * Time.deltaTime;
             t += speedCalc;
 
             cam.transform.position = Vector3.Lerp(camStartPos, camEndPos, t);
@@ -127,9 +127,9 @@ public class MC_CircuitManager : MonoBehaviour {
 
             // Only position and scale are checked. The angles are snapped to camEndEuler when
             // these are close enough.
-            if (Vector3.Distance(cam.transform.position, camEndPos) < EqYess &&
-                Vector3.Distance(gridObject.transform.position, gridEndPos) < EqYess &&
-                Vector3.Distance(gridObject.transform.localScale, gridEndScale) < EqYess)
+            if (Vector3.Distance(cam.transform.position, camEndPos) < tolerance &&
+                Vector3.Distance(gridObject.transform.position, gridEndPos) < tolerance &&
+                Vector3.Distance(gridObject.transform.localScale, gridEndScale) < tolerance)
             {
                 cam.transform.position = camEndPos;
                 cam.transform.localEulerAngles = camEndEuler;
