@@ -67,38 +67,38 @@ public class MC_BuyButton : MonoBehaviour
             return;
         }
 
-        int a = 0;
+        int baseStep = 0;
 
-        // a picks the base from the tens band: 1–10 gives 4, 11–20 gives 5, up to 8 for 41 and
+        // baseStep picks the base from the tens band: 1–10 gives 4, 11–20 gives 5, up to 8 for 41 and
         // over. 0 unlocked gives 3^0, so the base cost.
         if(unlocked >= 1 && unlocked <= 10) {
-            a = 1;
+            baseStep = 1;
         }
 
         if(unlocked >= 11 && unlocked <= 20) {
-            a = 2;
+            baseStep = 2;
         }
 
         if(unlocked >= 21 && unlocked <= 30) {
-            a = 3;
+            baseStep = 3;
         }
 
         if(unlocked >= 31 && unlocked <= 40) {
-            a = 4;
+            baseStep = 4;
         }
 
         if(unlocked >= 41) {
-            a = 5;
+            baseStep = 5;
         }
 
         // Example: base 10 with 3 unlocked gives 10*4^3 = 640. A price past the int range stays at
         // int.MaxValue.
-        cost = (int)System.Math.Min((double)baseCost * Mathf.Pow(3 + a, unlocked), int.MaxValue);
+        cost = (int)System.Math.Min((double)baseCost * Mathf.Pow(3 + baseStep, unlocked), int.MaxValue);
     }
 
     void UpdateCost() {
         // Runs every frame and enables the button only when it can be afforded.
-        costTxt.text = FormatPrice.FormatCost((long)cost, type);
+        costTxt.text = FormatPrice.FormatCost(cost, type);
 
         if (MC_WanManager.Instance.Current >= cost) {
             button.interactable = true;
