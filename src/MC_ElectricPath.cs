@@ -16,7 +16,7 @@ public class MC_ElectricPath : MonoBehaviour
     private Coroutine _ObjectSpawner;
     private Coroutine _MoveObjects;
     private bool hasStarted; 
-    private float speedBackup;
+    private float boostedSpeed;
     private Coroutine speedBoost;
     private float currentMultiplier;
     public float globalSpawnInterval = 5f; 
@@ -116,17 +116,17 @@ public class MC_ElectricPath : MonoBehaviour
     }
     private void ActivateElectricity()
     {
-        foreach (GameObject emitterObj in objects)
+        foreach (GameObject shotObject in objects)
         {
-            emitterObj.GetComponent<MC_ElectricShot>().mesh.SetActive(true);
+            shotObject.GetComponent<MC_ElectricShot>().mesh.SetActive(true);
         }
     }
 
     private void DeactivateElectricity()
     {
-        foreach (GameObject emitterObj in objects)
+        foreach (GameObject shotObject in objects)
         {
-            emitterObj.GetComponent<MC_ElectricShot>().mesh.SetActive(false);
+            shotObject.GetComponent<MC_ElectricShot>().mesh.SetActive(false);
         }
     }
 
@@ -175,17 +175,17 @@ public class MC_ElectricPath : MonoBehaviour
     {
         if(type != ElectricPathType.Emitter) { return; }
 
-        GameObject obj = Instantiate(objectPrefab, waypoints[0].transform.position, transform.rotation); // Instantiate to the first point. Rotation of Emitter. 
-        obj.GetComponent<MC_ElectricShot>().electricPath = this;
-        obj.GetComponent<MC_ElectricShot>().instantiatedPath = this; // Feels redundant atm, but keep oj reference over both variables just in case
-        objects.Add(obj);
+        GameObject shotObject = Instantiate(objectPrefab, waypoints[0].transform.position, transform.rotation); // Instantiate to the first point. Rotation of Emitter. 
+        shotObject.GetComponent<MC_ElectricShot>().electricPath = this;
+        shotObject.GetComponent<MC_ElectricShot>().instantiatedPath = this; // Feels redundant atm, but keep oj reference over both variables just in case
+        objects.Add(shotObject);
 
         // New shots start at the full route length, so the first MoveObject frame places them at
         // the end of the route and they finish on that frame.
         float initialDistance = GetTotalDistance(); // Distance traveled when spawning new objects. Recently switched to mechanic where it starts at whole distance instead of 0, because it means electricity is injected instead of normal traversal
         // Only the most recent coroutine is kept, so stopping it in ToggleElectricity leaves
         // earlier shots still moving.
-        _MoveObjects = StartCoroutine(MoveObject(obj, initialDistance)); 
+        _MoveObjects = StartCoroutine(MoveObject(shotObject, initialDistance)); 
     }
 
     private void SpawnJunctionObject(MC_ElectricPath path, MC_ElectricShot sourceShot)
@@ -218,7 +218,7 @@ public class MC_ElectricPath : MonoBehaviour
         }
     }
 
-    private IEnumerator MoveObject(GameObject obj, float initialDistance)
+    private IEnumerator MoveObject(GameObject shotObject, float initialDistance)
     {
         float distanceTravelled = initialDistance;
         float totalDistance; 
@@ -245,13 +245,13 @@ public class MC_ElectricPath : MonoBehaviour
                 // the parent's parent.
                 newPosition = Vector3.MoveTowards(transform.position, transform.parent.position + ((transform.parent.parent.forward * -1) * 4), distanceTravelled); // Fw checks on joint not facing reverse
             }
-            obj.transform.position = newPosition;
-            distanceTravelled += obj.GetComponent<MC_ElectricShot>().speed * Time.deltaTime;
+            shotObject.transform.position = newPosition;
+            distanceTravelled += shotObject.GetComponent<MC_ElectricShot>().speed * Time.deltaTime;
 
 
             if(distanceTravelled >= totalDistance)
             {
-                MC_ElectricShot emitterShot = obj.gameObject.GetComponent<MC_ElectricShot>();
+                MC_ElectricShot emitterShot = shotObject.gameObject.GetComponent<MC_ElectricShot>();
 
                 if (type == ElectricPathType.Emitter)
                 {
@@ -259,10 +259,10 @@ public class MC_ElectricPath : MonoBehaviour
                     emitterShot.speed = 0;
                     // The shot is removed from the list before Destroy, so later loops over
                     // objects do not meet a destroyed object.
-                    emitterShot.electricPath.objects.Remove(obj);
+                    emitterShot.electricPath.objects.Remove(shotObject);
                     emitterShot.emittedSlot.hasShot = false;
 
-                    Destroy(obj);
+                    Destroy(shotObject);
                     powerLevel = 0;
                     break;
                 }
@@ -270,7 +270,7 @@ public class MC_ElectricPath : MonoBehaviour
                 else
                 {
                     MC_ElectricPath source = null; 
-                    if (emitterShot == null) { emitterShot = obj.GetComponent<MC_ElectricShotVisual>().m_electricShot; }
+                    if (emitterShot == null) { emitterShot = shotObject.GetComponent<MC_ElectricShotVisual>().m_electricShot; }
                         
                     // Throws if junctionObjects is empty. The result is stored in a local that is
                     // never used.
@@ -278,10 +278,10 @@ public class MC_ElectricPath : MonoBehaviour
 
                     // The int overload of Random.Range leaves out the upper bound, so any allowed
                     // path can be picked. An empty allowedPaths list throws here.
-                    int num = UnityEngine.Random.Range(0, allowedPaths.Count);
-                    SpawnJunctionObject(allowedPaths[num], emitterShot);
-                    emitterShot.electricPath.junctionObjects.Remove(obj);
-                    Destroy(obj);
+                    int pathIndex = UnityEngine.Random.Range(0, allowedPaths.Count);
+                    SpawnJunctionObject(allowedPaths[pathIndex], emitterShot);
+                    emitterShot.electricPath.junctionObjects.Remove(shotObject);
+                    Destroy(shotObject);
                     emitterShot.RemoveBoost();
                 }
                 
@@ -330,14 +330,14 @@ public class MC_ElectricPath : MonoBehaviour
 
     private void UpdateObjectSpeed()
     {
-        // speedBackup is clamped at 0 and given to each shot.
-        speedBackup = speed;
-        speedBackup += currentMultiplier;
-        if(speedBackup <= 0) { speedBackup = 0; }
+        // boostedSpeed is clamped at 0 and given to each shot.
+        boostedSpeed = speed;
+        boostedSpeed += currentMultiplier;
+        if(boostedSpeed <= 0) { boostedSpeed = 0; }
 
-        foreach (GameObject obj in objects)
+        foreach (GameObject shotObject in objects)
         {
-            obj.GetComponent<MC_ElectricShot>().speed = speedBackup;
+            shotObject.GetComponent<MC_ElectricShot>().speed = boostedSpeed;
         }
     }
 } 
