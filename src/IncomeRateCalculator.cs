@@ -58,7 +58,7 @@ public class IncomeRateCalculator : MonoBehaviour
 
             int currentPartLevel = currentPart.currentLevel;
 
-            int ipsLamp = default(int);
+            int ipsLamp = 0;
 
             if (currentPart.type == MC_Part.MC_PartType.LAMP) {
                 // A lamp adds L*(L+1)*L, then three times L*(L+1). Example L=2: 6*2=12 plus 18, so
@@ -74,9 +74,7 @@ public class IncomeRateCalculator : MonoBehaviour
             }
 
             
-            int ipsT = ipsLamp * 3;
-
-            totalIncome += ipsT;
+            totalIncome += ipsLamp * 3;
             
             // Integer total divided by seconds since level load. This is only updated for lamps.
             averageIncomePerSecond = totalIncome / Time.timeSinceLevelLoad;

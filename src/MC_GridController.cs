@@ -70,17 +70,17 @@ public class MC_GridController : MonoBehaviour
 
         switch(type) {
             case MC_Part.MC_PartType.BATTERY: {
-                partToPlace = (GameObject)Instantiate(batteryObject, gridSlots[0].position, gridSlots[0].rotation);
+                partToPlace = Instantiate(batteryObject, gridSlots[0].position, gridSlots[0].rotation);
                 partToPlace.GetComponent<MC_Part>().currentLevel = customLevel;
                 break;
             }
             case MC_Part.MC_PartType.LAMP: {
-                partToPlace = (GameObject)Instantiate(lampObject, gridSlots[0].position, gridSlots[0].rotation);
+                partToPlace = Instantiate(lampObject, gridSlots[0].position, gridSlots[0].rotation);
                 partToPlace.GetComponent<MC_Part>().currentLevel = customLevel;
                 break;
                 }
             case MC_Part.MC_PartType.TRANSFORMER: {
-                partToPlace = (GameObject)Instantiate(transformerObject, gridSlots[0].position, gridSlots[0].rotation);
+                partToPlace = Instantiate(transformerObject, gridSlots[0].position, gridSlots[0].rotation);
                 partToPlace.GetComponent<MC_Part>().currentLevel = customLevel;
                 break;
             }
@@ -135,7 +135,7 @@ public class MC_GridController : MonoBehaviour
             }
         }
         // Reference type, so the not-found result is null, which callers check.
-        return default(MC_GridSlotItem);
+        return null;
     }
 
     //method to find the grid slot index number
@@ -146,7 +146,7 @@ public class MC_GridController : MonoBehaviour
             }
         }
         // Not found gives 0, which cannot be told apart from the first slot.
-        return default(int);
+        return 0;
     }
 
     //Remove from this added parts when item is removed
