@@ -2,12 +2,12 @@ using UnityEngine;
 
 public static class GlobalUse
 {
-    public static void SetActiveRecursively(GameObject obj, bool isActive)
+    public static void SetActiveRecursively(GameObject target, bool isActive)
     {
-        obj.SetActive(isActive);
-        for (int i = 0; i < obj.transform.childCount; i++)
+        target.SetActive(isActive);
+        for (int i = 0; i < target.transform.childCount; i++)
         {
-            SetActiveRecursively(obj.transform.GetChild(i).gameObject, isActive);
+            SetActiveRecursively(target.transform.GetChild(i).gameObject, isActive);
         }
     }
 }

@@ -98,7 +98,7 @@ public class MC_Slot : MonoBehaviour
 	[Header("Input Options")]
 	public MC_Part.MC_PartType slottedType;
 
-	public MC_Slot.MC_SlotStatus slotStatus;
+	public MC_SlotStatus slotStatus;
 
 	private bool canSlot;
 
