@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using TMPro;
+using Firebase.Analytics;
 
 /// <summary>
 /// Buy button for one part type. Shows the price and raises it as transformers are unlocked.
@@ -53,7 +54,7 @@ public class MC_BuyButton : MonoBehaviour
 
             MC_AudioController.Instance.Play("SFX_4");
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("part_bought", "part_type", type.ToString());
+            FirebaseAnalytics.LogEvent("part_bought", "part_type", type.ToString());
         }
         else {
             MC_PlayerUI.Instance.WarningNotEnough();

@@ -1,3 +1,4 @@
+using Firebase.Analytics;
 using UnityEngine;
 
 /// <summary>
@@ -76,13 +77,13 @@ public class MC_TutorialController : MonoBehaviour
             tutBlocks[0].SetActive(true);
             onDragTutStarted.Invoke(true);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("drag_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("drag_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
         else {
             tutBlocks[0].SetActive(false);
             onDragTutEnded.Invoke(false);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("drag_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("drag_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
     }
 
@@ -91,13 +92,13 @@ public class MC_TutorialController : MonoBehaviour
             tutBlocks[1].SetActive(true);
             onBoostTutStarted.Invoke(true);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("boost_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("boost_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
         else {
             tutBlocks[1].SetActive(false);
             onBoostTutEnded.Invoke(false);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("boost_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("boost_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
     }
 
@@ -106,13 +107,13 @@ public class MC_TutorialController : MonoBehaviour
             tutBlocks[2].SetActive(true);
             onBuyTutStarted.Invoke(true);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("buy_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("buy_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
         else {
             tutBlocks[2].SetActive(false);
             onBuyTutEnded.Invoke(false);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("buy_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("buy_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
     }
 
@@ -121,13 +122,13 @@ public class MC_TutorialController : MonoBehaviour
             tutBlocks[3].SetActive(true);
             onMergeTutStarted.Invoke(true);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("merge_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("merge_tut_started", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
         else {
             tutBlocks[3].SetActive(false);
             onMergeTutEnded.Invoke(false);
 
-            MC_Firebase.MC_FirebaseAnalytics.LogEvent("merge_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
+            FirebaseAnalytics.LogEvent("merge_tut_completed", "level_no", MC_Managers.Instance.GetCurrentLevel);
         }
     }
 }
