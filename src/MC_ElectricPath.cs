@@ -220,6 +220,7 @@ public class MC_ElectricPath : MonoBehaviour
 
     private IEnumerator MoveObject(GameObject shotObject, float initialDistance)
     {
+        MC_ElectricShot shot = shotObject.GetComponent<MC_ElectricShot>();
         float distanceTravelled = initialDistance;
         float totalDistance; 
         if(type == ElectricPathType.Emitter)
@@ -246,7 +247,7 @@ public class MC_ElectricPath : MonoBehaviour
                 newPosition = Vector3.MoveTowards(transform.position, transform.parent.position + ((transform.parent.parent.forward * -1) * 4), distanceTravelled); // Fw checks on joint not facing reverse
             }
             shotObject.transform.position = newPosition;
-            distanceTravelled += shotObject.GetComponent<MC_ElectricShot>().speed * Time.deltaTime;
+            distanceTravelled += shot.speed * Time.deltaTime;
 
 
             if(distanceTravelled >= totalDistance)
